@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Unity协程运行器
+/// </summary>
+public class CoroutineRunner : MonoBehaviour
+{
+}

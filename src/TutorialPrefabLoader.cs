@@ -1,0 +1,20 @@
+using UnityEngine;
+using HardCodeLab.TutorialMaster;
+
+public class TutorialPrefabLoader : MonoBehaviour, IPrefabLoader
+{
+    /// <summary>
+    /// Returns a fresh instance on every call; the caller owns it.
+    /// </summary>
+    public GameObject Load(string prefabName) {
+        GameObject prefab = BundleMgr.Instance.LoadPrefab(prefabName);
+        GameObject result = Instantiate(prefab);
+        return result;
+    }
+
+	void Start () {	
+	}
+	
+	void Update () {	
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using ByteDance.Union;
+
+namespace ZalriRia
+{
+    /// <summary>
+    /// A struct, so changing AdsState on a copy leaves the stored instance unchanged.
+    /// </summary>
+    public struct ByteDanceRewardAdsInstance
+    {
+        public AdsState AdsState;
+        public RewardVideoAd Ads;
+    }
+}
