@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +16,28 @@ public class AppDelegate : MonoBehaviour
 
 	void Start ()
 	{
-		
+		GameMgr.Instance.InitSearchPath();
+		StartCoroutine(GameMgr.Instance.releaseScript(msg => _l.l(msg), GameMgr.Instance.ResUnZipProgress, onReleaseScript, 0));
+	}
+
+	/// <summary>
+	/// 1 goes on to the ab map and Lua; any other status counts a retry and releases again.
+	/// </summary>
+	void onReleaseScript(int status)
+	{
+		if (status == 1)
+		{
+			StartCoroutine(initLua());
+			return;
+		}
+		GameMgr.Instance.releaseScriptCount++;
+		StartCoroutine(GameMgr.Instance.releaseScript(msg => _l.l(msg), GameMgr.Instance.ResUnZipProgress, onReleaseScript, 1));
+	}
+
+	IEnumerator initLua()
+	{
+		yield return AbMapFilesMgr.LoadAbMapCorountine();
+		LuaMgr.Instance.Init();
 	}
 	
 	void OnDestroy()

@@ -266,11 +266,11 @@ public void clearFilePath()
                 return m_fullPathCache[filename];
             }
         
-        // In EditorRes mode the name is mapped to a hashed file. Slashes become underscores,
+        // In PACK mode the name is mapped to a hashed file. Slashes become underscores,
         // Md5Util hashes the result, ".luac" is appended, and the first two characters become a
         // subfolder. So "a/b" is looked up as "script/<xx>/<hash>.luac", where xx is the start of
         // the hash.
-        if (GameMgr.ClientRunMode == ClientRunMode.EditorRes)
+        if (GameMgr.ClientRunMode == ClientRunMode.PACK)
         {
             string name = filename.Replace("/", "_");
             name = Md5Util.GetFromString(name) + ".luac";

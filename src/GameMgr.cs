@@ -232,7 +232,7 @@ public class GameMgr : IDisposable
     /// Logs only when the whole percentage changes: 0.123 and 0.127 both give 12, so the second
     /// call logs nothing.
     /// </summary>
-    void ResUnZipProgress(double progress)
+    public void ResUnZipProgress(double progress)
     {
         int per = (int)(progress * 100);
         if (per != currentProgress)

@@ -1,0 +1,16 @@
+using System.IO;
+
+public class GTools
+{
+    /// <summary>
+    /// Creates the folders that lead to filePath, so the file can be written there.
+    /// </summary>
+    public static void ensureFolders(string filePath)
+    {
+        string dir = Path.GetDirectoryName(filePath);
+        if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
+        {
+            Directory.CreateDirectory(dir);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// 通知消息
+/// </summary>
+[MessageAttribute(NoticeMssage.MSG_ID, NoticeMssage.VERSION)]
+internal class NoticeMssage : Message
+{
+    public const int MSG_ID = 2;
+
+    public const int VERSION = 1;
+
+    public NoticeMssage() : base(MSG_ID, VERSION)
+    {
+    }
+}

@@ -1,0 +1,4 @@
+// Stand-in for the More Effective Coroutines plug-in (MEC): FileUtils only imports the namespace.
+namespace MEC
+{
+}

@@ -1,0 +1,232 @@
+// Stand-in for the Unity engine (UnityEngine.Networking): UnityWebRequest doing real transfers over
+// http and https (HttpClient) and over file URIs and absolute paths; completion is seen on a frame.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; internal set; }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        public const string kHttpVerbGET = "GET";
+        static readonly HttpClient s_client = new HttpClient();
+        readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
+        Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
+        CancellationTokenSource m_cancel;
+        volatile bool m_finished;
+        internal long m_received, m_expected = -1;
+
+        public UnityWebRequest() { method = kHttpVerbGET; }
+        public UnityWebRequest(string url) : this() { this.url = url; }
+        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
+        {
+            this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
+        }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
+
+        public string url { get; set; }
+        public string method { get; set; }
+        public int timeout { get; set; }
+        public DownloadHandler downloadHandler { get; set; }
+        public UploadHandler uploadHandler { get; set; }
+        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
+        public long responseCode { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get; private set; }
+        public bool isNetworkError { get; private set; }
+        public bool isHttpError { get { return responseCode >= 400; } }
+        public float downloadProgress
+        {
+            get { return isDone ? 1f : m_expected > 0 ? Math.Min(1f, (float)m_received / m_expected) : 0f; }
+        }
+        public ulong downloadedBytes { get { return (ulong)m_received; } }
+        public void SetRequestHeader(string name, string value) { m_headers[name] = value; }
+        public string GetResponseHeader(string name) { return m_responseHeaders.TryGetValue(name, out var v) ? v : null; }
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            downloadHandler = downloadHandler ?? new DownloadHandlerBuffer();
+            m_cancel = new CancellationTokenSource();
+            Task.Run(Transfer);
+            Engine.AddTicker(() =>
+            {
+                if (!m_finished) return false;
+                isDone = true;
+                op.Complete();
+                return true;
+            });
+            return op;
+        }
+
+        async Task Transfer()
+        {
+            try
+            {
+                Uri uri;
+                bool local = !Uri.TryCreate(url, UriKind.Absolute, out uri) || uri.IsFile;
+                if (local)
+                {
+                    var path = uri != null && uri.IsFile ? uri.LocalPath : url;
+                    if (!File.Exists(path)) { Fail("Cannot connect to destination host"); return; }
+                    var bytes = File.ReadAllBytes(path);
+                    m_expected = bytes.Length;
+                    downloadHandler.Begin(this);
+                    downloadHandler.ReceiveData(bytes, bytes.Length);
+                    m_received = bytes.Length;
+                    responseCode = 200;
+                }
+                else
+                {
+                    var req = new HttpRequestMessage(new HttpMethod(method), uri);
+                    foreach (var h in m_headers) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    if (uploadHandler != null) req.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
+                    if (timeout > 0) m_cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
+                    using (var resp = await s_client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, m_cancel.Token))
+                    {
+                        responseCode = (long)resp.StatusCode;
+                        foreach (var h in resp.Headers) m_responseHeaders[h.Key] = string.Join(",", h.Value);
+                        foreach (var h in resp.Content.Headers) m_responseHeaders[h.Key] = string.Join(",", h.Value);
+                        m_expected = resp.Content.Headers.ContentLength ?? -1;
+                        downloadHandler.Begin(this);
+                        using (var s = await resp.Content.ReadAsStreamAsync())
+                        {
+                            var buf = new byte[16384];
+                            int n;
+                            while ((n = await s.ReadAsync(buf, 0, buf.Length, m_cancel.Token)) > 0)
+                            {
+                                downloadHandler.ReceiveData(buf, n);
+                                m_received += n;
+                            }
+                        }
+                        if (responseCode >= 400) error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
+                    }
+                }
+                downloadHandler.Complete();
+            }
+            catch (OperationCanceledException) { Fail(m_aborted ? "Request aborted" : "Request timeout"); return; }
+            catch (Exception e) { Fail(e is HttpRequestException ? "Cannot connect to destination host" : e.Message); return; }
+            m_finished = true;
+        }
+
+        void Fail(string message)
+        {
+            error = message;
+            isNetworkError = true;
+            m_finished = true;
+        }
+
+        bool m_aborted;
+        public void Abort()
+        {
+            if (m_finished || m_cancel == null) return;
+            m_aborted = true;
+            m_cancel.Cancel();
+        }
+
+        public void Dispose()
+        {
+            Abort();
+            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+        }
+    }
+
+    public class UploadHandler : IDisposable
+    {
+        public byte[] data { get; protected set; }
+        public string contentType { get; set; }
+        public void Dispose() { }
+    }
+
+    public class UploadHandlerRaw : UploadHandler
+    {
+        public UploadHandlerRaw(byte[] data) { this.data = data; }
+    }
+
+    /// <summary>Receives the body as it arrives, on the transfer's thread.</summary>
+    public abstract class DownloadHandler : IDisposable
+    {
+        protected UnityWebRequest request;
+        internal void Begin(UnityWebRequest r) { request = r; }
+        protected internal abstract void ReceiveData(byte[] buffer, int length);
+        protected internal virtual void Complete() { }
+        public virtual byte[] data { get { return null; } }
+        public virtual string text { get { var d = data; return d == null ? null : System.Text.Encoding.UTF8.GetString(d); } }
+        public bool isDone { get { return request != null && request.isDone; } }
+        public virtual void Dispose() { }
+    }
+
+    public class DownloadHandlerBuffer : DownloadHandler
+    {
+        readonly MemoryStream m_stream = new MemoryStream();
+        protected internal override void ReceiveData(byte[] buffer, int length) { m_stream.Write(buffer, 0, length); }
+        public override byte[] data { get { return m_stream.ToArray(); } }
+    }
+
+    public class DownloadHandlerFile : DownloadHandler
+    {
+        readonly string m_path;
+        FileStream m_file;
+        public DownloadHandlerFile(string path) { m_path = path; }
+        public bool removeFileOnAbort { get; set; }
+        protected internal override void ReceiveData(byte[] buffer, int length)
+        {
+            if (m_file == null)
+            {
+                var dir = Path.GetDirectoryName(m_path);
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+                m_file = File.Create(m_path);
+            }
+            m_file.Write(buffer, 0, length);
+        }
+        protected internal override void Complete()
+        {
+            if (m_file == null) File.WriteAllBytes(m_path, new byte[0]);
+            m_file?.Dispose();
+            m_file = null;
+        }
+        public override void Dispose() { m_file?.Dispose(); }
+    }
+
+    /// <summary>Decodes the body as an image once it has arrived; texture stays null if it is not one.</summary>
+    public class DownloadHandlerTexture : DownloadHandlerBuffer
+    {
+        readonly bool m_readable;
+        Texture2D m_texture;
+        bool m_decoded;
+        public DownloadHandlerTexture() : this(false) { }
+        public DownloadHandlerTexture(bool readable) { m_readable = readable; }
+        public Texture2D texture
+        {
+            get
+            {
+                if (!m_decoded && isDone)
+                {
+                    m_decoded = true;
+                    var t = new Texture2D(2, 2);
+                    if (t.LoadImage(data)) m_texture = t;
+                }
+                return m_texture;
+            }
+        }
+        public static Texture2D GetContent(UnityWebRequest www) { return (www.downloadHandler as DownloadHandlerTexture)?.texture; }
+    }
+
+    public static class UnityWebRequestTexture
+    {
+        public static UnityWebRequest GetTexture(string uri) { return GetTexture(uri, false); }
+        public static UnityWebRequest GetTexture(string uri, bool nonReadable)
+        {
+            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(!nonReadable), null);
+        }
+    }
+}
