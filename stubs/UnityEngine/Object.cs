@@ -121,7 +121,9 @@ namespace UnityEngine
                 var list = new List<FieldInfo>();
                 for (var ty = t; ty != null && ty != typeof(Object) && ty != typeof(object); ty = ty.BaseType)
                     foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                        // The engine's own types keep their serialized state in auto-properties.
+                        if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)
+                            || f.Name.EndsWith("k__BackingField") && (ty.Namespace ?? "").StartsWith("UnityEngine")))
                             list.Add(f);
                 return s_fields[t] = list.ToArray();
             }

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+/// <summary>
+/// UGUI's pool behind ListPool: Get hands out a pooled instance (a new one when none is left) and
+/// Release takes it back; the actions run on each Get and each Release.
+/// </summary>
+public class ObjectPool<T> where T : new()
+{
+    private readonly Stack<T> m_Stack = new Stack<T>();
+    private readonly UnityAction<T> m_ActionOnGet;
+    private readonly UnityAction<T> m_ActionOnRelease;
+
+    public ObjectPool(UnityAction<T> actionOnGet, UnityAction<T> actionOnRelease)
+    {
+        m_ActionOnGet = actionOnGet;
+        m_ActionOnRelease = actionOnRelease;
+    }
+
+    public T Get()
+    {
+        T element = m_Stack.Count == 0 ? new T() : m_Stack.Pop();
+        if (m_ActionOnGet != null) m_ActionOnGet(element);
+        return element;
+    }
+
+    public void Release(T element)
+    {
+        if (m_ActionOnRelease != null) m_ActionOnRelease(element);
+        m_Stack.Push(element);
+    }
+}
