@@ -1,5 +1,8 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
+using RealStatePtr = System.IntPtr;
+using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 namespace XLua.CSObjectWrap
 {
     using Utils = XLua.Utils;
@@ -14,7 +17,7 @@ namespace XLua.CSObjectWrap
         
         /// <summary>
         /// Builds the Lua metatable for BattleManager instances. Methods and events go under the
-        /// object meta index, fields under the getter and setter tables, and the class table gets
+        /// method index, fields under the getter and setter tables, and the class table gets
         /// only the constructor.
         /// </summary>
         public static void __Register(RealStatePtr L)
@@ -26,30 +29,30 @@ namespace XLua.CSObjectWrap
 			
             // Lua looks methods up by these exact strings, spelling included. Renaming one breaks
             // every script that calls the old name, even if the C# member still exists.
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RegisterMonsterDieEvent", _m_RegisterMonsterDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "UnRegisterMonsterDieEvent", _m_UnRegisterMonsterDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RegisterHeroDieEvent", _m_RegisterHeroDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "UnRegisterHeroDieEvent", _m_UnRegisterHeroDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RegisterTryeRequestMonsterEvent", _m_RegisterTryeRequestMonsterEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "UnRegisterTryRequestMonsterEvent", _m_UnRegisterTryRequestMonsterEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "OnMonsterArrive", _m_OnMonsterArrive);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "ForceStopBattle", _m_ForceStopBattle);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "StageFailed", _m_StageFailed);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "HeroStartRunning", _m_HeroStartRunning);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "ResetBattle", _m_ResetBattle);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "SetBattleSpeed", _m_SetBattleSpeed);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "SpawnHero", _m_SpawnHero);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "UpdateHeroProperty", _m_UpdateHeroProperty);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "UpdateHeroBuffer", _m_UpdateHeroBuffer);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "DestroyHero", _m_DestroyHero);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "SwtichBattleBG", _m_SwtichBattleBG);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "SetBattleSeed", _m_SetBattleSeed);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "BattleRandomInt", _m_BattleRandomInt);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RegisterMonsterDieEvent", _m_RegisterMonsterDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UnRegisterMonsterDieEvent", _m_UnRegisterMonsterDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RegisterHeroDieEvent", _m_RegisterHeroDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UnRegisterHeroDieEvent", _m_UnRegisterHeroDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RegisterTryeRequestMonsterEvent", _m_RegisterTryeRequestMonsterEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UnRegisterTryRequestMonsterEvent", _m_UnRegisterTryRequestMonsterEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "OnMonsterArrive", _m_OnMonsterArrive);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ForceStopBattle", _m_ForceStopBattle);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "StageFailed", _m_StageFailed);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "HeroStartRunning", _m_HeroStartRunning);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ResetBattle", _m_ResetBattle);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SetBattleSpeed", _m_SetBattleSpeed);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SpawnHero", _m_SpawnHero);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UpdateHeroProperty", _m_UpdateHeroProperty);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UpdateHeroBuffer", _m_UpdateHeroBuffer);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DestroyHero", _m_DestroyHero);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SwtichBattleBG", _m_SwtichBattleBG);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SetBattleSeed", _m_SetBattleSeed);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "BattleRandomInt", _m_BattleRandomInt);
             // The three events are exposed as callable entries, not fields. Scripts invoke them
             // with an operator string and a handler rather than assigning to them.
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "OnMonsterDieEvent", _e_OnMonsterDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "OnHeroDieEvent", _e_OnHeroDieEvent);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "OnTryRequestMonsterEvent", _e_OnTryRequestMonsterEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "OnMonsterDieEvent", _e_OnMonsterDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "OnHeroDieEvent", _e_OnHeroDieEvent);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "OnTryRequestMonsterEvent", _e_OnTryRequestMonsterEvent);
             
 			
 			// These keys are the field names Lua reads and writes. Each getter has a setter under

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+
+/// <summary>
+/// MD5 digests as lower-case hex strings; strings are hashed as UTF-8.
+/// </summary>
+public class Md5Util
+{
+    public static string GetFromString(string str)
+    {
+        return GetFromBytes(Encoding.UTF8.GetBytes(str));
+    }
+
+    public static string GetFromBytes(byte[] bytes)
+    {
+        return GetFromBytes(bytes, 0, bytes.Length);
+    }
+
+    public static string GetFromBytes(byte[] bytes, int length)
+    {
+        return GetFromBytes(bytes, 0, length);
+    }
+
+    public static string GetFromBytes(byte[] bytes, int startPos, int length)
+    {
+        return Convert.ToHexStringLower(MD5.HashData(new ReadOnlySpan<byte>(bytes, startPos, length)));
+    }
+
+    public static string GetMD5HashFromFile(string path)
+    {
+        using (FileStream stream = File.OpenRead(path))
+        {
+            return Convert.ToHexStringLower(MD5.HashData(stream));
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using XLua;
+
+namespace XLua.CSObjectWrap
+{
+    using Utils = XLua.Utils;
+    /// <summary>
+    /// Registers the generated wrappers (each loaded on the type's first use) and the interface bridges
+    /// with every new LuaEnv. Types without a wrapper are reached by reflection.
+    /// </summary>
+    public class XLua_Gen_Initer_Register__
+    {
+        static void wrapInit0(LuaEnv luaenv, ObjectTranslator translator)
+        {
+            translator.DelayWrapLoader(typeof(Md5Util), Md5UtilWrap.__Register);
+            
+            // Wrappers whose target classes do not compile yet are found by name, so they switch on as soon
+            // as they compile; each line then takes the typed form above.
+            DelayWrapLoader(translator, "OutlineEx", "XLua.CSObjectWrap.OutlineExWrap");
+            DelayWrapLoader(translator, "LuaDebugTool", "XLua.CSObjectWrap.LuaDebugToolWrap");
+            DelayWrapLoader(translator, "MergeWeapons.BattleManager", "XLua.CSObjectWrap.MergeWeaponsBattleManagerWrap");
+            DelayWrapLoader(translator, "MergeWeapons.EquipmentManager", "XLua.CSObjectWrap.MergeWeaponsEquipmentManagerWrap");
+            DelayWrapLoader(translator, "MergeWeapons.MonsterManager", "XLua.CSObjectWrap.MergeWeaponsMonsterManagerWrap");
+            DelayWrapLoader(translator, "MergeWeapons.TutorialManager", "XLua.CSObjectWrap.MergeWeaponsTutorialManagerWrap");
+        }
+        
+        static void DelayWrapLoader(ObjectTranslator translator, string typeName, string wrapName)
+        {
+            Type type = Type.GetType(typeName), wrap = Type.GetType(wrapName);
+            if (type != null && wrap != null)
+            {
+                translator.DelayWrapLoader(type, (Action<IntPtr>)Delegate.CreateDelegate(typeof(Action<IntPtr>), wrap.GetMethod("__Register")));
+            }
+        }
+        
+        static void Init(LuaEnv luaenv, ObjectTranslator translator)
+        {
+            wrapInit0(luaenv, translator);
+            
+            translator.AddInterfaceBridgeCreator(typeof(LuaScriptItf), LuaScriptItfBridge.__Create);
+        }
+        
+        static XLua_Gen_Initer_Register__()
+        {
+            XLua.LuaEnv.AddIniter(Init);
+        }
+    }
+}
+
+namespace XLua
+{
+    public partial class ObjectTranslator
+    {
+        static XLua.CSObjectWrap.XLua_Gen_Initer_Register__ s_gen_reg_dumb_obj = new XLua.CSObjectWrap.XLua_Gen_Initer_Register__();
+    }
+}
