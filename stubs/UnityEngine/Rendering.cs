@@ -89,6 +89,9 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
         public int depth { get; set; }
+        public int antiAliasing { get; set; } = 1;
+        public void DiscardContents() { }
+        public void DiscardContents(bool discardColor, bool discardDepth) { }
         public bool Create() { return true; }
         public void Release() { }
     }

@@ -42,6 +42,23 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public bool Resize(int width, int height) { m_width = width; m_height = height; m_pixels = new Color32[width * height]; return true; }
 
+        /// <summary>Copies a region of the active render target (the screen when none) to (destX, destY). Nothing is
+        /// rendered, so the region read is blank; the part outside the target is not read, as in Unity.</summary>
+        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            var rt = RenderTexture.active;
+            int sw = rt != null ? rt.width : Screen.width, sh = rt != null ? rt.height : Screen.height;
+            int x0 = (int)source.x, y0 = (int)source.y, w = (int)source.width, h = (int)source.height;
+            if (x0 < 0 || y0 < 0 || x0 + w > sw || y0 + h > sh) Debug.LogError("Trying to read pixels out of bounds");
+            for (int y = Math.Max(0, y0); y < Math.Min(sh, y0 + h); y++)
+                for (int x = Math.Max(0, x0); x < Math.Min(sw, x0 + w); x++)
+                {
+                    int dx = destX + x - x0, dy = destY + y - y0;
+                    if (dx >= 0 && dy >= 0 && dx < m_width && dy < m_height) m_pixels[dy * m_width + dx] = default(Color32);
+                }
+        }
+
         /// <summary>Decodes a PNG or JPG; the texture takes the image's size. False when the bytes are not an image.</summary>
         public bool LoadImage(byte[] data) { return LoadImage(data, false); }
         public bool LoadImage(byte[] data, bool markNonReadable)
