@@ -76,7 +76,9 @@ namespace UnityEngine.Networking
                 bool local = !Uri.TryCreate(url, UriKind.Absolute, out uri) || uri.IsFile;
                 if (local)
                 {
-                    var path = uri != null && uri.IsFile ? uri.LocalPath : url;
+                    // "file:///" + an absolute path (four slashes) names that path, as in Unity, not a network share
+                    var path = uri == null ? url : uri.IsUnc && url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)
+                        ? "/" + Uri.UnescapeDataString(url.Substring(5).TrimStart('/')) : uri.LocalPath;
                     if (!File.Exists(path)) { Fail("Cannot connect to destination host"); return; }
                     var bytes = File.ReadAllBytes(path);
                     m_expected = bytes.Length;

@@ -1,0 +1,69 @@
+// Stand-in for the Unity engine (UnityEngine.Networking media downloads, UnityEngine.WWW): audio clips
+// decoded from WAV data (length, channels, rate; no sound output), and the old WWW over UnityWebRequest.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine.Networking;
+
+namespace UnityEngine
+{
+    public enum AudioType { UNKNOWN = 0, WAV = 20, AUDIOQUEUE = 24 }
+
+    /// <summary>Downloads a URL once made; a coroutine yielding it resumes when the transfer is over.</summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        readonly UnityWebRequest m_request;
+        public WWW(string url) { m_request = UnityWebRequest.Get(url); m_request.SendWebRequest(); }
+        public override bool keepWaiting { get { return !m_request.isDone; } }
+        public bool isDone { get { return m_request.isDone; } }
+        public string error { get { return m_request.error; } }
+        public byte[] bytes { get { return m_request.downloadHandler.data; } }
+        /// <summary>A new texture of the downloaded image at each read; 8x8 and blank when the data is not an image.</summary>
+        public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
+        public void Dispose() { m_request.Dispose(); }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    /// <summary>Makes the clip from the whole body once the transfer is over; null when it is not WAV data.</summary>
+    public class DownloadHandlerAudioClip : DownloadHandlerBuffer
+    {
+        readonly string m_url;
+        AudioClip m_clip;
+        bool m_decoded;
+        public DownloadHandlerAudioClip(string url, AudioType audioType) { m_url = url; }
+        public AudioClip audioClip
+        {
+            get
+            {
+                if (!m_decoded && isDone) { m_decoded = true; m_clip = DecodeWav(data, Path.GetFileNameWithoutExtension(m_url)); }
+                return m_clip;
+            }
+        }
+        public static AudioClip GetContent(UnityWebRequest www) { return (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip; }
+
+        static AudioClip DecodeWav(byte[] d, string name)
+        {
+            if (d.Length < 12 || Encoding.ASCII.GetString(d, 0, 4) != "RIFF" || Encoding.ASCII.GetString(d, 8, 4) != "WAVE") return null;
+            int channels = 0, rate = 0, block = 0;
+            for (int p = 12; p + 8 <= d.Length;)
+            {
+                string id = Encoding.ASCII.GetString(d, p, 4);
+                int size = BitConverter.ToInt32(d, p + 4);
+                if (id == "fmt " && p + 24 <= d.Length) { channels = BitConverter.ToInt16(d, p + 10); rate = BitConverter.ToInt32(d, p + 12); block = BitConverter.ToInt16(d, p + 20); }
+                else if (id == "data" && block > 0) return AudioClip.Create(name, Math.Min(size, d.Length - p - 8) / block, channels, rate, false);
+                p += 8 + size + (size & 1);
+            }
+            return null;
+        }
+    }
+
+    public static class UnityWebRequestMultimedia
+    {
+        public static UnityWebRequest GetAudioClip(string uri, AudioType audioType)
+        {
+            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
+        }
+    }
+}
