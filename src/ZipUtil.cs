@@ -105,8 +105,8 @@ public class ZipUtil
         ZipEntry entry = null;
         FileStream fs = null;
         Crc32 crc = new Crc32();
-        // Files directly in the root use the leading "/" form below, while subfolders start from
-        // an empty parent, so "root/b/f.txt" is stored as "b/f.txt".
+        // Files directly in the root are stored by name, and subfolders start from an empty parent,
+        // so "root/f.txt" is stored as "f.txt" and "root/b/f.txt" as "b/f.txt".
         string ParentFolderName = "";
 
         try
@@ -116,9 +116,7 @@ public class ZipUtil
                 fs = File.OpenRead(file);
                 byte[] buffer = new byte[fs.Length];
                 fs.Read(buffer, 0, buffer.Length);
-                // Path.Combine with an empty first part returns the second part, so names come out
-                // as "/f.txt".
-                entry = new ZipEntry(Path.Combine(ParentFolderName, "/" + Path.GetFileName(file))); //加上一级目录
+                entry = new ZipEntry(Path.Combine(ParentFolderName, Path.GetFileName(file))); //加上一级目录
                 entry.DateTime = DateTime.Now;
                 entry.Size = fs.Length;
                 fs.Close();
