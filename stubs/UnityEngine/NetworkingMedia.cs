@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.Networking media downloads, UnityEngine.WWW): audio clips
-// decoded from WAV data (length, channels, rate; no sound output), and the old WWW over UnityWebRequest.
+// Stand-in for the Unity engine (UnityEngine.Networking media downloads, UnityEngine.WWW): asset bundles
+// read from the downloaded bundle text, audio clips decoded from WAV data (length, channels, rate; no sound
+// output), and the old WWW over UnityWebRequest.
 using System;
 using System.IO;
 using System.Text;
@@ -7,20 +8,16 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, WAV = 20, AUDIOQUEUE = 24 }
+    public enum AudioType { UNKNOWN = 0, AUDIOQUEUE = 24 }
 
     /// <summary>Downloads a URL once made; a coroutine yielding it resumes when the transfer is over.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         readonly UnityWebRequest m_request;
         public WWW(string url) { m_request = UnityWebRequest.Get(url); m_request.SendWebRequest(); }
         public override bool keepWaiting { get { return !m_request.isDone; } }
-        public bool isDone { get { return m_request.isDone; } }
-        public string error { get { return m_request.error; } }
-        public byte[] bytes { get { return m_request.downloadHandler.data; } }
         /// <summary>A new texture of the downloaded image at each read; 8x8 and blank when the data is not an image.</summary>
-        public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
-        public void Dispose() { m_request.Dispose(); }
+        public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(m_request.downloadHandler.data); return t; } }
     }
 }
 
@@ -56,6 +53,26 @@ namespace UnityEngine.Networking
                 p += 8 + size + (size & 1);
             }
             return null;
+        }
+    }
+
+    /// <summary>Reads the bundle from the whole body once the transfer is over; null, with the reason logged, when it is none.</summary>
+    public class DownloadHandlerAssetBundle : DownloadHandlerBuffer
+    {
+        readonly string m_url;
+        AssetBundle m_bundle;
+        bool m_read;
+        public DownloadHandlerAssetBundle(string url, uint crc) { m_url = url; }
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (m_read || !isDone) return m_bundle;
+                m_read = true;
+                try { m_bundle = AssetBundle.FromText(text, m_url); }
+                catch (Exception e) { Debug.LogError("Failed to decompress data for the AssetBundle '" + m_url + "' (" + e.Message + ")"); }
+                return m_bundle;
+            }
         }
     }
 
