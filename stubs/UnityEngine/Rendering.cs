@@ -79,6 +79,15 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
+        /// <summary>The sprite's world box: its size in pixels over pixelsPerUnit, scaled by the transform.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                var px = sprite != null ? sprite.rect.size / sprite.pixelsPerUnit : Vector2.zero;
+                return new Bounds(transform.position, Vector3.Scale(new Vector3(px.x, px.y, 0), transform.lossyScale));
+            }
+        }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
         public bool flipY { get; set; }

@@ -1,0 +1,4 @@
+// Stand-in for the LuaFramework library: MonsterManager only imports the namespace.
+namespace LuaFramework
+{
+}
