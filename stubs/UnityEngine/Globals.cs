@@ -211,3 +211,13 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute { }
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 }
+
+namespace UnityEngine.Profiling
+{
+    /// <summary>There is no profiler: samples are not recorded.</summary>
+    public static class Profiler
+    {
+        public static void BeginSample(string name) { }
+        public static void EndSample() { }
+    }
+}

@@ -57,7 +57,7 @@ namespace UnityEngine.Networking
             var op = new UnityWebRequestAsyncOperation { webRequest = this };
             downloadHandler = downloadHandler ?? new DownloadHandlerBuffer();
             m_cancel = new CancellationTokenSource();
-            Task.Run(Transfer);
+            _ = Transfer(); // a local file is read at once; a download goes on in the background
             Engine.AddTicker(() =>
             {
                 if (!m_finished) return false;

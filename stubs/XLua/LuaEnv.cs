@@ -72,6 +72,13 @@ local function namespace(path)
 end
 CS = namespace(nil)
 function typeof(cls) return cls.UnderlyingSystemType end
+-- print goes to the engine's log, as xLua's does.
+local select, concat = select, table.concat
+function print(...)
+    local s = {}
+    for i = 1, select('#', ...) do s[i] = tostring((select(i, ...))) end
+    CS.UnityEngine.Debug.Log(concat(s, '\t'))
+end
 table.insert(package.searchers, 2, wrap(loader))
 return H";
 
