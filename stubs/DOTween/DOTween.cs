@@ -117,9 +117,10 @@ namespace DG.Tweening
             {
                 if (i.done || t < i.at) continue;
                 if (i.callback != null) { i.done = true; i.callback(); continue; }
-                float local = Math.Min(t - i.at, i.tween.Duration);
-                i.tween.Goto(local);
-                if (local >= i.tween.Duration) { i.done = true; i.tween.onComplete?.Invoke(); }
+                // Ends by the same sum that placed the next item, so float rounding cannot run it past that item.
+                bool end = t >= i.at + i.tween.Duration;
+                i.tween.Goto(end ? i.tween.Duration : t - i.at);
+                if (end) { i.done = true; i.tween.onComplete?.Invoke(); }
             }
         }
     }
@@ -152,6 +153,37 @@ namespace DG.Tweening
                     if (t.Step(Time.deltaTime)) s_tweens.Remove(t);
             }
         }
+    }
+
+    /// <summary>
+    /// A tween set up on a component (prefab fields) and made at Start: moves or scales its transform, or
+    /// fades its Graphic; DOPause and DOPlay pause and resume it.
+    /// </summary>
+    public class DOTweenAnimation : MonoBehaviour
+    {
+        public enum AnimationType { None, Move, Scale, Fade }
+        public AnimationType animationType;
+        public float duration = 1, delay, endValueFloat;
+        public Vector3 endValueV3;
+        public int loops = 1;
+        public bool autoPlay = true, autoKill = true;
+        public Tween tween;
+
+        void Start()
+        {
+            switch (animationType)
+            {
+                case AnimationType.Move: tween = transform.DOMove(endValueV3, duration); break;
+                case AnimationType.Scale: tween = transform.DOScale(endValueFloat, duration); break;
+                case AnimationType.Fade: tween = GetComponent<Graphic>().DOFade(endValueFloat, duration); break;
+                default: return;
+            }
+            tween.SetDelay(delay).SetLoops(loops).SetAutoKill(autoKill);
+            if (!autoPlay) tween.Pause();
+        }
+
+        public void DOPlay() { tween?.Play(); }
+        public void DOPause() { tween?.Pause(); }
     }
 
     public static class TweenSettingsExtensions

@@ -156,6 +156,20 @@ namespace UnityEngine
             }
             set { this = Euler(value); }
         }
+        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        {
+            Vector3 f = from.normalized, t = to.normalized;
+            float d = Vector3.Dot(f, t);
+            if (d < -0.99999f)
+            {
+                var axis = Vector3.Cross(Vector3.right, f);
+                return AngleAxis(180, axis.sqrMagnitude > 1e-6f ? axis : Vector3.Cross(Vector3.up, f));
+            }
+            var c = Vector3.Cross(f, t);
+            float m = (float)Math.Sqrt(c.sqrMagnitude + (1 + d) * (1 + d));
+            return new Quaternion(c.x / m, c.y / m, c.z / m, (1 + d) / m);
+        }
+        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
