@@ -52,7 +52,8 @@ public class AsyncImageDownload : MonoBehaviour
             return;
         }
 
-        int code = url.GetHashCode();
+        // CRC-32, as string.GetHashCode differs from run to run on .NET and the disk cache must outlive a run.
+        int code = (int)CrcUtil.Crc32(url);
         // codeNow marks the latest request, so loads that finish late for older URLs do not
         // replace the image.
         codeNow = code;
@@ -106,17 +107,17 @@ public class AsyncImageDownload : MonoBehaviour
                 Texture2D tex = DownloadHandlerTexture.GetContent(www);
                 // Always re-encoded as PNG and saved under the URL hash with no extension.
                 byte[] data = tex.EncodeToPNG();
-                File.WriteAllBytes(path + url.GetHashCode(), data);
+                File.WriteAllBytes(path + (int)CrcUtil.Crc32(url), data);
 
 
                 Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 
-                if(codeNow == url.GetHashCode())
+                if(codeNow == (int)CrcUtil.Crc32(url))
                 {
                     image.sprite = sp;
                 }
 
-                mapSprite[url.GetHashCode()] = sp;
+                mapSprite[(int)CrcUtil.Crc32(url)] = sp;
             }
         }
     }

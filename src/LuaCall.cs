@@ -685,8 +685,8 @@ public class LuaCall
                  var size =  Vector2.Scale(new Vector2(rectTransorm.rect.width,rectTransorm.rect.height),rectTransorm.lossyScale);
                 size.Scale(new Vector2(0.5f, 0.5f));
 
-                // This Rect constructor takes position and size, so the second argument is a size.
-                result = new Rect(pos - size, pos + size);
+                // This Rect constructor takes position and size: twice the half extents.
+                result = new Rect(pos - size, size * 2f);
              }
             
             // The offset shifts the final rect in screen pixels.
