@@ -23,7 +23,7 @@ namespace UnityEngine
         public int GetInstanceID() { return m_id; }
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && m_destroyed; }
-        public override string ToString() { return (m_name ?? "") + " (" + GetType().FullName + ")"; }
+        public override string ToString() { return (name ?? "") + " (" + GetType().FullName + ")"; }
 
         internal static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.m_destroyed; }
         public static bool operator ==(Object a, Object b)
