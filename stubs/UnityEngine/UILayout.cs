@@ -41,7 +41,7 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         bool m_dragging;
-        Vector2 m_pointerStart, m_prev;
+        Vector2 m_pointerStart, m_prev, m_dragPrev;
         Vector3 m_contentStart;
 
         RectTransform ViewRect { get { return viewport ? viewport : (RectTransform)transform; } }
@@ -120,6 +120,7 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !content) return;
             m_pointerStart = PointerInView(eventData);
             m_contentStart = content.position;
+            m_dragPrev = ContentBounds.min;
             velocity = Vector2.zero;
             m_dragging = true;
         }
@@ -146,7 +147,8 @@ namespace UnityEngine.UI
             float dt = Time.unscaledDeltaTime;
             if (m_dragging)
             {
-                if (inertia) velocity = Vector2.Lerp(velocity, (ContentBounds.min - m_prev) / dt, dt * 10);
+                if (inertia) velocity = Vector2.Lerp(velocity, (ContentBounds.min - m_dragPrev) / dt, dt * 10);
+                m_dragPrev = ContentBounds.min;
             }
             else
             {
