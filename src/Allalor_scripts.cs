@@ -182,13 +182,13 @@ internal class MessageFieldInfo
                         }
                         else if (fieldTag == (int)WireFormat.LIST)
                         {
-                            var obj3 = new List<DefMessage>();
+                            var obj3 = new List<Message>();
                             dic[name] = obj3;
                             return obj3;
                         }
                         else if (fieldTag == (int)WireFormat.LONG)
                         {
-                            return defaultIVal;
+                            return (long)defaultIVal;
                         }
                         else if (fieldTag == (int)WireFormat.INT_ARRAY)
                         {

@@ -112,6 +112,21 @@ public class CollectMgr : IDisposable
 	/// </summary>
     public void Collect(string module, string tag, int playerId, int ival, string sval, int ival1, string sval1, long lval, string ext)
     {
+        var data = new CollectFlowData();
+        data.module = module;
+        data.playerId = playerId;
+        data.tag = tag;
+        data.ival = ival;
+        data.sval = sval;
+        data.ival1 = ival1;
+        data.sval1 = sval1;
+        data.lval = lval;
+        data.ext = ext;
+        data.time = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+        lock (mSendData)
+        {
+            mSendData.Add(data);
+        }
     }
 
     public void StartWorking()
@@ -298,12 +313,8 @@ public class CollectMgr : IDisposable
 
     public void Dispose()
     {
-        // Clearing the flag first lets a sleeping thread exit on its own; Abort then ends it even
-        // mid-sleep or mid-send.
+        // Clearing the flag lets the thread exit on its next pass, within 5 seconds (.NET has no
+        // Thread.Abort).
         this.mIsThreadRunning = false;
-        if (mSendThread != null && mSendThread.IsAlive)
-        {
-            mSendThread.Abort();
-        }
     }
 }

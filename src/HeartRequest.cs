@@ -4,7 +4,7 @@
 [MessageAttribute(HeartRequest.MSG_ID, HeartRequest.VERSION)]
 internal class HeartRequest : Message
 {
-    public const int MSG_ID = 1;
+    public const int MSG_ID = 30001;
 
     public const int VERSION = 1;
 

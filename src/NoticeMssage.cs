@@ -4,7 +4,7 @@
 [MessageAttribute(NoticeMssage.MSG_ID, NoticeMssage.VERSION)]
 internal class NoticeMssage : Message
 {
-    public const int MSG_ID = 2;
+    public const int MSG_ID = 30002;
 
     public const int VERSION = 1;
 

@@ -9,6 +9,8 @@ namespace Player
     {
         public static int Main(string[] args)
         {
+            // --server game|collect starts a stand-in server instead of the game (see the README).
+            if (args.Length > 1 && args[0] == "--server") return args[1] == "game" ? Servers.GameServer.Run(args) : Servers.Collector.Run(args);
             int frames = -1;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
