@@ -158,7 +158,7 @@ public sealed class BundleMgr
             {
                 shortPath = _abFileNames[name];
             }
-            else if (GameMgr.ClientRunMode == ClientRunMode.PUBLISH)
+            else if (GameMgr.ClientRunMode == ClientRunMode.PACK)
             {
                 shortPath = name.Replace("/", "_");
                 shortPath = Md5Util.GetFromString(shortPath) + ".abc";//这里的后缀命名一定要选择 不会因为文件更改而产生相应的变化

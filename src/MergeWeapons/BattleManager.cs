@@ -233,7 +233,7 @@ namespace MergeWeapons
 
         private System.Collections.IEnumerator WaitForBattleStop(System.Action onBattleStopped)
         {
-            while (state == State.Battle)
+            while (state == State.ForceStop)
             {
                 yield return (object)null;
             }

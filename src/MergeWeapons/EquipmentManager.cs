@@ -220,6 +220,7 @@ namespace MergeWeapons {
 				{
 					EquipmentPool.Despawn(equipment.transform);
 					_equipmentList[i] = null;
+					mergePanel.GetMergeArea(i).SetWeaponActive(true);
 				}
 			}
 		}
@@ -414,6 +415,8 @@ namespace MergeWeapons {
 			equipment.transform.parent = mergePanel.GetMergeArea(newArea).gameObject.transform;
 			equipment.transform.position = Vector3.zero;
 			equipment.transform.localPosition = Vector3.zero;
+			mergePanel.GetMergeArea(oldArea).SetWeaponActive(true);
+			mergePanel.GetMergeArea(newArea).SetWeaponActive(false);
 		}
 
 		/// <summary>

@@ -15,13 +15,13 @@ namespace XLua.CSObjectWrap
         {
             translator.DelayWrapLoader(typeof(Md5Util), Md5UtilWrap.__Register);
             translator.DelayWrapLoader(typeof(LuaDebugTool), LuaDebugToolWrap.__Register);
+            translator.DelayWrapLoader(typeof(MergeWeapons.BattleManager), MergeWeaponsBattleManagerWrap.__Register);
+            translator.DelayWrapLoader(typeof(MergeWeapons.EquipmentManager), MergeWeaponsEquipmentManagerWrap.__Register);
+            translator.DelayWrapLoader(typeof(MergeWeapons.MonsterManager), MergeWeaponsMonsterManagerWrap.__Register);
             
             // Wrappers whose target classes do not compile yet are found by name, so they switch on as soon
             // as they compile; each line then takes the typed form above.
             DelayWrapLoader(translator, "OutlineEx", "XLua.CSObjectWrap.OutlineExWrap");
-            DelayWrapLoader(translator, "MergeWeapons.BattleManager", "XLua.CSObjectWrap.MergeWeaponsBattleManagerWrap");
-            DelayWrapLoader(translator, "MergeWeapons.EquipmentManager", "XLua.CSObjectWrap.MergeWeaponsEquipmentManagerWrap");
-            DelayWrapLoader(translator, "MergeWeapons.MonsterManager", "XLua.CSObjectWrap.MergeWeaponsMonsterManagerWrap");
             DelayWrapLoader(translator, "MergeWeapons.TutorialManager", "XLua.CSObjectWrap.MergeWeaponsTutorialManagerWrap");
         }
         
