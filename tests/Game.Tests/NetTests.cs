@@ -93,6 +93,87 @@ namespace Game.Tests
             Assert.Throws<EndOfStreamException>(() => new IoBuffer(body[..^1]).ReadMessage(All, body.Length - 1));
         }
 
+        /// <summary>Runs frames, sleeping between them, until cond holds or ms have passed.</summary>
+        static bool Until(Func<bool> cond, int ms = 5000)
+        {
+            for (var end = Environment.TickCount64 + ms; !cond(); Thread.Sleep(5))
+            {
+                if (Environment.TickCount64 > end) return false;
+                TestGame.Frames(1);
+            }
+            return true;
+        }
+
+        static bool LuaTrue(string expr) => true.Equals(TestGame.Lua("return " + expr)[0]);
+
+        /// <summary>Boots the game with the schema and a game server stand-in as the setting's server for module 3.</summary>
+        static Servers.GameServer Online()
+        {
+            TestGame.Boot();
+            Schema();
+            MessageMgr.Instance.AddAlias(All, "allPush");
+            var server = new Servers.GameServer(0);
+            ServerData.Config.servers[0].port = server.Port;
+            NotifyCenter.Instance.PutModuleServer(3, "game");
+            TestGame.Lua(@"function same(a, b)
+                    if type(a) ~= 'table' or type(b) ~= 'table' then return a == b end
+                    for k, v in pairs(a) do if not same(v, b[k]) then return false end end
+                    for k in pairs(b) do if a[k] == nil then return false end end
+                    return true
+                end
+                function send(action, t, cb)
+                    local m = CS.DefMessage()
+                    m:init(action, 1)
+                    m:ConvCsharp(t)
+                    if cb then m:SetCallback(cb) end
+                    CS.NotifyCenter.Instance:Send(3, action, m)
+                end");
+            return server;
+        }
+
+        [Fact]
+        public void RequestsGoOverTcpAndRepliesReachLua()
+        {
+            using (var server = Online())
+            {
+                TestGame.Lua(@"sent = { i = -7, l = 1 << 40, s = -300, str = 'héllo', obj = { id = 9, name = 'nine' },
+                        list = { { id = 1, name = 'a' }, { id = 2, name = 'b' } }, ia = { 1, -2, 100000 }, sa = { 'x', '' } }
+                    send(5101, sent, function(r) reply = r end)
+                    CSHandlers.allPush = function(d) pushed = d end
+                    send(5101, { i = 8 })");
+                Assert.True(Until(() => LuaTrue("reply ~= nil and pushed ~= nil")));
+                Assert.True(LuaTrue("same(reply, sent)"));
+                Assert.True(LuaTrue("pushed.i == 8 and pushed.str == 'x' and pushed.funName == 'allPush'"));
+
+                TestGame.Lua("CS.NotifyCenter.Instance:NetTest('127.0.0.1', " + server.Port + ", function(r) open = r end)" +
+                    "CS.NotifyCenter.Instance:NetTest('127.0.0.1', " + FreePort() + ", function(r) closed = r end)");
+                Assert.True(Until(() => LuaTrue("open ~= nil and closed ~= nil")));
+                Assert.True(LuaTrue("open == 1 and closed == 0"));
+
+                // Sent while offline, the request waits for Online.
+                TestGame.Lua("CS.NotifyCenter.Instance:Offline() send(5100, { id = 5 }, function(r) again = r.id end)");
+                Assert.False(Until(() => LuaTrue("again ~= nil"), 300));
+                TestGame.Lua("CS.NotifyCenter.Instance:Online()");
+                Assert.True(Until(() => LuaTrue("again == 5")));
+                NotifyCenter.Instance.Logout();
+            }
+        }
+
+        [Fact]
+        public void LazyActionsLeaveInOneMergeFrame()
+        {
+            using (var server = Online())
+            {
+                NetConstants.MERGE_PACKECT_TIME = 200;
+                NotifyCenter.Instance.AddSendLazyActionId(Item);
+                TestGame.Lua("got = {} for k = 1, 3 do send(5100, { id = k }, function(r) got[#got + 1] = r.id end) end");
+                Assert.True(Until(() => LuaTrue("#got == 3")));
+                Assert.True(LuaTrue("got[1] == 1 and got[2] == 2 and got[3] == 3"));
+                Assert.Equal(new[] { 3 }, server.Merges);
+                NotifyCenter.Instance.Logout();
+            }
+        }
+
         static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -124,6 +205,24 @@ namespace Game.Tests
                     new JsonObject(flows[0].AsObject().Where(p => p.Key != "time").Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))).ToJsonString());
                 Assert.Equal(17, ((string)flows[1]["time"]).Length);
                 Assert.Equal(new[] { "playerId", "type", "tag", "time" }, flows[1].AsObject().Select(p => p.Key));
+            }
+        }
+
+        [Fact]
+        public void LogLinesGoToTheMonitorUnderTheClientName()
+        {
+            int port = FreePort();
+            var sender = LogSender.Instance;
+            using (var monitor = new Servers.Collector(port, null))
+            {
+                sender.monitor = "";
+                Assert.False(sender.Msg("Info", "system", "to the console"));
+                sender.monitor = "http://127.0.0.1:" + port + "/log";
+                sender.logClientName("tester");
+                Assert.True(sender.Msg("Error", "net", "lost"));
+                for (int i = 0; i < 50 && monitor.Lines.IsEmpty; i++) Thread.Sleep(100);
+                sender.Dispose();
+                Assert.Contains("[tester] Error net: lost", monitor.Lines);
             }
         }
     }
