@@ -33,17 +33,13 @@ namespace Spine
         public Skin FindSkin(string skinName) { return m_skins.Find(s => s.Name == skinName); }
     }
 
-    /// <summary>A skeleton: the skin set on it comes before the data's default skin.</summary>
+    /// <summary>A skeleton of the data, showing the skin set on it.</summary>
     public class Skeleton
     {
         public SkeletonData Data { get; }
         public Skin Skin { get; private set; }
         public Skeleton(SkeletonData data) { Data = data; }
         public void SetSkin(Skin skin) { Skin = skin; }
-        public Attachment GetAttachment(int slotIndex, string attachmentName)
-        {
-            return Skin?.GetAttachment(slotIndex, attachmentName) ?? Data.FindSkin("default")?.GetAttachment(slotIndex, attachmentName);
-        }
     }
 
     public class AtlasRegion

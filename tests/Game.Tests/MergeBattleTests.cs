@@ -139,7 +139,7 @@ namespace Game.Tests
                 Assert.True(heroHits.Sum() >= 150 && heroHits.Sum() - heroHits.Last() < 150);
                 TestGame.Frames(20);
                 Assert.Equal(1 - 0.1f * hits.Count(h => h[0] == 'H'), float.Parse(Lua("return hero:GetComponent(typeof(CS.MergeWeapons.HPBar)).hpImage.fillAmount")), 3);
-                Assert.Equal("0 false", Lua("return s.monsters:GetMonsterCount() .. ' ' .. tostring(s.monsters.monsterPool.transform:GetChild(0).gameObject.activeSelf)"));
+                Assert.Equal("0 false", Lua("return s.monsters:GetMonsterCount() .. ' ' .. tostring(s.battle.enemyCharacterBattle.gameObject.activeSelf)"));
             }
             Assert.Contains("M-60", runs[0]);
             Assert.Contains("M-30", runs[0]);
