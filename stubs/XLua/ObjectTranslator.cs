@@ -259,6 +259,7 @@ namespace XLua
                 case LuaTypes.LUA_TTABLE:
                     if (type.IsInterface && type.IsDefined(typeof(CSharpCallLuaAttribute), false))
                         return CreateInterfaceBridge(L, idx, type);
+                    if (TypeAccess.IsSequence(type)) return ToList(L, idx, type);
                     return new LuaTable(MakeRef(L, idx), luaEnv);
                 case LuaTypes.LUA_TFUNCTION:
                     if (typeof(Delegate).IsAssignableFrom(type) && type != typeof(Delegate) && type != typeof(MulticastDelegate))
@@ -270,6 +271,23 @@ namespace XLua
                     return s.ToUserData(idx);
             }
             return null;
+        }
+
+        // A table's array part as a C# array or List<T>, each item converted to the element type.
+        object ToList(IntPtr L, int idx, Type type)
+        {
+            var s = LuaAPI.S(L);
+            Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+            int n = (int)s.RawLen(idx), abs = s.AbsIndex(idx);
+            var list = (System.Collections.IList)(type.IsArray ? Array.CreateInstance(element, n) : Activator.CreateInstance(type));
+            for (int i = 1; i <= n; i++)
+            {
+                s.RawGetInteger(abs, i);
+                object v = GetObject(L, -1, element);
+                s.Pop(1);
+                if (type.IsArray) list[i - 1] = v; else list.Add(v);
+            }
+            return list;
         }
 
         object CreateInterfaceBridge(IntPtr L, int idx, Type type)

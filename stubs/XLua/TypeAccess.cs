@@ -320,6 +320,12 @@ namespace XLua
             }
         }
 
+        /// <summary>A one-dimensional array or a List&lt;T&gt;: a Lua table converts to it item by item.</summary>
+        internal static bool IsSequence(Type t)
+        {
+            return t.IsArray && t.GetArrayRank() == 1 || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        }
+
         /// <summary>How well the Lua value at idx converts to t: -1 not at all, higher is closer.</summary>
         internal static int Score(ObjectTranslator translator, IntPtr L, int idx, Type t)
         {
@@ -346,7 +352,7 @@ namespace XLua
                     return (underlying ?? t) == typeof(bool) ? 3 : t == typeof(object) ? 1 : -1;
                 case LuaTypes.LUA_TTABLE:
                     if (t == typeof(LuaTable)) return 3;
-                    if (t.IsInterface && t.IsDefined(typeof(CSharpCallLuaAttribute), false)) return 2;
+                    if (t.IsInterface && t.IsDefined(typeof(CSharpCallLuaAttribute), false) || IsSequence(t)) return 2;
                     return t == typeof(object) || t == typeof(LuaBase) ? 1 : -1;
                 case LuaTypes.LUA_TFUNCTION:
                     if (t == typeof(LuaFunction)) return 3;

@@ -15,10 +15,7 @@ namespace Game.Tests
     /// <summary>Asset bundles through BundleMgr, and scene changes behind the loading layer, from Lua.</summary>
     public class AssetTests
     {
-        // The xLua stand-in passes no Lua table as a C# array: string[] arguments are built in Lua.
-        internal const string Strings = @"C = CS.LuaCall
-            function strings(...) local a = CS.System.Array.CreateInstance(typeof(CS.System.String), select('#', ...))
-                for i, v in ipairs({...}) do a[i - 1] = v end return a end ";
+        internal const string Strings = "C = CS.LuaCall ";
         internal const string Item = "Assets/Test/Item.prefab", Layer = "Assets/Modular/Main/Res_Default/View/Loading/LoadingLayer.prefab";
 
         /// <summary>Boots the game with tests/Game.Tests/Data on the search path and its bundles in the map.</summary>
@@ -38,7 +35,7 @@ namespace Game.Tests
         {
             Boot();
             TestGame.Lua(Strings + @"steps = {}
-                C.LoadBundles(strings('test/items.ab', 'test/old.ab'), function(i) steps[#steps + 1] = i end, function() done = true end)");
+                C.LoadBundles({'test/items.ab', 'test/old.ab'}, function(i) steps[#steps + 1] = i end, function() done = true end)");
             Assert.True(TestGame.RunUntil(() => TestGame.Env.Global.Get<bool>("done")));
             Assert.Equal(new object[] { 1, 2, null }, TestGame.Lua("return steps[1], steps[2], steps[3]"));
 
@@ -67,7 +64,7 @@ namespace Game.Tests
             Assert.Null(bm.LoadSprite("Test/old.png"));
             Assert.Contains("LoadSprite, bundle not find :test/old.ab", TestGame.Log);
             Assert.NotNull(bm.LoadPrefab(Item));
-            TestGame.Lua("C.UnloadBundle(strings('test/items.ab'))");
+            TestGame.Lua("C.UnloadBundle({'test/items.ab'})");
             Assert.Null(bm.LoadPrefab(Item));
             Assert.True(copy && icon);
         }
@@ -102,8 +99,8 @@ namespace Game.Tests
         {
             Boot();
             var targets = new List<int>();
-            TestGame.Lua(Strings + @"C.LoadBundles(strings('main/res_default/view/loading.ab', 'test/old.ab'), function() end, function()
-                    C.Trun2NextScene('MainScene', 'test/scene.ab', '" + Layer + @"', 'Loading...', strings('test/old.ab')) end)");
+            TestGame.Lua(Strings + @"C.LoadBundles({'main/res_default/view/loading.ab', 'test/old.ab'}, function() end, function()
+                    C.Trun2NextScene('MainScene', 'test/scene.ab', '" + Layer + @"', 'Loading...', {'test/old.ab'}) end)");
             bool Record()
             {
                 var layer = LoadingScene.loadingLayer;
