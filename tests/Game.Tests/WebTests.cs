@@ -141,6 +141,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ScreenFunctionsFromLua()
+        {
+            TestGame.Boot();
+            object[] r = TestGame.Lua(@"local U = CS.UnityEngine
+                local canvas = U.GameObject('canvas'):AddComponent(typeof(U.Canvas))
+                canvas.renderMode = U.RenderMode.ScreenSpaceOverlay
+                local ui = U.GameObject('ui', typeof(U.RectTransform))
+                ui.transform:SetParent(canvas.transform, false)
+                local rt = ui:GetComponent(typeof(U.RectTransform))
+                rt.sizeDelta = U.Vector2(200, 100)
+                rt.position = U.Vector3(540, 960, 0)
+                local grab = CS.LuaCall.GrabCameraTextureByUI(rt, U.GameObject('cam'):AddComponent(typeof(U.Camera)))
+                local shot = CS.LuaCall.CaptureByUI(rt)
+                CS.ScreenMgr.Init()
+                return grab.width, grab.height, shot.width, shot.height, CS.ScreenMgr.ScreenType, CS.LuaCall.GetRunMode()");
+            Assert.Equal(new object[] { 200, 100, 200, 100, 2, "DEBUG" }, r);
+        }
+
+        [Fact]
         public void QRCodeManagerTextureDecodesToItsText()
         {
             TestGame.Boot();
