@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        float m_start, m_oneShotEnd = -1f;
+        float m_start;
         bool m_playing;
 
         public AudioClip clip { get; set; }
@@ -15,16 +15,12 @@ namespace UnityEngine
         {
             get
             {
-                if (Time.time < m_oneShotEnd) return true;
                 return m_playing && clip != null && (loop || Time.time < m_start + clip.length);
             }
         }
 
-        public void Play() { PlayDelayed(0f); }
         public void PlayDelayed(float delay) { m_playing = true; m_start = Time.time + delay; }
-        public void Stop() { m_playing = false; m_oneShotEnd = -1f; }
-        /// <summary>Plays the clip once beside the source's own clip.</summary>
-        public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) m_oneShotEnd = Mathf.Max(m_oneShotEnd, Time.time + oneShot.length); }
+        public void Stop() { m_playing = false; }
     }
 }
 
