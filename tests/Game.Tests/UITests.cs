@@ -12,8 +12,6 @@ namespace Game.Tests
             function rect(name, parent) local go = UE.GameObject(name)
                 local rt = go:AddComponent(typeof(UE.RectTransform))
                 if parent then rt:SetParent(parent, false) end return go, rt end
-            function array(t, ...) local a = CS.System.Array.CreateInstance(typeof(t), select('#', ...))
-                for i, v in ipairs({...}) do a[i - 1] = v end return a end
             function at(x) local e = UE.EventSystems.PointerEventData(nil) e.position = UE.Vector2(x, 0) return e end
             function drag(x) for _, h in ipairs({sr, pv}) do h:OnBeginDrag(at(0)) end
                 for _, h in ipairs({sr, pv}) do h:OnDrag(at(x)) end
@@ -55,12 +53,12 @@ namespace Game.Tests
         {
             TestGame.Boot();
             Lua(@"local roll = UE.GameObject('roll')
-                slots = array(UE.GameObject, UE.GameObject('line0'), UE.GameObject('line1'))
-                for i = 0, 1 do slots[i]:AddComponent(typeof(UE.UI.Text))
-                    slots[i].transform:SetParent(roll.transform, false) slots[i].transform.localPosition = UE.Vector3(0, -30 * i, 0) end
+                slots = {UE.GameObject('line0'), UE.GameObject('line1')}
+                for i, s in ipairs(slots) do s:AddComponent(typeof(UE.UI.Text))
+                    s.transform:SetParent(roll.transform, false) s.transform.localPosition = UE.Vector3(0, 30 - 30 * i, 0) end
                 tr = roll:AddComponent(typeof(CS.TextRoll)) tr.TextArray = slots
-                function shown() for i = 0, 1 do if math.abs(slots[i].transform.localPosition.y) < 0.5 then
-                    return slots[i]:GetComponent(typeof(UE.UI.Text)).text end end end");
+                function shown() for _, s in ipairs(slots) do if math.abs(s.transform.localPosition.y) < 0.5 then
+                    return s:GetComponent(typeof(UE.UI.Text)).text end end end");
             TestGame.Frames(1);
             Lua("tr:InitTweenInfo(1, 0.5, 3) for _, s in ipairs({'a', 'b', 'c', 'd'}) do tr:AddToShow(s) end");
             var seen = new List<string>();
@@ -77,13 +75,12 @@ namespace Game.Tests
         public void FreePhoneRollStopsOnTheChosenItemAndCallsBack()
         {
             TestGame.Boot();
-            Lua(@"items = array(UE.GameObject, UE.GameObject('i0'), UE.GameObject('i1'), UE.GameObject('i2'), UE.GameObject('i3'))
-                for i = 0, 3 do items[i]:AddComponent(typeof(UE.UI.Image)).color = UE.Color(1, 1, 1, 0) end
+            Lua(@"items = {} for i = 1, 4 do items[i] = UE.GameObject('item' .. i) items[i]:AddComponent(typeof(UE.UI.Image)).color = UE.Color(1, 1, 1, 0) end
                 pulse = UE.GameObject('pulse'):AddComponent(typeof(CS.DG.Tweening.DOTweenAnimation))
                 pulse.animationType = CS.DG.Tweening.DOTweenAnimation.AnimationType.Scale pulse.endValueFloat = 2 pulse.loops = -1
                 fr = UE.GameObject('prize'):AddComponent(typeof(CS.FreePhoneRoll))
-                fr.objs = items fr.DisableTween = array(CS.DG.Tweening.DOTweenAnimation, pulse)
-                function alphas() local a = {} for i = 0, 3 do a[i + 1] = items[i]:GetComponent(typeof(UE.UI.Image)).color.a end
+                fr.objs = items fr.DisableTween = {pulse}
+                function alphas() local a = {} for i = 1, 4 do a[i] = items[i]:GetComponent(typeof(UE.UI.Image)).color.a end
                     return table.concat(a, ','), done, pulse.transform.localScale.x end");
             TestGame.Frames(1);
             Lua("fr:StartRoll(2, function() done = true end)");
@@ -153,6 +150,33 @@ namespace Game.Tests
             // its back (the bar's face) to the camera, 45 degrees up; most of the 10-unit gap closed; gone after 0.5 s; the
             // Linux player keeps its shaders (ReApplyShaders rebinds in the macOS editor only).
             Assert.Equal(new object[] { 100.0, -55.804, 275.0, -0.707, 10.0, -10.0, true, true, true }, Round(Lua("return result()")));
+        }
+        [Fact]
+        public void BulletControlFliesToTheHitBoneAndReportsTheHitToLua()
+        {
+            TestGame.Boot();
+            Lua(@"CSHandlers.hitMonster = function(d) hit = d.funName .. ' ' .. d.memberId .. ' ' .. d.indexId .. ' ' .. d.bulletId
+                    gap = UE.Vector3.Distance(bullet.transform.position, mc:getHitBonePos()) end
+                CSHandlers.hitDieMonster = function(d) dead = d.monsterControl end
+                local monster = UE.GameObject('monster') monster.transform.position = UE.Vector3(0, 0, 10)
+                mc = monster:AddComponent(typeof(CS.MonsterControl)) mc.isActive = true mc.indexId = 7
+                mc.hitBone = UE.GameObject('bone').transform mc.hitBone:SetParent(monster.transform, false) mc.hitBone.localPosition = UE.Vector3(0, 2, 0)
+                function shoot(id) local b = UE.GameObject('bullet'):AddComponent(typeof(CS.BulletControl))
+                    b.isActive = true b.indexId = id b.memberId = 1 b.moveSpeed = 6 b.length = 0.5 b.prefabPath = 'fx/bullet.prefab'
+                    b.targetMonster = monster b.monsterTransform = monster.transform b:Init() return b end
+                bullet = shoot(3)");
+            TestGame.Frames(90);   // 10.2 units at 6 a second: not there yet
+            Assert.Null(Lua("return hit")[0]);
+            TestGame.Frames(30);
+            object[] r = Lua("return hit, gap, bullet.gameObject.activeInHierarchy");
+            Assert.Equal("hitMonster 1 7 3", r[0]);
+            Assert.InRange((double)r[1], 0.6, 0.71);   // a hit within sqrt(sqrt(length / 2)) of the bone
+            Assert.Equal(false, r[2]);   // back in the pool
+            // A dead target is reported with its control object.
+            Lua("mc.isActive = false shoot(4)");
+            TestGame.Frames(120);
+            Assert.Equal(true, Lua("return dead == mc")[0]);
+            ObjectPool.Instance.ReleaseAll();
         }
     }
 }
