@@ -1,7 +1,7 @@
 using UnityEngine;
 using HardCodeLab.TutorialMaster;
 
-public class TutorialPrefabLoader : MonoBehaviour, IPrefabLoader
+public class TutorialPrefabLoader : MergeWeapons.TutorialPrefabLoader, IPrefabLoader
 {
     /// <summary>
     /// Returns a fresh instance on every call; the caller owns it.

@@ -18,20 +18,8 @@ namespace XLua.CSObjectWrap
             translator.DelayWrapLoader(typeof(MergeWeapons.BattleManager), MergeWeaponsBattleManagerWrap.__Register);
             translator.DelayWrapLoader(typeof(MergeWeapons.EquipmentManager), MergeWeaponsEquipmentManagerWrap.__Register);
             translator.DelayWrapLoader(typeof(MergeWeapons.MonsterManager), MergeWeaponsMonsterManagerWrap.__Register);
-            
-            // Wrappers whose target classes do not compile yet are found by name, so they switch on as soon
-            // as they compile; each line then takes the typed form above.
-            DelayWrapLoader(translator, "OutlineEx", "XLua.CSObjectWrap.OutlineExWrap");
-            DelayWrapLoader(translator, "MergeWeapons.TutorialManager", "XLua.CSObjectWrap.MergeWeaponsTutorialManagerWrap");
-        }
-        
-        static void DelayWrapLoader(ObjectTranslator translator, string typeName, string wrapName)
-        {
-            Type type = Type.GetType(typeName), wrap = Type.GetType(wrapName);
-            if (type != null && wrap != null)
-            {
-                translator.DelayWrapLoader(type, (Action<IntPtr>)Delegate.CreateDelegate(typeof(Action<IntPtr>), wrap.GetMethod("__Register")));
-            }
+            translator.DelayWrapLoader(typeof(OutlineEx), OutlineExWrap.__Register);
+            translator.DelayWrapLoader(typeof(MergeWeapons.TutorialManager), MergeWeaponsTutorialManagerWrap.__Register);
         }
         
         static void Init(LuaEnv luaenv, ObjectTranslator translator)

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): scene changes over Assets/Scenes.json.
 // An async load stops at progress 0.9 until allowSceneActivation, then activates on a later frame.
+// UnityEvents: serialized (persistent) calls, then listeners added at run time.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -52,7 +54,28 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    public abstract class UnityEventBase { }
+    /// <summary>The listeners set in the editor (serialized), called before those added at run time.</summary>
+    public abstract class UnityEventBase
+    {
+        [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        internal void InvokePersistent(object arg)
+        {
+            foreach (var c in m_PersistentCalls)
+            {
+                // A call on a destroyed target, or to a method it lacks, is skipped.
+                var m = c.m_Target ? Engine.FindMethod(c.m_Target.GetType(), c.m_MethodName, arg) : null;
+                if (m != null) Engine.Call(c.m_Target, m, m.GetParameters().Length == 0 ? null : new[] { arg });
+            }
+        }
+    }
+
+    /// <summary>A method of a target object, by name: with the event's argument when it takes one.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object m_Target;
+        public string m_MethodName;
+    }
 
     /// <summary>A list of listeners invoked in the order they were added.</summary>
     [Serializable]
@@ -62,7 +85,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { m_calls += call; }
         public void RemoveListener(UnityAction call) { m_calls -= call; }
         public void RemoveAllListeners() { m_calls = null; }
-        public void Invoke() { m_calls?.Invoke(); }
+        public void Invoke() { InvokePersistent(null); m_calls?.Invoke(); }
     }
 
     [Serializable]
@@ -72,6 +95,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { m_calls += call; }
         public void RemoveListener(UnityAction<T0> call) { m_calls -= call; }
         public void RemoveAllListeners() { m_calls = null; }
-        public void Invoke(T0 arg0) { m_calls?.Invoke(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); m_calls?.Invoke(arg0); }
     }
 }

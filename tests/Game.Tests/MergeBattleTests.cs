@@ -15,7 +15,7 @@ namespace Game.Tests
     public class MergeBattleTests
     {
         /// <summary>Boots the game, loads the scene's bundles, builds the scene and binds the rules (a Lua table).</summary>
-        static void Scene(string rules)
+        internal static void Scene(string rules)
         {
             TestGame.Boot();
             // The audio player died with the engine reset; a new process would make a new one.
@@ -26,10 +26,10 @@ namespace Game.Tests
             TestGame.Frames(1);
         }
 
-        static string Lua(string chunk) { return TestGame.Lua(chunk)[0]?.ToString(); }
+        internal static string Lua(string chunk) { return TestGame.Lua(chunk)[0]?.ToString(); }
 
         /// <summary>The events logged since the last call, as "name args;...".</summary>
-        static string Events()
+        internal static string Events()
         {
             return Lua(@"local t = {}
                 for _, e in ipairs(scene.events) do local p = {} for i, v in ipairs(e) do p[i] = tostring(v) end t[#t + 1] = table.concat(p, ' ') end
@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>A drag as the EventSystem makes it: begin, drag, end over the drop target (the raycast hit).</summary>
-        const string Drag = @"function drag(weapon, target)
+        internal const string Drag = @"function drag(weapon, target)
                 local ed = CS.UnityEngine.EventSystems.PointerEventData(nil)
                 ed.pointerId = 1
                 weapon:OnBeginDrag(ed)

@@ -1,7 +1,7 @@
 -- MainScene as the game's Lua sets it up: the merge grid (MergePanel with its 12 MergeArea slots), the
 -- battle field (spawn points, scrolling backgrounds), the pools and the managers, all made and joined
--- through their public fields and setters; and the game's rules answering the managers' events, in their
--- plainest form. Every event heard is logged in M.events as {name, args...}.
+-- through their public fields and setters, and the tutorial overlay; and the game's rules answering the
+-- managers' events, in their plainest form. Every event heard is logged in M.events as {name, args...}.
 local UE = CS.UnityEngine
 local MW = CS.MergeWeapons
 local GameObject = UE.GameObject
@@ -10,12 +10,14 @@ local Bundles = CS.BundleMgr.Instance
 local AUDIO = "Assets/Modular/Main/Res_Default/AudioMain/"
 local VFX = "Assets/Modular/Main/Res_Default/VFX/"
 local BG = "Assets/Modular/Main/Res_Default/View/Hall/BattleBgs/"
+local TUTORIAL = "Assets/Modular/Main/Res_Default/View/Hall/Tutorial/Tutorial.prefab"
 
 local M = { events = {} }
 
 M.bundles = {
     "main/res_default/audiomain.ab", "main/res_default/vfx.ab", "main/res_default/view/hall/character.ab",
     "main/res_default/view/hall/battlebgs.ab", "games/weapons.ab", "games/monsters.ab",
+    "main/res_default/view/hall/tutorial.ab", "main/res_default/view/hall/materials.ab",
 }
 
 -- Loads the scene's bundles, then calls onLoaded.
@@ -130,6 +132,9 @@ function M.build()
     s.rewardClock = clock("RewardClock", MW.CountdownText)
     s.dailyClock = clock("DailyClock", MW.CountdownToMidnightText)
 
+    -- the tutorial overlay, over everything else on the canvas
+    s.tutorial = UE.Object.Instantiate(Bundles:LoadPrefab(TUTORIAL), canvas.transform):GetComponent(typeof(MW.TutorialManager))
+
     CS.AudioMgr.Instance:PlayMusic(AUDIO .. "BGM.wav", true, 0)
     return s
 end
@@ -180,6 +185,9 @@ function M.bindRules(s, opts)
         spawnNext()
     end)
     mm:RegisterMonsterDieEvent(function() log("monsterRemoved") end)
+    s.tutorial:RegisterTutorialExitEvent(function(name) log("tutorialExit", name) end)
+    s.tutorial:RegisterStageExitEvent(function(name, stage) log("stageExit", name, stage) end)
+    s.tutorial:RegisterCloseAllViewEvent(function() log("closeAllView") end)
     bm:RegisterHeroDieEvent(function()
         log("heroDie")
         turn = turn - 1

@@ -1,6 +1,7 @@
 using XLua;
+using HardCodeLab.TutorialMaster;
 
-namespace HardCodeLab.TutorialMaster
+namespace MergeWeapons
 {
     using UnityEngine;
     using UnityEngine.UI;
@@ -74,7 +75,7 @@ namespace HardCodeLab.TutorialMaster
             Instance = this;
             // TutorialPrefabLoader is not among the required components, so it has to be added to
             // this object by hand.
-            TutorialPrefabLoader tutorialPrefabLoader = GetComponent<TutorialPrefabLoader>();
+            global::TutorialPrefabLoader tutorialPrefabLoader = GetComponent<global::TutorialPrefabLoader>();
             // The loader is set before the manager object is activated, so it is in place when
             // that object's components wake.
             tutorialMasterManager.SetPrefabLoader(tutorialPrefabLoader);
