@@ -106,27 +106,32 @@ namespace Game.Tests
 
         static bool LuaTrue(string expr) => true.Equals(TestGame.Lua("return " + expr)[0]);
 
-        /// <summary>Boots the game with the schema and a game server stand-in as the setting's server for module 3.</summary>
+        /// <summary>Boots the game; Lua defines the schema (ids 6100, 6101 as Item, All) and module 3 on the game server stand-in.</summary>
         static Servers.GameServer Online()
         {
             TestGame.Boot();
-            Schema();
-            MessageMgr.Instance.AddAlias(All, "allPush");
             var server = new Servers.GameServer(0);
             ServerData.Config.servers[0].port = server.Port;
-            NotifyCenter.Instance.PutModuleServer(3, "game");
-            TestGame.Lua(@"function same(a, b)
+            TestGame.Lua(@"L = CS.LuaCall
+                L.AddMessage(6100, 'item', 1)
+                L.AddMessageSyintField(6100, 'id', 1, 0)
+                L.AddMessageStringField(6100, 'name', 2, '')
+                L.AddMessage(6101, 'all', 1)
+                L.AddMessageIntField(6101, 'i', 1, 5)
+                L.AddMessageLongField(6101, 'l', 2, 0)
+                L.AddMessageSyintField(6101, 's', 3, 0)
+                L.AddMessageStringField(6101, 'str', 4, 'x')
+                L.AddMessageObjectField(6101, 'obj', 5, 6100)
+                L.AddMessageListField(6101, 'list', 6, 6100)
+                L.AddMessageIntArrayField(6101, 'ia', 7)
+                L.AddMessageStringArrayField(6101, 'sa', 8)
+                L.AddActionAlias(0, 6101, 'allPush')
+                L.AddModuleType(3, 'game')
+                function same(a, b)
                     if type(a) ~= 'table' or type(b) ~= 'table' then return a == b end
                     for k, v in pairs(a) do if not same(v, b[k]) then return false end end
                     for k in pairs(b) do if a[k] == nil then return false end end
                     return true
-                end
-                function send(action, t, cb)
-                    local m = CS.DefMessage()
-                    m:init(action, 1)
-                    m:ConvCsharp(t)
-                    if cb then m:SetCallback(cb) end
-                    CS.NotifyCenter.Instance:Send(3, action, m)
                 end");
             return server;
         }
@@ -138,22 +143,22 @@ namespace Game.Tests
             {
                 TestGame.Lua(@"sent = { i = -7, l = 1 << 40, s = -300, str = 'héllo', obj = { id = 9, name = 'nine' },
                         list = { { id = 1, name = 'a' }, { id = 2, name = 'b' } }, ia = { 1, -2, 100000 }, sa = { 'x', '' } }
-                    send(5101, sent, function(r) reply = r end)
+                    L.sendMessage(3, 6101, sent, function(r) reply = r end)
                     CSHandlers.allPush = function(d) pushed = d end
-                    send(5101, { i = 8 })");
+                    L.sendMessage(3, 6101, { ver = 1, i = 8 })");
                 Assert.True(Until(() => LuaTrue("reply ~= nil and pushed ~= nil")));
                 Assert.True(LuaTrue("same(reply, sent)"));
                 Assert.True(LuaTrue("pushed.i == 8 and pushed.str == 'x' and pushed.funName == 'allPush'"));
 
-                TestGame.Lua("CS.NotifyCenter.Instance:NetTest('127.0.0.1', " + server.Port + ", function(r) open = r end)" +
-                    "CS.NotifyCenter.Instance:NetTest('127.0.0.1', " + FreePort() + ", function(r) closed = r end)");
+                TestGame.Lua("L.NetTest('127.0.0.1', " + server.Port + ", function(r) open = r end)" +
+                    " L.NetTest('127.0.0.1', " + FreePort() + ", function(r) closed = r end)");
                 Assert.True(Until(() => LuaTrue("open ~= nil and closed ~= nil")));
                 Assert.True(LuaTrue("open == 1 and closed == 0"));
 
                 // Sent while offline, the request waits for Online.
-                TestGame.Lua("CS.NotifyCenter.Instance:Offline() send(5100, { id = 5 }, function(r) again = r.id end)");
+                TestGame.Lua("L.Offline() L.sendMessage(3, 6100, { id = 5 }, function(r) again = r.id end)");
                 Assert.False(Until(() => LuaTrue("again ~= nil"), 300));
-                TestGame.Lua("CS.NotifyCenter.Instance:Online()");
+                TestGame.Lua("L.Online()");
                 Assert.True(Until(() => LuaTrue("again == 5")));
                 NotifyCenter.Instance.Logout();
             }
@@ -164,9 +169,8 @@ namespace Game.Tests
         {
             using (var server = Online())
             {
-                NetConstants.MERGE_PACKECT_TIME = 200;
-                NotifyCenter.Instance.AddSendLazyActionId(Item);
-                TestGame.Lua("got = {} for k = 1, 3 do send(5100, { id = k }, function(r) got[#got + 1] = r.id end) end");
+                TestGame.Lua(@"L.SetMergePackectTime(200) L.AddMergeSendAction(6100)
+                    got = {} for k = 1, 3 do L.sendMessage(3, 6100, { id = k }, function(r) got[#got + 1] = r.id end) end");
                 Assert.True(Until(() => LuaTrue("#got == 3")));
                 Assert.True(LuaTrue("got[1] == 1 and got[2] == 2 and got[3] == 3"));
                 Assert.Equal(new[] { 3 }, server.Merges);
@@ -189,12 +193,12 @@ namespace Game.Tests
             int port = FreePort();
             using (var collector = new Servers.Collector(port, "secret"))
             {
-                var mgr = CollectMgr.Instance;
-                mgr.Init("app", "secret", "http://127.0.0.1:" + port + "/");
-                mgr.Collect("shop", "buy", 7, 3, "sword", 0, "", 50L, "e");
-                mgr.Collect("shop", "open", 7);
+                TestGame.Boot();
+                TestGame.Lua("CS.LuaCall.CollectInit('app', 'secret', 'http://127.0.0.1:" + port + @"/')
+                    CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 50, 'e')
+                    CS.LuaCall.Collect('shop', 'open', 7)");
                 for (int i = 0; i < 150 && collector.Batches.IsEmpty; i++) Thread.Sleep(100);
-                mgr.Dispose();
+                CollectMgr.Instance.Dispose();
                 // The collector keeps only batches whose signature checks out.
                 Assert.True(collector.Batches.TryDequeue(out var batch));
                 Assert.Equal("app", (string)batch["i"]);
