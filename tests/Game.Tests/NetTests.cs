@@ -169,7 +169,7 @@ namespace Game.Tests
         {
             using (var server = Online())
             {
-                TestGame.Lua(@"L.SetMergePackectTime(200) L.AddMergeSendAction(6100)
+                TestGame.Lua(@"L.SetMergePackectTime(500) L.AddMergeSendAction(6100)
                     got = {} for k = 1, 3 do L.sendMessage(3, 6100, { id = k }, function(r) got[#got + 1] = r.id end) end");
                 Assert.True(Until(() => LuaTrue("#got == 3")));
                 Assert.True(LuaTrue("got[1] == 1 and got[2] == 2 and got[3] == 3"));
@@ -194,10 +194,12 @@ namespace Game.Tests
             using (var collector = new Servers.Collector(port, "secret"))
             {
                 TestGame.Boot();
-                TestGame.Lua("CS.LuaCall.CollectInit('app', 'secret', 'http://127.0.0.1:" + port + @"/')
-                    CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 50, 'e')
+                TestGame.Lua("CS.LuaCall.CollectInit('app', 'secret', 'http://127.0.0.1:" + port + "/')");
+                // The send thread's first pass (nothing queued) is over: both records go in its next one.
+                Thread.Sleep(300);
+                TestGame.Lua(@"CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 50, 'e')
                     CS.LuaCall.Collect('shop', 'open', 7)");
-                for (int i = 0; i < 150 && collector.Batches.IsEmpty; i++) Thread.Sleep(100);
+                for (int i = 0; i < 100 && collector.Batches.IsEmpty; i++) Thread.Sleep(100);
                 CollectMgr.Instance.Dispose();
                 // The collector keeps only batches whose signature checks out.
                 Assert.True(collector.Batches.TryDequeue(out var batch));
