@@ -93,9 +93,15 @@ namespace Game.Tests
             Assert.Equal("dragBegin 5;dragEnd 5 MergeArea1;switch 5 1", Events());
             Assert.Equal("-E 0 -E -E -E 1 -E -E -E -E -E -E", Grid());
 
-            TestGame.Lua("s.equipment:CreateChestWeapon(7):GetComponent(typeof(CS.MergeWeapons.ChestWeapon)):OnClickChest()");
+            // The wrapper's event: "+" adds a Lua function, "-" takes it away again.
+            TestGame.Lua(@"function onChest(pos) chests = (chests or '') .. pos end
+                s.equipment:OnClickChestWeaponEvent('+', onChest)
+                s.equipment:CreateChestWeapon(7):GetComponent(typeof(CS.MergeWeapons.ChestWeapon)):OnClickChest()");
             Assert.Equal("chest 7", Events());
             Assert.Equal("-E 0 -E -E -E 1 -E 0 -E -E -E -E", Grid());
+            TestGame.Lua("s.equipment:OnClickChestWeaponEvent('-', onChest) s.equipment:CreateChestWeapon(8):GetComponent(typeof(CS.MergeWeapons.ChestWeapon)):OnClickChest()");
+            Assert.Equal("chest 8", Events());
+            Assert.Equal("7", TestGame.Env.Global.Get<string>("chests"));
 
             TestGame.Lua("s.equipment:ClearAllEquipments()");
             Assert.Equal("-E -E -E -E -E -E -E -E -E -E -E -E", Grid());
