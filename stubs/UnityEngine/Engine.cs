@@ -22,10 +22,9 @@ namespace UnityEngine
 
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> s_invokes = new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(MonoBehaviour owner, string method, float at)> s_invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object obj, float at)> s_destroys = new List<(Object, float)>();
         static readonly List<Func<bool>> s_tickers = new List<Func<bool>>();
-        internal static string s_pendingScene;
 
         internal static void Register(GameObject go) { s_objects.Add(go); }
         internal static void Unregister(GameObject go) { s_objects.Remove(go); }
@@ -58,7 +57,6 @@ namespace UnityEngine
             RunCoroutines(true);
             foreach (var d in s_destroys.ToArray())
                 if (d.at <= s_time) { s_destroys.Remove(d); if (d.obj) DestroyNow(d.obj); }
-            if (s_pendingScene != null) { var s = s_pendingScene; s_pendingScene = null; LoadSceneNow(s); }
         }
 
         static List<MonoBehaviour> Behaviours()
@@ -179,9 +177,9 @@ namespace UnityEngine
 
         // ---- Invoke -------------------------------------------------------------------------
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            s_invokes.Add((owner, method, s_time + time, repeat));
+            s_invokes.Add((owner, method, s_time + time));
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
@@ -198,7 +196,6 @@ namespace UnityEngine
                 if (!inv.owner) { s_invokes.Remove(inv); continue; }
                 if (inv.at > s_time + 1e-5f) continue;
                 s_invokes.Remove(inv);
-                if (inv.repeat > 0) s_invokes.Add((inv.owner, inv.method, inv.at + inv.repeat, inv.repeat));
                 Invoke(inv.owner, inv.method);
             }
         }
@@ -207,8 +204,8 @@ namespace UnityEngine
 
         internal class SceneEntry { public string name; public string[] scripts; }
         static List<SceneEntry> s_scenes;
+
         internal static string s_activeScene = "";
-        internal static int s_activeIndex = -1;
 
         internal static List<SceneEntry> Scenes
         {
@@ -239,7 +236,6 @@ namespace UnityEngine
             foreach (var go in SceneObjects())
                 if (go.transform.parent == null && !go.m_dontDestroy) DestroyNow(go);
             s_activeScene = entry.name;
-            s_activeIndex = index;
             var root = new GameObject(entry.name);
             root.SetActive(false);
             foreach (var script in entry.scripts ?? new string[0])
@@ -249,7 +245,6 @@ namespace UnityEngine
                 else root.AddComponent(type);
             }
             root.SetActive(true);
-            SceneManagement.SceneManager.RaiseSceneLoaded();
         }
 
         internal static Type FindType(string name)
@@ -276,8 +271,8 @@ namespace UnityEngine
             foreach (var go in SceneObjects()) if (go.transform.parent == null) DestroyNow(go);
             s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             lock (s_tickers) s_tickers.Clear();
-            s_frame = 0; s_time = 0; s_timeScale = 1; s_quit = false; s_pendingScene = null;
-            s_activeScene = ""; s_activeIndex = -1; s_scenes = null;
+            s_frame = 0; s_time = 0; s_timeScale = 1; s_quit = false;
+            s_activeScene = ""; s_scenes = null;
         }
     }
 }

@@ -13,10 +13,7 @@ namespace UnityEngine
         public static float time { get { return Engine.s_time; } }
         public static float deltaTime { get { return Engine.FrameTime * Engine.s_timeScale; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float unscaledTime { get { return Engine.s_frame * Engine.FrameTime; } }
         public static float realtimeSinceStartup { get { return Engine.s_frame * Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } set { } }
-        public static float timeSinceLevelLoad { get { return Engine.s_time; } }
         public static float timeScale { get { return Engine.s_timeScale; } set { Engine.s_timeScale = value; } }
         public static int frameCount { get { return Engine.s_frame; } }
     }
@@ -38,22 +35,9 @@ namespace UnityEngine
         {
             get { var p = Root + "/Library/Persistent"; Directory.CreateDirectory(p); return p; }
         }
-        public static string temporaryCachePath
-        {
-            get { var p = Root + "/Library/Persistent/Temp"; Directory.CreateDirectory(p); return p; }
-        }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Game"; } }
-        public static string identifier { get { return "com.game"; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void Quit() { Engine.s_quit = true; }
-        public static void Quit(int exitCode) { Quit(); }
         /// <summary>There is no browser: the address is logged.</summary>
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
     }
@@ -66,20 +50,9 @@ namespace UnityEngine
             lock (s_lock) Console.Out.WriteLine(prefix + (message ?? "Null"));
         }
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static bool isDebugBuild { get { return true; } }
     }
 
     /// <summary>Kept in a JSON file under persistentDataPath, written on each change.</summary>
@@ -117,40 +90,28 @@ namespace UnityEngine
             var v = Get(key); return v != null && v.StartsWith("f:") ? float.Parse(v.Substring(2), System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
         }
         public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static bool HasKey(string key) { return Get(key) != null; }
-        public static void DeleteKey(string key) { lock (s_lock) { Values.Remove(key); Save(); } }
-        public static void DeleteAll() { lock (s_lock) { Values.Clear(); Save(); } }
         public static void Save()
         {
             lock (s_lock) if (s_values != null && s_file != null) File.WriteAllText(s_file, JsonSerializer.Serialize(s_values));
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { None = 0, Space = 32 }
 
     /// <summary>There is no input device: no key is down; the pointer position can be set by a caller.</summary>
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return 0; } }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get { return 320f; } }
         public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-        public static int sleepTimeout { get; set; }
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
@@ -159,15 +120,12 @@ namespace UnityEngine
         {
             get { return File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName; }
         }
-        public static string deviceModel { get { return Environment.OSVersion.ToString(); } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 
     public static class QualitySettings
     {
         static int s_level;
         public static int antiAliasing { get; set; }
-        public static int GetQualityLevel() { return s_level; }
         public static void SetQualityLevel(int index) { s_level = index; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_level = index; }
     }
@@ -178,13 +136,8 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -208,16 +161,9 @@ namespace UnityEngine
         public int order { get; set; }
     }
     public sealed class DisallowMultipleComponent : Attribute { }
-    public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 }
 
+// Imported by the scripts; there is no profiler.
 namespace UnityEngine.Profiling
 {
-    /// <summary>There is no profiler: samples are not recorded.</summary>
-    public static class Profiler
-    {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
-    }
 }

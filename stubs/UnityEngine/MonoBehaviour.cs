@@ -29,8 +29,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_method == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
@@ -110,7 +109,6 @@ namespace UnityEngine
         bool m_allow = true;
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_progress; } }
-        public int priority { get; set; }
         public virtual bool allowSceneActivation { get { return m_allow; } set { m_allow = value; } }
         public event Action<AsyncOperation> completed;
         internal void Complete()

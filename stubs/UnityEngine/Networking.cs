@@ -18,27 +18,17 @@ namespace UnityEngine.Networking
     {
         public const string kHttpVerbGET = "GET";
         static readonly HttpClient s_client = new HttpClient();
-        readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
-        Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
         CancellationTokenSource m_cancel;
         volatile bool m_finished;
         internal long m_received, m_expected = -1;
 
-        public UnityWebRequest() { method = kHttpVerbGET; }
-        public UnityWebRequest(string url) : this() { this.url = url; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
-        {
-            this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
-        }
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
+        internal UnityWebRequest(string url, string method, DownloadHandler downloadHandler) : this(url, method) { this.downloadHandler = downloadHandler; }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer()); }
 
         public string url { get; set; }
         public string method { get; set; }
-        public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public UploadHandler uploadHandler { get; set; }
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
@@ -48,9 +38,6 @@ namespace UnityEngine.Networking
         {
             get { return isDone ? 1f : m_expected > 0 ? Math.Min(1f, (float)m_received / m_expected) : 0f; }
         }
-        public ulong downloadedBytes { get { return (ulong)m_received; } }
-        public void SetRequestHeader(string name, string value) { m_headers[name] = value; }
-        public string GetResponseHeader(string name) { return m_responseHeaders.TryGetValue(name, out var v) ? v : null; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -90,14 +77,9 @@ namespace UnityEngine.Networking
                 else
                 {
                     var req = new HttpRequestMessage(new HttpMethod(method), uri);
-                    foreach (var h in m_headers) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                    if (uploadHandler != null) req.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
-                    if (timeout > 0) m_cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
                     using (var resp = await s_client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, m_cancel.Token))
                     {
                         responseCode = (long)resp.StatusCode;
-                        foreach (var h in resp.Headers) m_responseHeaders[h.Key] = string.Join(",", h.Value);
-                        foreach (var h in resp.Content.Headers) m_responseHeaders[h.Key] = string.Join(",", h.Value);
                         m_expected = resp.Content.Headers.ContentLength ?? -1;
                         downloadHandler.Begin(this);
                         using (var s = await resp.Content.ReadAsStreamAsync())
@@ -115,7 +97,7 @@ namespace UnityEngine.Networking
                 }
                 downloadHandler.Complete();
             }
-            catch (OperationCanceledException) { Fail(m_aborted ? "Request aborted" : "Request timeout"); return; }
+            catch (OperationCanceledException) { Fail("Request aborted"); return; }
             catch (Exception e) { Fail(e is HttpRequestException ? "Cannot connect to destination host" : e.Message); return; }
             m_finished = true;
         }
@@ -127,31 +109,17 @@ namespace UnityEngine.Networking
             m_finished = true;
         }
 
-        bool m_aborted;
         public void Abort()
         {
             if (m_finished || m_cancel == null) return;
-            m_aborted = true;
             m_cancel.Cancel();
         }
 
         public void Dispose()
         {
             Abort();
-            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+            downloadHandler?.Dispose();
         }
-    }
-
-    public class UploadHandler : IDisposable
-    {
-        public byte[] data { get; protected set; }
-        public string contentType { get; set; }
-        public void Dispose() { }
-    }
-
-    public class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
     /// <summary>Receives the body as it arrives, on the transfer's thread.</summary>
@@ -179,7 +147,6 @@ namespace UnityEngine.Networking
         readonly string m_path;
         FileStream m_file;
         public DownloadHandlerFile(string path) { m_path = path; }
-        public bool removeFileOnAbort { get; set; }
         protected internal override void ReceiveData(byte[] buffer, int length)
         {
             if (m_file == null)
@@ -202,11 +169,9 @@ namespace UnityEngine.Networking
     /// <summary>Decodes the body as an image once it has arrived; texture stays null if it is not one.</summary>
     public class DownloadHandlerTexture : DownloadHandlerBuffer
     {
-        readonly bool m_readable;
         Texture2D m_texture;
         bool m_decoded;
-        public DownloadHandlerTexture() : this(false) { }
-        public DownloadHandlerTexture(bool readable) { m_readable = readable; }
+        public DownloadHandlerTexture(bool readable) { }
         public Texture2D texture
         {
             get
@@ -225,10 +190,9 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestTexture
     {
-        public static UnityWebRequest GetTexture(string uri) { return GetTexture(uri, false); }
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable)
+        public static UnityWebRequest GetTexture(string uri)
         {
-            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(!nonReadable), null);
+            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(true));
         }
     }
 }

@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int s_nextId = 1;
@@ -19,8 +17,6 @@ namespace UnityEngine
         internal bool m_destroyed;
 
         public virtual string name { get { return m_name; } set { m_name = value; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_id; }
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && m_destroyed; }
         public override string ToString() { return (name ?? "") + " (" + GetType().FullName + ")"; }

@@ -24,33 +24,17 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var kv in source.m_values) m_values[kv.Key] = kv.Value; }
         internal Material() { }
         public Shader shader { get; set; }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public int renderQueue { get; set; } = -1;
         T Get<T>(int id, T d) { return m_values.TryGetValue(id, out var v) && v is T t ? t : d; }
-        public bool HasProperty(string name) { return m_values.ContainsKey(Shader.PropertyToID(name)); }
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public void SetFloat(int id, float value) { m_values[id] = value; }
+        public void SetFloat(string name, float value) { m_values[Shader.PropertyToID(name)] = value; }
         public float GetFloat(string name) { return Get(Shader.PropertyToID(name), 0f); }
-        public void SetInt(string name, int value) { SetFloat(name, value); }
-        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
-        public void SetColor(int id, Color value) { m_values[id] = value; }
-        public Color GetColor(string name) { return Get(Shader.PropertyToID(name), Color.white); }
-        public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
-        public void SetVector(int id, Vector4 value) { m_values[id] = value; }
+        public void SetVector(string name, Vector4 value) { m_values[Shader.PropertyToID(name)] = value; }
         public Vector4 GetVector(string name) { return Get(Shader.PropertyToID(name), Vector4.zero); }
-        public void SetTexture(string name, Texture value) { m_values[Shader.PropertyToID(name)] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
     }
 
     public sealed class MaterialPropertyBlock
     {
         readonly Dictionary<int, object> m_values = new Dictionary<int, object>();
         public void SetColor(int id, Color value) { m_values[id] = value; }
-        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
-        public void SetFloat(int id, float value) { m_values[id] = value; }
-        public Color GetColor(int id) { return m_values.TryGetValue(id, out var v) ? (Color)v : Color.white; }
-        public void Clear() { m_values.Clear(); }
     }
 
     public class Renderer : Component
@@ -65,13 +49,9 @@ namespace UnityEngine
             get { if (m_material == null && sharedMaterial != null) m_material = new Material(sharedMaterial); return m_material; }
             set { m_material = value; sharedMaterial = value; }
         }
-        public Material[] sharedMaterials { get { return sharedMaterial != null ? new[] { sharedMaterial } : new Material[0]; } set { sharedMaterial = value.Length > 0 ? value[0] : null; } }
-        public Material[] materials { get { return material != null ? new[] { material } : new Material[0]; } set { material = value.Length > 0 ? value[0] : null; } }
+        public Material[] materials { get { return material != null ? new[] { material } : new Material[0]; } }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public void SetPropertyBlock(MaterialPropertyBlock properties) { m_block = properties; }
-        public void GetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public sealed class MeshRenderer : Renderer { }
@@ -89,8 +69,6 @@ namespace UnityEngine
             }
         }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class RenderTexture : Texture
@@ -99,10 +77,7 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
         public int depth { get; set; }
         public int antiAliasing { get; set; } = 1;
-        public void DiscardContents() { }
         public void DiscardContents(bool discardColor, bool discardDepth) { }
-        public bool Create() { return true; }
-        public void Release() { }
     }
 
     public sealed class Camera : Behaviour
@@ -111,12 +86,7 @@ namespace UnityEngine
         {
             get { foreach (var c in FindObjectsOfType<Camera>()) if (c.CompareTag("MainCamera")) return c; return null; }
         }
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
@@ -157,8 +127,6 @@ namespace UnityEngine
         public float time;
         public string functionName;
         public string stringParameter;
-        public int intParameter;
-        public float floatParameter;
     }
 
     /// <summary>Placeholder animation: its length, whether it loops, and its events.</summary>

@@ -6,16 +6,12 @@ using System.IO;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
     public class Texture : Object
     {
         protected int m_width, m_height;
         public virtual int width { get { return m_width; } set { m_width = value; } }
         public virtual int height { get { return m_height; } set { m_height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     /// <summary>Pixels are kept bottom row first, as Unity does.</summary>
@@ -33,14 +29,8 @@ namespace UnityEngine
 
         public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
         public void SetPixels32(Color32[] colors) { m_pixels = (Color32[])colors.Clone(); }
-        public Color[] GetPixels() { return Array.ConvertAll(m_pixels, c => (Color)c); }
-        public void SetPixels(Color[] colors) { m_pixels = Array.ConvertAll(colors, c => (Color32)c); }
-        public Color GetPixel(int x, int y) { return m_pixels[Mathf.Clamp(y, 0, m_height - 1) * m_width + Mathf.Clamp(x, 0, m_width - 1)]; }
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) m_pixels[y * m_width + x] = color; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int width, int height) { m_width = width; m_height = height; m_pixels = new Color32[width * height]; return true; }
+        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) m_pixels[y * m_width + x] = color; }
 
         /// <summary>Copies a region of the active render target (the screen when none) to (destX, destY). Nothing is
         /// rendered, so the region read is blank; the part outside the target is not read, as in Unity.</summary>

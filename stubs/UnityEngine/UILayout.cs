@@ -10,10 +10,9 @@ namespace UnityEngine
     [Serializable]
     public struct UIVertex
     {
-        public Vector3 position, normal;
-        public Vector4 tangent;
+        public Vector3 position;
         public Color32 color;
-        public Vector2 uv0, uv1;
+        public Vector2 uv0;
     }
 }
 
@@ -27,7 +26,6 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content { get; set; }
         public RectTransform viewport { get; set; }
@@ -38,10 +36,9 @@ namespace UnityEngine.UI
         public bool inertia { get; set; } = true;
         public float decelerationRate { get; set; } = 0.135f;
         public Vector2 velocity { get; set; }
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         bool m_dragging;
-        Vector2 m_pointerStart, m_prev, m_dragPrev;
+        Vector2 m_pointerStart, m_dragPrev;
         Vector3 m_contentStart;
 
         RectTransform ViewRect { get { return viewport ? viewport : (RectTransform)transform; } }
@@ -86,14 +83,12 @@ namespace UnityEngine.UI
         }
 
         public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { SetNormalized(value, 0); } }
-        public float verticalNormalizedPosition { get { return GetNormalized(1); } set { SetNormalized(value, 1); } }
         public Vector2 normalizedPosition
         {
             get { return new Vector2(GetNormalized(0), GetNormalized(1)); }
             set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
         }
 
-        public void StopMovement() { velocity = Vector2.zero; }
 
         /// <summary>How far content must move (view space) to sit within the view on the scrolled axes.</summary>
         Vector2 Offset()
@@ -163,11 +158,6 @@ namespace UnityEngine.UI
                 if (move != Vector2.zero) MoveContent(move);
                 if (movementType == MovementType.Clamped && Offset() != Vector2.zero) { MoveContent(Offset()); velocity = Vector2.zero; }
             }
-            if (ContentBounds.min != m_prev)
-            {
-                m_prev = ContentBounds.min;
-                onValueChanged.Invoke(normalizedPosition);
-            }
         }
     }
 
@@ -190,7 +180,7 @@ namespace UnityEngine.UI
         public void Clear() { m_verts.Clear(); m_indices.Clear(); }
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
         {
-            m_verts.Add(new UIVertex { position = position, color = color, uv0 = uv0, normal = Vector3.back, tangent = new Vector4(1, 0, 0, -1) });
+            m_verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 });
         }
         public void AddTriangle(int idx0, int idx1, int idx2) { m_indices.Add(idx0); m_indices.Add(idx1); m_indices.Add(idx2); }
 
