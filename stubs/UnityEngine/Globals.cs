@@ -81,9 +81,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { var v = Get(key); return v != null && v.StartsWith("s:") ? v.Substring(2) : defaultValue; }
         public static void SetString(string key, string value) { Set(key, "s:" + value); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { var v = Get(key); return v != null && v.StartsWith("i:") ? int.Parse(v.Substring(2)) : defaultValue; }
-        public static void SetInt(string key, int value) { Set(key, "i:" + value); }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
