@@ -17,7 +17,15 @@ public class AppDelegate : MonoBehaviour
 	void Start ()
 	{
 		GameMgr.Instance.InitSearchPath();
-		StartCoroutine(GameMgr.Instance.releaseScript(msg => _l.l(msg), GameMgr.Instance.ResUnZipProgress, onReleaseScript, 0));
+		releaseScript(0);
+	}
+
+	/// <summary>
+	/// Releases the scripts after waitTime seconds, logging the messages and the unzip progress.
+	/// </summary>
+	void releaseScript(float waitTime)
+	{
+		StartCoroutine(GameMgr.Instance.releaseScript(msg => _l.l(msg), GameMgr.Instance.ResUnZipProgress, onReleaseScript, waitTime));
 	}
 
 	/// <summary>
@@ -31,7 +39,7 @@ public class AppDelegate : MonoBehaviour
 			return;
 		}
 		GameMgr.Instance.releaseScriptCount++;
-		StartCoroutine(GameMgr.Instance.releaseScript(msg => _l.l(msg), GameMgr.Instance.ResUnZipProgress, onReleaseScript, 1));
+		releaseScript(1);
 	}
 
 	IEnumerator initLua()

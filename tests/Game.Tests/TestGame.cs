@@ -77,7 +77,9 @@ namespace Game.Tests
             };
             using (var p = Process.Start(psi))
             {
-                string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+                // Both pipes drain at once, so a full one cannot stall the child.
+                var error = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd() + error.Result;
                 p.WaitForExit();
                 return output;
             }
