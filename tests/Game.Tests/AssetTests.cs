@@ -145,6 +145,7 @@ namespace Game.Tests
                 }));
                 Assert.Equal(new[] { "UpgradeScene", "ReloadingScene", "UpgradeScene" }, scenes);
                 Assert.NotSame(env, TestGame.Env);
+                LuaCall.SchedulerStopAll(); // held at appInit again, as Boot holds it
             }
         }
     }

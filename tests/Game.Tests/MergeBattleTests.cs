@@ -103,6 +103,15 @@ namespace Game.Tests
             Assert.Equal("chest 8", Events());
             Assert.Equal("7", TestGame.Env.Global.Get<string>("chests"));
 
+            // Two of the weapon list's highest level do not merge: they swap too.
+            TestGame.Lua(@"top = s.equipment:CreateNewEquipment(5, 10, '70', false, true)
+                s.equipment:CreateNewEquipment(5, 11, '70', false, true)
+                drag(top, s.areas[11])");
+            TestGame.Frames(30);
+            Assert.Equal("dragBegin 10;dragEnd 10 MergeArea11;merge 5 10 5 11 0", Events());
+            Assert.Equal("-E 0 -E -E -E 1 -E 0 0 -E 5 5", Grid());
+            Assert.Equal("MergeArea11", Lua("return top.transform.parent.name"));
+
             TestGame.Lua("s.equipment:ClearAllEquipments()");
             Assert.Equal("-E -E -E -E -E -E -E -E -E -E -E -E", Grid());
         }

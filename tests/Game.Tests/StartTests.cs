@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;
@@ -10,13 +11,18 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void DebugStartReachesAppInit()
+        public void DebugStartReachesMainSceneAndTheWave()
         {
             TestGame.Boot();
             Assert.Contains("search path:" + TestGame.Root + "/Assets/Modular/", TestGame.Log);
             Assert.Contains("abMap.json load successfully", TestGame.Log);
             Assert.Contains("main.lua appInit", TestGame.Log);
             Assert.True(GameObject.Find("LuaSvrProxy"));
+
+            // The program goes on to MainScene behind the loading layer, and the hero fights the wave.
+            var lines = TestGame.RunProgram(TestGame.Root, 1800).Split('\n').Select(l => l.Trim()).ToList();
+            int[] at = new[] { "main.lua appInit", "MainScene", "loading 100", "hero MainCharacter001", "requestMonster", "monsterDie\t1" }.Select(l => lines.IndexOf(l)).ToArray();
+            Assert.True(at[0] >= 0 && at.Zip(at.Skip(1), (a, b) => a < b).All(x => x), string.Join("\n", lines));
         }
 
         [Fact]

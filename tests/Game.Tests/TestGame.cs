@@ -12,7 +12,9 @@ namespace Game.Tests
 {
     /// <summary>
     /// Boots the real game in this process from the repository root (DEBUG mode), as the player
-    /// does: a fresh engine, the boot scene, frames until Lua's appInit has run.
+    /// does: a fresh engine, the boot scene, frames until Lua's appInit has run. The game is held
+    /// there (its schedulers stop before the turn to MainScene), so each test goes on from there;
+    /// StartTests runs the whole start as the program.
     /// </summary>
     public static class TestGame
     {
@@ -44,6 +46,7 @@ namespace Game.Tests
             Engine.LoadSceneNow("UpgradeScene");
             if (!RunUntil(() => Log.Contains("app init end")))
                 throw new Exception("the game did not start:\n" + Log);
+            LuaCall.SchedulerStopAll();
         }
 
         public static void Frames(int n)

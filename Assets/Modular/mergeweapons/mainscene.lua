@@ -1,7 +1,8 @@
 -- MainScene as the game's Lua sets it up: the merge grid (MergePanel with its 12 MergeArea slots), the
 -- battle field (spawn points, scrolling backgrounds), the pools and the managers, all made and joined
 -- through their public fields and setters, and the tutorial overlay; and the game's rules answering the
--- managers' events, in their plainest form. Every event heard is logged in M.events as {name, args...}.
+-- managers' events, in their plainest form. Every event heard is logged in M.events as {name, args...}
+-- and printed as one line.
 local UE = CS.UnityEngine
 local MW = CS.MergeWeapons
 local GameObject = UE.GameObject
@@ -20,12 +21,13 @@ M.bundles = {
     "main/res_default/view/hall/tutorial.ab", "main/res_default/view/hall/materials.ab",
 }
 
--- Loads the scene's bundles, then calls onLoaded.
-function M.load(onLoaded)
+-- Loads the scene's bundles, then calls onLoaded; onProgress, if given, hears (loaded, count) after each.
+function M.load(onLoaded, onProgress)
     local left = #M.bundles
     for _, name in ipairs(M.bundles) do
         Bundles:LoadBundle(name, function()
             left = left - 1
+            if onProgress then onProgress(#M.bundles - left, #M.bundles) end
             if left == 0 then onLoaded() end
         end)
     end
@@ -141,11 +143,13 @@ end
 
 local function log(name, ...)
     table.insert(M.events, { name, ... })
+    print(name, ...)
 end
 
--- The rules: a merge of two equal weapons makes one of the next level, a drop on an empty slot moves, on
--- another level swaps, a chest opens into a level-0 weapon; the hero asks for monsters from opts.wave
--- ({id, hp, damage, level, boss} in turn, the next after each kill) and a lost fight is a failed stage.
+-- The rules: a merge of two equal weapons makes one of the next level (two of the weapon list's highest
+-- level swap instead), a drop on an empty slot moves, on another level swaps, a chest opens into a
+-- level-0 weapon; the hero asks for monsters from opts.wave ({id, hp, damage, level, boss} in turn, the
+-- next after each kill) and a lost fight is a failed stage.
 function M.bindRules(s, opts)
     local em, bm, mm = s.equipment, s.battle, s.monsters
     em:Init(opts.maxLevel or 5)
@@ -153,7 +157,11 @@ function M.bindRules(s, opts)
     em:RegisterDragEndEvent(function(pos, hit) log("dragEnd", pos, hit and hit.name) end)
     em:RegisterMergeEvent(function(level1, pos1, level2, pos2, kind)
         log("merge", level1, pos1, level2, pos2, kind)
-        em:DoMergeEquipment(pos1, pos2, level1 + 1, tostring((level1 + 2) * 10), function() log("merged", pos2, level1 + 1) end)
+        if level1 + 1 < em.weaponConfigrationData.EquimentConfigList.Length then
+            em:DoMergeEquipment(pos1, pos2, level1 + 1, tostring((level1 + 2) * 10), function() log("merged", pos2, level1 + 1) end)
+        else
+            em:SwitchEquipmentPos(pos1, pos2)
+        end
     end)
     em:RegisterMoveEvent(function(from, to)
         log("move", from, to)
