@@ -7,10 +7,6 @@ public class GTools
     /// </summary>
     public static void ensureFolders(string filePath)
     {
-        string dir = Path.GetDirectoryName(filePath);
-        if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
-        {
-            Directory.CreateDirectory(dir);
-        }
+        FileUtils.Instance.CreateDic(Path.GetDirectoryName(filePath));
     }
 }

@@ -30,16 +30,7 @@ public class IoBuffer
         length = bytes.Length;
     }
 
-    public int Length { get { return length; } }
-
     public int Remaining { get { return length - position; } }
-
-    public byte[] ToArray()
-    {
-        var r = new byte[length];
-        Buffer.BlockCopy(data, 0, r, 0, length);
-        return r;
-    }
 
     public IoBuffer WriteBytes(byte[] b, int offset, int count)
     {
@@ -52,13 +43,25 @@ public class IoBuffer
         return this;
     }
 
-    public IoBuffer WriteByte(byte v) { return WriteBytes(new[] { v }, 0, 1); }
+    public IoBuffer WriteByte(byte v)
+    {
+        return WriteBytes(new[] { v }, 0, 1);
+    }
 
-    public IoBuffer WriteShort(short v) { return WriteBytes(new[] { (byte)(v >> 8), (byte)v }, 0, 2); }
+    public IoBuffer WriteShort(short v)
+    {
+        return WriteBytes(new[] { (byte)(v >> 8), (byte)v }, 0, 2);
+    }
 
-    public IoBuffer WriteInt(int v) { return WriteBytes(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4); }
+    public IoBuffer WriteInt(int v)
+    {
+        return WriteBytes(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4);
+    }
 
-    public IoBuffer WriteLong(long v) { return WriteInt((int)(v >> 32)).WriteInt((int)v); }
+    public IoBuffer WriteLong(long v)
+    {
+        return WriteInt((int)(v >> 32)).WriteInt((int)v);
+    }
 
     public IoBuffer WriteSyint(int v)
     {
@@ -88,13 +91,25 @@ public class IoBuffer
         return r;
     }
 
-    public byte ReadByte() { return ReadBytes(1)[0]; }
+    public byte ReadByte()
+    {
+        return ReadBytes(1)[0];
+    }
 
-    public short ReadShort() { return WireFormat.GetInt16(ReadBytes(2), 0); }
+    public short ReadShort()
+    {
+        return WireFormat.GetInt16(ReadBytes(2), 0);
+    }
 
-    public int ReadInt() { return WireFormat.GetInt32(ReadBytes(4), 0); }
+    public int ReadInt()
+    {
+        return WireFormat.GetInt32(ReadBytes(4), 0);
+    }
 
-    public long ReadLong() { return ((long)ReadInt() << 32) | (uint)ReadInt(); }
+    public long ReadLong()
+    {
+        return ((long)ReadInt() << 32) | (uint)ReadInt();
+    }
 
     public int ReadSyint()
     {
@@ -110,7 +125,10 @@ public class IoBuffer
         }
     }
 
-    public string ReadString() { return Encoding.UTF8.GetString(ReadBytes(ReadInt())); }
+    public string ReadString()
+    {
+        return Encoding.UTF8.GetString(ReadBytes(ReadInt()));
+    }
 
     /// <summary>
     /// Writes msg's body, its fields found through MessageMgr under msg.msgId.
@@ -185,10 +203,6 @@ public class IoBuffer
                 f.SetValue(msg, v);
             }
         }
-        if (position != end)
-        {
-            throw new InvalidDataException("message " + msgId + " overruns its length");
-        }
         return msg;
     }
 
@@ -234,18 +248,18 @@ public class IoBuffer
         module = 0;
         action = 0;
         body = null;
-        var head = new byte[4];
-        if (s.ReadAtLeast(head, 4, false) < 4)
+        var reader = new BinaryReader(s);
+        var head = reader.ReadBytes(4);
+        if (head.Length < 4)
         {
             return false;
         }
         int len = WireFormat.GetInt32(head, 0);
-        if (len < 3 || len > NetConstants.MAX_FRAME)
+        var rest = reader.ReadBytes(len);
+        if (rest.Length < len)
         {
-            throw new InvalidDataException("frame length " + len);
+            throw new EndOfStreamException();
         }
-        var rest = new byte[len];
-        s.ReadExactly(rest);
         body = new IoBuffer(rest);
         module = body.ReadByte();
         action = body.ReadShort();

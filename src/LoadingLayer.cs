@@ -15,9 +15,6 @@ public class LoadingLayer : MonoBehaviour
     private float rate = 1f;
     private float shown;
 
-    /// <summary>The progress target last set, 0..100.</summary>
-    public int Target { get { return target; } }
-
     public void resetProgress()
     {
         target = 0;

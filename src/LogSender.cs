@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Text.Json;
 using System.Threading;
+using LitJson;
 
 /// <summary>
 /// 日志发送: hands log lines to a log monitor when one is set up (logMonitor in
@@ -26,7 +26,7 @@ public class LogSender : IDisposable
     }
 
     private string clientName = "";
-    internal string monitor = ServerData.Config.logMonitor;
+    private string monitor = ServerData.Config.logMonitor;
     private readonly List<Dictionary<string, string>> lines = new List<Dictionary<string, string>>();
     private Thread thread;
     private volatile bool running = true;
@@ -77,7 +77,7 @@ public class LogSender : IDisposable
                 {
                     continue;
                 }
-                var json = JsonSerializer.Serialize(new Dictionary<string, object> { { "client", clientName }, { "lines", batch } });
+                var json = JsonMapper.ToJson(new Dictionary<string, object> { { "client", clientName }, { "lines", batch } });
                 try
                 {
                     http.PostAsync(monitor, new StringContent(json, Encoding.UTF8, "application/json")).Wait();

@@ -25,14 +25,14 @@ public class Md5Util
 
     public static string GetFromBytes(byte[] bytes, int startPos, int length)
     {
-        return Convert.ToHexStringLower(MD5.HashData(new ReadOnlySpan<byte>(bytes, startPos, length)));
+        using (MD5 md5 = MD5.Create())
+        {
+            return BitConverter.ToString(md5.ComputeHash(bytes, startPos, length)).Replace("-", "").ToLower();
+        }
     }
 
     public static string GetMD5HashFromFile(string path)
     {
-        using (FileStream stream = File.OpenRead(path))
-        {
-            return Convert.ToHexStringLower(MD5.HashData(stream));
-        }
+        return GetFromBytes(File.ReadAllBytes(path));
     }
 }

@@ -29,6 +29,4 @@ public class NetConstants
     public const byte SYS_MODULE = 0;
 
     public const short MERGE_ACTION = 30000;
-
-    public const int MAX_FRAME = 16 << 20;
 }

@@ -103,7 +103,10 @@ public class NotifyCenter : IDisposable, IReceptor
         if (msg.callback != null)
         {
             Queue<Action<LuaTable>> q;
-            if (!luaCallbacks.TryGetValue(Key(module, action), out q)) luaCallbacks[Key(module, action)] = q = new Queue<Action<LuaTable>>();
+            if (!luaCallbacks.TryGetValue(Key(module, action), out q))
+            {
+                luaCallbacks[Key(module, action)] = q = new Queue<Action<LuaTable>>();
+            }
             q.Enqueue(msg.callback);
         }
         var d = new InstructData { module = (byte)module, action = (short)action, message = msg, data = new IoBuffer().WriteMessage(msg) };
@@ -179,7 +182,10 @@ public class NotifyCenter : IDisposable, IReceptor
         link.comm.Init(server, this);
         link.diligent = new SendWrapper(link.comm, SendAdapteType.DILIGENT);
         link.lazy = new SendWrapper(link.comm, SendAdapteType.LAZY);
-        if (!offline) link.comm.Connect(NetConstants.CONNECT_TIMEOUT);
+        if (!offline)
+        {
+            link.comm.Connect(NetConstants.CONNECT_TIMEOUT);
+        }
         links[type] = link;
         return link;
     }

@@ -29,7 +29,10 @@ internal class SendWrapper : ISendWrapper
         lock (held)
         {
             held.Add(d);
-            if (timer == null) timer = new Timer(Flush, null, NetConstants.MERGE_PACKECT_TIME, Timeout.Infinite);
+            if (timer == null)
+            {
+                timer = new Timer(Flush, null, NetConstants.MERGE_PACKECT_TIME, Timeout.Infinite);
+            }
         }
         return true;
     }

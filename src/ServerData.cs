@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
-using System.Text.Json.Serialization;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,7 @@ public class ServerData
 
     public CommunicationType type = CommunicationType.SOCKET;
 
-    internal class Setting
+    public class Setting
     {
         public List<ServerData> servers = new List<ServerData>();
 
@@ -37,15 +36,14 @@ public class ServerData
 
     private static Setting s_setting;
 
-    internal static Setting Config
+    public static Setting Config
     {
         get
         {
             if (s_setting == null)
             {
                 var path = Application.streamingAssetsPath + "/net.json";
-                var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
-                s_setting = File.Exists(path) ? JsonSerializer.Deserialize<Setting>(File.ReadAllText(path), options) : new Setting();
+                s_setting = File.Exists(path) ? JsonMapper.ToObject<Setting>(File.ReadAllText(path)) : new Setting();
             }
             return s_setting;
         }

@@ -75,7 +75,10 @@ internal class SocketCommunication : ICommunication
             if (callback != null)
             {
                 int key = model << 16 | (ushort)action;
-                if (!callbacks.ContainsKey(key)) callbacks[key] = new Queue<Callback<Message>>();
+                if (!callbacks.ContainsKey(key))
+                {
+                    callbacks[key] = new Queue<Callback<Message>>();
+                }
                 callbacks[key].Enqueue(callback);
             }
             pending.Add(frame);
@@ -189,14 +192,20 @@ internal class SocketCommunication : ICommunication
                 lock (sync)
                 {
                     Queue<Callback<Message>> q;
-                    if (callbacks.TryGetValue(module << 16 | (ushort)action, out q) && q.Count > 0) d.callback = q.Dequeue();
+                    if (callbacks.TryGetValue(module << 16 | (ushort)action, out q) && q.Count > 0)
+                    {
+                        d.callback = q.Dequeue();
+                    }
                 }
                 receptor.ReceiveData(d);
             }
         }
         catch (Exception e)
         {
-            if (c == client) _l.w("{0} lost: {1}", server.name, e.Message);
+            if (c == client)
+            {
+                _l.w("{0} lost: {1}", server.name, e.Message);
+            }
         }
         lock (sync) Close(c);
         wake.Set();

@@ -1,7 +1,7 @@
 // Stand-in for the game's Android Java plug-in com.telroro.base.PlatformUtil (static methods that
 // AndroidPlatform calls through AndroidJavaClass). Channel, version code, installed apps, granted
 // permissions and notch height come from Assets/AndroidPlugin.json; what the device is asked to do
-// is recorded in Calls. There is no WeChat here: a payment never goes through (Paid stays empty).
+// is recorded in Calls. There is no WeChat here: a payment is recorded in Calls and stays unpaid.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -14,8 +14,6 @@ namespace com.telroro.@base
     {
         /// <summary>Vibrations, app jumps, shares, payment and permission requests, settings pages, in order.</summary>
         public static readonly List<string> Calls = new List<string>();
-        /// <summary>Order codes WeChat confirmed as paid: none, unless a test adds one.</summary>
-        public static readonly HashSet<string> Paid = new HashSet<string>();
 
         static JsonElement s_setting;
         static JsonElement Setting(string name)

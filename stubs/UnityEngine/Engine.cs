@@ -6,13 +6,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-
-[assembly: InternalsVisibleTo("Game.Tests")]
 
 namespace UnityEngine
 {
-    internal static class Engine
+    public static class Engine
     {
         internal const float FrameTime = 1f / 60f;
         internal static int s_frame;
@@ -34,7 +31,7 @@ namespace UnityEngine
         internal static void AddTicker(Func<bool> ticker) { lock (s_tickers) s_tickers.Add(ticker); }
 
         /// <summary>Runs one frame.</summary>
-        internal static void Step()
+        public static void Step()
         {
             s_frame++;
             s_time += FrameTime * s_timeScale;
@@ -181,13 +178,9 @@ namespace UnityEngine
         {
             s_invokes.Add((owner, method, s_time + time));
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            s_invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_invokes.Any(i => i.owner == (object)owner && i.method == method);
+            s_invokes.RemoveAll(i => i.owner == (object)owner);
         }
         static void RunInvokes()
         {
@@ -229,7 +222,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys what is not DontDestroyOnLoad and creates the scene's root object with its scripts.</summary>
-        internal static void LoadSceneNow(string name)
+        public static void LoadSceneNow(string name)
         {
             int index = SceneIndex(name);
             var entry = Scenes[index];
@@ -266,7 +259,7 @@ namespace UnityEngine
         }
 
         /// <summary>Back to a fresh engine: every object destroyed, clocks at zero (tests start from here).</summary>
-        internal static void Reset()
+        public static void Reset()
         {
             foreach (var go in SceneObjects()) if (go.transform.parent == null) DestroyNow(go);
             s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();

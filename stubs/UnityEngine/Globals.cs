@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float time { get { return Engine.s_time; } }
         public static float deltaTime { get { return Engine.FrameTime * Engine.s_timeScale; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float realtimeSinceStartup { get { return Engine.s_frame * Engine.FrameTime; } }
         public static float timeScale { get { return Engine.s_timeScale; } set { Engine.s_timeScale = value; } }
         public static int frameCount { get { return Engine.s_frame; } }
     }

@@ -20,21 +20,16 @@ namespace UnityEngine.UI
 {
     /// <summary>
     /// Scrolls content inside the viewport (its own rect when none is set). A drag moves content with the
-    /// pointer; after release, content springs back into bounds (Elastic), is held in them (Clamped), and
-    /// keeps its drag velocity, slowing by decelerationRate per second (inertia).
+    /// pointer; after release, content springs back into bounds and keeps its drag velocity, slowing by
+    /// decelerationRate per second.
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
-
         public RectTransform content { get; set; }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public float elasticity { get; set; } = 0.1f;
-        public bool inertia { get; set; } = true;
-        public float decelerationRate { get; set; } = 0.135f;
+        public float elasticity { get; } = 0.1f;
+        public float decelerationRate { get; } = 0.135f;
         public Vector2 velocity { get; set; }
 
         bool m_dragging;
@@ -83,11 +78,6 @@ namespace UnityEngine.UI
         }
 
         public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { SetNormalized(value, 0); } }
-        public Vector2 normalizedPosition
-        {
-            get { return new Vector2(GetNormalized(0), GetNormalized(1)); }
-            set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
-        }
 
 
         /// <summary>How far content must move (view space) to sit within the view on the scrolled axes.</summary>
@@ -97,7 +87,7 @@ namespace UnityEngine.UI
             var o = Vector2.zero;
             for (int a = 0; a < 2; a++)
             {
-                if (a == 0 ? !horizontal : !vertical) continue;
+                if (a == 0 && !horizontal) continue;
                 if (c.min[a] > v.min[a] || c.size[a] < v.size[a]) o[a] = v.min[a] - c.min[a];
                 else if (c.max[a] < v.max[a]) o[a] = v.max[a] - c.max[a];
             }
@@ -125,10 +115,8 @@ namespace UnityEngine.UI
             if (!m_dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
             var d = PointerInView(eventData) - m_pointerStart;
             if (!horizontal) d.x = 0;
-            if (!vertical) d.y = 0;
             content.position = m_contentStart;
             MoveContent(d);
-            if (movementType == MovementType.Clamped) MoveContent(Offset());
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
@@ -142,21 +130,19 @@ namespace UnityEngine.UI
             float dt = Time.unscaledDeltaTime;
             if (m_dragging)
             {
-                if (inertia) velocity = Vector2.Lerp(velocity, (ContentBounds.min - m_dragPrev) / dt, dt * 10);
+                velocity = Vector2.Lerp(velocity, (ContentBounds.min - m_dragPrev) / dt, dt * 10);
                 m_dragPrev = ContentBounds.min;
             }
             else
             {
-                Vector2 off = movementType == MovementType.Unrestricted ? Vector2.zero : Offset(), v = velocity, move = Vector2.zero;
+                Vector2 off = Offset(), v = velocity, move = Vector2.zero;
                 for (int a = 0; a < 2; a++)
                 {
-                    if (off[a] != 0 && movementType == MovementType.Elastic) { move[a] = Mathf.Abs(off[a]) < 0.5f ? off[a] : off[a] * Mathf.Min(1, dt / elasticity); v[a] = 0; }
-                    else if (inertia) { v[a] *= Mathf.Pow(decelerationRate, dt); if (Mathf.Abs(v[a]) < 1) v[a] = 0; move[a] = v[a] * dt; }
-                    else v[a] = 0;
+                    if (off[a] != 0) { move[a] = Mathf.Abs(off[a]) < 0.5f ? off[a] : off[a] * Mathf.Min(1, dt / elasticity); v[a] = 0; }
+                    else { v[a] *= Mathf.Pow(decelerationRate, dt); if (Mathf.Abs(v[a]) < 1) v[a] = 0; move[a] = v[a] * dt; }
                 }
                 velocity = v;
                 if (move != Vector2.zero) MoveContent(move);
-                if (movementType == MovementType.Clamped && Offset() != Vector2.zero) { MoveContent(Offset()); velocity = Vector2.zero; }
             }
         }
     }

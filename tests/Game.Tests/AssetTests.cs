@@ -98,31 +98,26 @@ namespace Game.Tests
         public void Trun2NextSceneShowsTheLoadingLayerAndReusesIt()
         {
             Boot();
-            var targets = new List<int>();
             TestGame.Lua(Strings + @"C.LoadBundles({'main/res_default/view/loading.ab', 'test/old.ab'}, function() end, function()
                     C.Trun2NextScene('MainScene', 'test/scene.ab', '" + Layer + @"', 'Loading...', {'test/old.ab'}) end)");
-            bool Record()
-            {
-                var layer = LoadingScene.loadingLayer;
-                if (layer && layer.isActiveAndEnabled && (targets.Count == 0 || targets[^1] != layer.Target)) targets.Add(layer.Target);
-                return SceneManager.GetActiveScene().name == "MainScene";
-            }
-            Assert.True(TestGame.RunUntil(Record));
+            Assert.True(TestGame.RunUntil(() => SceneManager.GetActiveScene().name == "MainScene"));
             var layer = LoadingScene.loadingLayer;
             Assert.Equal("Loading...", layer.tipText.text);
             Assert.Null(BundleMgr.Instance.LoadSprite("Test/old.png"));
+            // The bar stops at each progress target: 30 once the scene is loaded, then what Lua sets.
+            TestGame.Frames(60);
+            Assert.Equal(0.3f, layer.progressBar.fillAmount);
             TestGame.Lua("C.SetLoadingProgress(60)");
-            TestGame.Frames(30);
-            Record();
+            TestGame.Frames(60);
+            Assert.Equal(0.6f, layer.progressBar.fillAmount);
             TestGame.Lua("C.SetLoadingProgress(100)");
-            Assert.True(TestGame.RunUntil(() => !Record() || !layer.gameObject.activeSelf));
-            Assert.Equal(new[] { 10, 15, 30, 60, 100 }, targets);
+            Assert.True(TestGame.RunUntil(() => !layer.gameObject.activeSelf));
             Assert.Equal(1f, layer.progressBar.fillAmount);
 
             TestGame.Lua("C.Trun2NextScene('MainScene', 'test/scene.ab', '" + Layer + "', 'Again', nil)");
             Assert.True(TestGame.RunUntil(() => layer.gameObject.activeInHierarchy));
             Assert.Equal("Again", layer.tipText.text);
-            Assert.True(TestGame.RunUntil(() => layer.Target == 30));
+            Assert.True(TestGame.RunUntil(() => layer.progressBar.fillAmount == 0.3f));
             Assert.Same(layer, LoadingScene.loadingLayer);
             Assert.Single(Object.FindObjectsOfType<LoadingLayer>());
         }

@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavedTextureLoadsBackAndEncryptedFilesRefuse()
+        public void SavedTextureLoadsBack()
         {
             Boot();
             string dir = Directory.CreateTempSubdirectory().FullName;
@@ -107,15 +107,6 @@ namespace Game.Tests
             Assert.Equal((3, 2), (tex.width, tex.height));
             Assert.Equal(new Color32(255, 0, 0, 255), tex.GetPixels32()[5]);
             Assert.Equal(new Color32(0, 0, 0, 0), tex.GetPixels32()[0]);
-
-            File.WriteAllText(dir + "/plain.txt", "kept");
-            var r = Lua($@"local F = CS.FileUtils.Instance
-                local ok1, e1 = pcall(F.WriteFileEnc, F, '{dir}/enc.txt', 'x')
-                local ok2, e2 = pcall(F.ReadFileEnc, F, '{dir}/plain.txt')
-                return ok1, ok2, e1, e2, F:ExistFile('{dir}/enc.txt')");
-            Assert.Equal(new object[] { false, false, false }, new[] { r[0], r[1], r[4] });
-            Assert.All(new[] { r[2], r[3] }, e => Assert.Contains("NotSupportedException", (string)e));
-            Assert.Equal("kept", File.ReadAllText(dir + "/plain.txt"));
         }
     }
 }

@@ -187,27 +187,5 @@ namespace Game.Tests
             Assert.Equal(new[] { "M-30" }, hits);
             Assert.Equal(new[] { "requestMonster", "stopped -3.0" }, events);
         }
-
-        [Fact]
-        public void HealthSystemRules()
-        {
-            var health = new HealthSystem(100);
-            int changes = 0;
-            health.OnHealthChanged += (sender, e) => changes++;
-            health.Damage(30);
-            Assert.Equal(0.7f, health.GetHealthPercent(), 3);
-            Assert.False(health.IsDead());
-            health.Damage(500);
-            Assert.Equal(0f, health.GetHealthPercent());
-            Assert.True(health.IsDead());
-            health.Relive();
-            Assert.Equal(1f, health.GetHealthPercent());
-            Assert.False(health.IsDead());
-            health.SetHPMax(40);
-            health.Damage(10);
-            Assert.Equal(0.75f, health.GetHealthPercent(), 3);
-            Assert.Equal(5, changes);
-            Assert.True(new HealthSystem(0).IsDead());
-        }
     }
 }

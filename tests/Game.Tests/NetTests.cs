@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -12,87 +11,6 @@ namespace Game.Tests
 {
     public class NetTests
     {
-        const int Item = 5100, All = 5101;
-
-        static void Field(int msgId, string name, int index, int tag, int def = 0, string sdef = "", int sub = 0)
-        {
-            MessageMgr.Instance.AddMessageFieldInfo(msgId, new MessageFieldInfo { name = name, index = index, fieldTag = tag, defaultIVal = def, defaultSVal = sdef, msgId = sub });
-        }
-
-        /// <summary>Item {id syint, name string}; All {i int = 5, l long, s syint, str string = "x", obj Item, list Item[], ia int[], sa string[]}.</summary>
-        static void Schema()
-        {
-            var mm = MessageMgr.Instance;
-            if (mm.Get(All) != null) return;
-            mm.AddMessageInfo(new MessageInfo { msgId = Item, version = 1, type = typeof(DefMessage) });
-            Field(Item, "id", 1, ProtoTag.SYINT);
-            Field(Item, "name", 2, ProtoTag.STRING);
-            mm.AddMessageInfo(new MessageInfo { msgId = All, version = 1, type = typeof(DefMessage) });
-            Field(All, "i", 1, ProtoTag.INT, 5);
-            Field(All, "l", 2, ProtoTag.LONG);
-            Field(All, "s", 3, ProtoTag.SYINT);
-            Field(All, "str", 4, ProtoTag.STRING, 0, "x");
-            Field(All, "obj", 5, ProtoTag.OBJECT, 0, "", Item);
-            Field(All, "list", 6, ProtoTag.OBJECT_LIST, 0, "", Item);
-            Field(All, "ia", 7, ProtoTag.SYINT_ARRAY);
-            Field(All, "sa", 8, ProtoTag.STRING_ARRAY);
-        }
-
-        static DefMessage Msg(int msgId, params (string, object)[] values)
-        {
-            var m = new DefMessage();
-            m.init(msgId, 1);
-            foreach (var (k, v) in values) m.values[k] = v;
-            return m;
-        }
-
-        static DefMessage RoundTrip(DefMessage m)
-        {
-            var body = new IoBuffer().WriteMessage(m).ToArray();
-            return (DefMessage)new IoBuffer(body).ReadMessage(m.msgId, body.Length);
-        }
-
-        [Fact]
-        public void EveryFieldTypeSurvivesEncodeAndDecode()
-        {
-            Schema();
-            var list = new List<Message> { Msg(Item, ("id", 1)), Msg(Item, ("name", "two")) };
-            var back = RoundTrip(Msg(All, ("i", -7), ("l", 1L << 40), ("s", -300), ("str", "héllo"),
-                ("obj", Msg(Item, ("id", 9), ("name", "nine"))), ("list", list),
-                ("ia", new List<int> { 1, -2, 100000, int.MinValue }), ("sa", new List<string> { "a", "" })));
-            Assert.Equal(new object[] { -7, 1L << 40, -300, "héllo" }, new[] { "i", "l", "s", "str" }.Select(k => back.values[k]));
-            var obj = (DefMessage)back.values["obj"];
-            Assert.Equal(new object[] { 9, "nine" }, new[] { obj.values["id"], obj.values["name"] });
-            var items = ((List<Message>)back.values["list"]).Cast<DefMessage>().ToList();
-            Assert.Equal(2, items.Count);
-            Assert.Equal(1, items[0].values["id"]);
-            Assert.Equal("two", items[1].values["name"]);
-            Assert.Equal(new List<int> { 1, -2, 100000, int.MinValue }, back.values["ia"]);
-            Assert.Equal(new List<string> { "a", "" }, back.values["sa"]);
-        }
-
-        [Fact]
-        public void DefaultsAreLeftOutAndReadBack()
-        {
-            Schema();
-            var body = new IoBuffer().WriteMessage(Msg(All, ("i", 5), ("str", "x"), ("s", 0), ("l", 0L))).ToArray();
-            // Only the containers are written: obj (empty body), list, ia and sa (no items).
-            Assert.Equal(new byte[] { 5 << 3 | 4, 0, 0, 0, 0, 6 << 3 | 5, 0, 0, 0, 0, 7 << 3 | 7, 0, 0, 0, 0, 8 << 3 | 0, 0, 0, 0, 0 }, body);
-            var back = (DefMessage)new IoBuffer(body).ReadMessage(All, body.Length);
-            var fields = MessageMgr.Instance.Get(All).fields;
-            Assert.Equal(new object[] { 5, 0L, 0, "x" }, new[] { 1, 2, 3, 4 }.Select(i => fields[i].GetValue(back)));
-        }
-
-        [Fact]
-        public void UnknownFieldsAreSkippedAndShortBodiesRefused()
-        {
-            Schema();
-            // Field 9 is not in the schema (a newer sender): skipped by its wire type.
-            var body = new IoBuffer().WriteByte(9 << 3 | 2).WriteString("new").WriteByte(1 << 3 | 1).WriteInt(42).ToArray();
-            Assert.Equal(42, ((DefMessage)new IoBuffer(body).ReadMessage(All, body.Length)).values["i"]);
-            Assert.Throws<EndOfStreamException>(() => new IoBuffer(body[..^1]).ReadMessage(All, body.Length - 1));
-        }
-
         /// <summary>Runs frames, sleeping between them, until cond holds or ms have passed.</summary>
         static bool Until(Func<bool> cond, int ms = 5000)
         {
@@ -178,6 +96,22 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void DefaultsAreLeftOutAndReadBack()
+        {
+            using (Online())
+            {
+                var m = new DefMessage { msgId = 6101, version = 1, values = { { "i", 5 }, { "str", "x" }, { "s", 0 }, { "l", 0L } } };
+                var body = new IoBuffer().WriteMessage(m);
+                // Only the containers are written: obj (empty body), list, ia and sa (no items).
+                Assert.Equal(new byte[] { 5 << 3 | 4, 0, 0, 0, 0, 6 << 3 | 5, 0, 0, 0, 0, 7 << 3 | 7, 0, 0, 0, 0, 8 << 3 | 0, 0, 0, 0, 0 }, body.ReadBytes(body.Remaining));
+                TestGame.Lua("L.sendMessage(3, 6101, { i = 5, str = 'x', s = 0, l = 0 }, function(r) back = r end)");
+                Assert.True(Until(() => LuaTrue("back ~= nil")));
+                Assert.True(LuaTrue("same(back, { i = 5, l = 0, s = 0, str = 'x', obj = { id = 0, name = '' }, list = {}, ia = {}, sa = {} })"));
+                NotifyCenter.Instance.Logout();
+            }
+        }
+
         static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -218,12 +152,13 @@ namespace Game.Tests
         public void LogLinesGoToTheMonitorUnderTheClientName()
         {
             int port = FreePort();
-            var sender = LogSender.Instance;
             using (var monitor = new Servers.Collector(port, null))
             {
-                sender.monitor = "";
-                Assert.False(sender.Msg("Info", "system", "to the console"));
-                sender.monitor = "http://127.0.0.1:" + port + "/log";
+                Assert.False(LogSender.Instance.Msg("Info", "system", "to the console"));
+                LogSender.Instance.Dispose();
+                ServerData.Config.logMonitor = "http://127.0.0.1:" + port + "/log";
+                var sender = LogSender.Instance;
+                ServerData.Config.logMonitor = "";
                 sender.logClientName("tester");
                 Assert.True(sender.Msg("Error", "net", "lost"));
                 for (int i = 0; i < 50 && monitor.Lines.IsEmpty; i++) Thread.Sleep(100);

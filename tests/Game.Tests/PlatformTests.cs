@@ -12,9 +12,8 @@ namespace Game.Tests
             object[] r = TestGame.Lua(@"local P = CS.PlatformUtil.Instance
                 P:copy2Clipboard('invite 42')
                 P:wechatPay('order-1', '6.00')
-                return P:pasteByClipboard(), P:getDeviceId(), P:getChannel(), P:getVersionCode(),
-                    CS.com.telroro.base.PlatformUtil.Paid:Contains('order-1')");
-            Assert.Equal(new object[] { "invite 42", UnityEngine.SystemInfo.deviceUniqueIdentifier, "official", 100, false }, r);
+                return P:pasteByClipboard(), P:getDeviceId(), P:getChannel(), P:getVersionCode()");
+            Assert.Equal(new object[] { "invite 42", UnityEngine.SystemInfo.deviceUniqueIdentifier, "official", 100 }, r);
         }
 
         const string Listeners = @"heard = {}

@@ -104,7 +104,7 @@ namespace Game.Tests
                 Assert.Contains("releaseScript,finishedStatus:3", TestGame.Log);
                 Assert.Contains("解压解压异常，正在重试中，请稍候。。。", TestGame.Log);
                 Assert.True(GameMgr.Instance.releaseScriptCount >= before + 2);
-                Assert.True(LuaMgr.IS_LUA_DISPOSE);
+                Assert.False(GameObject.Find("LuaSvrProxy"));
                 Assert.Equal("", PlayerPrefs.GetString("resTicks", "unset"));
             }
             finally
