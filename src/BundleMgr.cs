@@ -188,6 +188,7 @@ public sealed class BundleMgr
             this.m_bundles.Add(name, bundle);
         }
 
+        handler = this.m_prebundles[name];
         this.m_prebundles.Remove(name);
         handler();
     }
@@ -436,7 +437,7 @@ public sealed class BundleMgr
             }
             path = path.ToLower();    //所有关于AB名字和路径的全都统一转小写
             string bundlename = AbMapFilesMgr.GetAbNameByFileName(path);
-            return !_v.isEmpty(bundlename.Length);
+            return !_v.isEmpty(bundlename);
         }
     }
 }

@@ -248,7 +248,7 @@ public class CollectMgr : IDisposable
         // The CRC32 covers the JSON with the fixed "s" text still in place plus appSecret, so a
         // receiver checking it has to rebuild it the same way.
         var md5 = CrcUtil.Crc32(json + appSecret);
-        json = "data=" + json.Replace(DEFAULT_MD5, md5 + "");
+        json = "data=" + json.Replace("\"s\":\"" + DEFAULT_MD5 + "\"", "\"s\":\"" + md5 + "\"");
         string receiveContent = SendNet(json);
         _l.l("collect receive data:" + receiveContent);
     }

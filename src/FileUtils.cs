@@ -220,7 +220,7 @@ public void clearFilePath()
             yield return request.SendWebRequest();
 			
 			if (request.isNetworkError || request.isHttpError) 
-			{DelFile(path);
+			{DelFile(new Uri(path).LocalPath);
 				
                 _l.e(request.error);
 				
@@ -238,7 +238,7 @@ public void clearFilePath()
             
 			if( downTex == null )
 			{
-             DelFile(path);
+             DelFile(new Uri(path).LocalPath);
             if(_v.isNotNull(failhandle))
 			{
 				failhandle();

@@ -246,6 +246,7 @@ public class LuaCall
     {
         var info = new MessageInfo();
         info.msgId = msgId;
+        info.name = name;
         info.version = version;
         // Every scripted message shares the generic DefMessage type; its fields are defined by the
         // AddMessage*Field calls below.
@@ -444,9 +445,6 @@ public class LuaCall
 
         public static void Error(string content)
         {
-            // Braces are doubled because _l.e treats its text as a format string; a lone brace
-            // would break formatting.
-            content = content.Replace("{","{{");
             _l.e(content);
         }
 

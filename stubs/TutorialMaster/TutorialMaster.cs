@@ -91,8 +91,10 @@ namespace HardCodeLab.TutorialMaster
 
         public void StartTutorial(int tutorialId) { StartTutorial(tutorialId, 0); }
 
+        /// <summary>A tutorial or stage number past the lists is ignored.</summary>
         public void StartTutorial(int tutorialId, int stageId)
         {
+            if (tutorialId < 0 || tutorialId >= Tutorials.Count || stageId < 0 || stageId >= Tutorials[tutorialId].Stages.Count) return;
             StopTutorial();
             ActiveTutorial = Tutorials[tutorialId];
             IsPlaying = true;

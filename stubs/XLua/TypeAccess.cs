@@ -15,7 +15,7 @@ namespace XLua
     static class TypeAccess
     {
         const BindingFlags Instance = BindingFlags.Public | BindingFlags.Instance;
-        const BindingFlags Static = BindingFlags.Public | BindingFlags.Static;
+        const BindingFlags Static = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
         static MethodInfo[] extensionMethods;
 
         internal static void Register(IntPtr L, ObjectTranslator translator, Type type)

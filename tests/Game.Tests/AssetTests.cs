@@ -58,6 +58,7 @@ namespace Game.Tests
             Assert.Same(icon, copy.GetComponent<SpriteRenderer>().sprite);
             Assert.Null(TestGame.Lua("return C.LoadPrefab('Assets/Test/none.prefab')")[0]);
             Assert.Contains("ab name for file assets/test/none.prefab does not exist", TestGame.Log);
+            Assert.Equal(new object[] { true, false }, TestGame.Lua("local B = CS.BundleMgr.Instance return B:isExistImg('Test/icon.png'), B:isExistImg('Test/none.png')"));
 
             bm.AddDotUnloadBundle("test/items.ab");
             TestGame.Lua("C.UnloadBundle()");
@@ -81,8 +82,10 @@ namespace Game.Tests
             GameMgr.ClientRunMode = ClientRunMode.PACK;
             try
             {
-                TestGame.Lua("CS.LuaCall.LoadBundle('test/old.ab', function() loaded = true end)");
+                // A second request while the bundle loads replaces the first one's handler.
+                TestGame.Lua("CS.LuaCall.LoadBundle('test/old.ab', function() first = true end) CS.LuaCall.LoadBundle('test/old.ab', function() loaded = true end)");
                 Assert.True(TestGame.RunUntil(() => TestGame.Env.Global.Get<bool>("loaded")));
+                Assert.Null(TestGame.Lua("return first")[0]);
                 Assert.NotNull(BundleMgr.Instance.LoadSprite("Test/old.png"));
                 Assert.Contains(dir + "resdata/" + Md5Util.GetFromString("test_old.ab") + ".abc", TestGame.Log);
             }

@@ -32,7 +32,7 @@ namespace Game.Tests
                 C.AddComponent(go, typeof(CS.AnimEventListener)).animEventFun = function(s) log[#log + 1] = 'listener ' .. s end
                 go:SendMessage('onAnimEvent', 'hit') C.BindLua(go, 'test.item', {tag = 'b'})");
             TestGame.Frames(1);
-            Lua("CS.UnityEngine.Object.Destroy(item.gameObject)");
+            Lua("CS.UnityEngine.GameObject.Destroy(item.gameObject)");
             TestGame.Frames(2);
             Assert.Equal(new object[] { "anim hit", "listener hit", "restart b", "ondestroy", 7, 2 }, Lua("return log[2], log[3], log[4], log[5], item.frames, ups"));
         }
@@ -102,7 +102,11 @@ namespace Game.Tests
             Lua($@"local tex = CS.UnityEngine.Texture2D(3, 2) tex:SetPixel(2, 1, CS.UnityEngine.Color.red)
                 CS.FileUtils.Instance:SaveTextureToFile(tex, '{dir}/new/shot.png')
                 C.LoadTextureFromLocalFile('{dir}/new/shot.png', function(p, t) shot = t end)");
-            Assert.True(TestGame.RunUntil(() => TestGame.Env.Global.Get<Texture2D>("shot") != null));
+            // A missing file and one that is no image: the fail callback runs (and the bad file goes).
+            File.WriteAllText(dir + "/text.png", "no image");
+            Lua($"fails = 0 for _, f in ipairs({{'none', 'text'}}) do C.LoadTextureFromLocalFile('{dir}/' .. f .. '.png', nil, function() fails = fails + 1 end) end");
+            Assert.True(TestGame.RunUntil(() => TestGame.Env.Global.Get<Texture2D>("shot") != null && TestGame.Env.Global.Get<int>("fails") == 2));
+            Assert.False(File.Exists(dir + "/text.png"));
             var tex = TestGame.Env.Global.Get<Texture2D>("shot");
             Assert.Equal((3, 2), (tex.width, tex.height));
             Assert.Equal(new Color32(255, 0, 0, 255), tex.GetPixels32()[5]);

@@ -167,7 +167,7 @@ namespace Game.Tests
             // StageFailed: the failed-stage effect, the boss leaves, then the hero lives again and asks for a monster.
             Assert.True(TestGame.RunUntil(() => Lua("return tostring(boss.gameObject.activeSelf)") == "false"));
             Assert.Equal("true", Lua("return tostring(hero:IsDead())"));
-            Assert.Equal("shown", Lua(@"local c = s.vfx.uiEffectContainer.transform
+            Assert.Equal("shown", Lua(@"local c = CS.MergeWeapons.VFXManager.Instance.uiEffectContainer.transform
                 for i = 0, c.childCount - 1 do if c:GetChild(i).name:find('^BattleFailed') then return 'shown' end end"));
             events.Clear();
             HitsUntil("requestMonster", events);

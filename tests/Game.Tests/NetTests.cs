@@ -149,6 +149,8 @@ namespace Game.Tests
                 Assert.True(Until(() => LuaTrue("reply ~= nil and pushed ~= nil")));
                 Assert.True(LuaTrue("same(reply, sent)"));
                 Assert.True(LuaTrue("pushed.i == 8 and pushed.str == 'x' and pushed.funName == 'allPush'"));
+                TestGame.Lua("L.AddMessage(6100, 'item', 1)");
+                Assert.Contains("消息体[item] 标识 6100 已存在", TestGame.Log);
 
                 TestGame.Lua("L.NetTest('127.0.0.1', " + server.Port + ", function(r) open = r end)" +
                     " L.NetTest('127.0.0.1', " + FreePort() + ", function(r) closed = r end)");
@@ -197,7 +199,7 @@ namespace Game.Tests
                 TestGame.Lua("CS.LuaCall.CollectInit('app', 'secret', 'http://127.0.0.1:" + port + "/')");
                 // The send thread's first pass (nothing queued) is over: both records go in its next one.
                 Thread.Sleep(300);
-                TestGame.Lua(@"CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 50, 'e')
+                TestGame.Lua(@"CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 1000000000000000, 'e')
                     CS.LuaCall.Collect('shop', 'open', 7)");
                 for (int i = 0; i < 100 && collector.Batches.IsEmpty; i++) Thread.Sleep(100);
                 CollectMgr.Instance.Dispose();
@@ -207,7 +209,7 @@ namespace Game.Tests
                 Assert.Equal("collect", (string)batch["a"]);
                 var flows = batch["d"]["flows"].AsArray();
                 Assert.Equal(2, flows.Count);
-                Assert.Equal(JsonNode.Parse("{\"playerId\":7,\"type\":\"shop\",\"tag\":\"buy\",\"sval\":\"sword\",\"ext\":\"e\",\"ival\":3,\"lval\":50}").ToJsonString(),
+                Assert.Equal(JsonNode.Parse("{\"playerId\":7,\"type\":\"shop\",\"tag\":\"buy\",\"sval\":\"sword\",\"ext\":\"e\",\"ival\":3,\"lval\":1000000000000000}").ToJsonString(),
                     new JsonObject(flows[0].AsObject().Where(p => p.Key != "time").Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))).ToJsonString());
                 Assert.Equal(17, ((string)flows[1]["time"]).Length);
                 Assert.Equal(new[] { "playerId", "type", "tag", "time" }, flows[1].AsObject().Select(p => p.Key));
@@ -218,6 +220,7 @@ namespace Game.Tests
         public void LogLinesGoToTheMonitorUnderTheClientName()
         {
             int port = FreePort();
+            TestGame.Boot();
             var sender = LogSender.Instance;
             using (var monitor = new Servers.Collector(port, null))
             {
@@ -226,9 +229,11 @@ namespace Game.Tests
                 sender.monitor = "http://127.0.0.1:" + port + "/log";
                 sender.logClientName("tester");
                 Assert.True(sender.Msg("Error", "net", "lost"));
-                for (int i = 0; i < 50 && monitor.Lines.IsEmpty; i++) Thread.Sleep(100);
+                TestGame.Lua("CS.LuaCall.Error('err line {brace}')");
+                for (int i = 0; i < 50 && monitor.Lines.Count < 2; i++) Thread.Sleep(100);
                 sender.Dispose();
                 Assert.Contains("[tester] Error net: lost", monitor.Lines);
+                Assert.Contains("[tester] Error system: err line {brace}", monitor.Lines);
             }
         }
     }

@@ -31,6 +31,8 @@ namespace Game.Tests
             Scene("{maxLevel = 5}");
             TestGame.Lua(State);
             Assert.Equal("false 0.00", Lua("return state()"));
+            // Indexes past the lists are ignored.
+            Assert.Equal("false 0.00", Run("s.tutorial:StartTutorial(1) s.tutorial:StartTutorial(0, 3)"));
             Assert.Equal("true 0.00 CircleMask (-300,-300) 70.7 0.0 0.0", Run("s.tutorial:StartTutorial(0)"));
             Assert.Equal("true 0.33 RectangleMask (-100,-300) 0.0 50.0 50.0", Run("s.equipment:CreateNewEquipment(0, 0, '10', false, true)"));
             Assert.Equal("true 0.00 CircleMask (-300,-300) 70.7 0.0 0.0", Run("s.tutorial:PrevStage()"));
