@@ -10,9 +10,4 @@ internal interface ICommunication :
     void Connect(int connectTimeout);
     void CannelConnect();
     bool Send(byte model, short action, IoBuffer data);
-    /// <summary>
-    /// This overload also takes a Callback&lt;Message&gt;. The other overload has the same
-    /// arguments without it.
-    /// </summary>
-    bool Send(byte model, short action, IoBuffer data, Callback<Message> callback);
 }

@@ -16,9 +16,4 @@ public class InstructData
     /// The decoded body of a received message.
     /// </summary>
     public Message message;
-
-    /// <summary>
-    /// C# handler of the reply, called on the network thread.
-    /// </summary>
-    public Callback<Message> callback;
 }

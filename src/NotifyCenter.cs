@@ -9,7 +9,8 @@ using XLua;
 /// messages go to the server of the type AddModuleType gave it (the first server of the setting
 /// when none), of the tag SyncModuleTag gave that type. A reply goes to the oldest Lua callback
 /// waiting on its module and action; a message nobody waits for goes to CSCallLuaFun under the
-/// action's alias. Actions tagged by AddActionTag (and heartbeats) are handled in C# only.
+/// action's alias. Actions tagged by AddActionTag (and heartbeats) are handled in C# only, so no
+/// Lua callback waits on them. The callbacks waiting on a lost connection are dropped.
 /// </summary>
 public class NotifyCenter : IDisposable, IReceptor
 {
@@ -94,13 +95,12 @@ public class NotifyCenter : IDisposable, IReceptor
 
     public bool Send(int module, int action, DefMessage msg)
     {
-        string type;
-        var link = GetLink(moduleServers.TryGetValue(module, out type) ? type : null);
+        var link = GetLink(ServerType(module));
         if (link == null)
         {
             return false;
         }
-        if (msg.callback != null)
+        if (msg.callback != null && !Tagged(module, action))
         {
             Queue<Action<LuaTable>> q;
             if (!luaCallbacks.TryGetValue(Key(module, action), out q)) luaCallbacks[Key(module, action)] = q = new Queue<Action<LuaTable>>();
@@ -159,10 +159,19 @@ public class NotifyCenter : IDisposable, IReceptor
         }) { IsBackground = true }.Start();
     }
 
+    /// <summary>
+    /// The server type of a module's messages: the first server's when AddModuleType gave none.
+    /// </summary>
+    private string ServerType(int module)
+    {
+        string type;
+        var servers = ServerData.Config.servers;
+        return moduleServers.TryGetValue(module, out type) ? type : servers.Count > 0 ? servers[0].name : "";
+    }
+
     private Link GetLink(string type)
     {
         var servers = ServerData.Config.servers;
-        type = type ?? (servers.Count > 0 ? servers[0].name : "");
         Link link;
         if (links.TryGetValue(type, out link))
         {
@@ -175,13 +184,27 @@ public class NotifyCenter : IDisposable, IReceptor
             _l.e("no {0} server for [{1}]", server == null ? "" : server.type.ToString(), type);
             return null;
         }
-        link = new Link { server = server, comm = new SocketCommunication() };
+        link = new Link { server = server, comm = new SocketCommunication { lost = () => InstructionBrideg.Instance.Post(() => Drop(type)) } };
         link.comm.Init(server, this);
         link.diligent = new SendWrapper(link.comm, SendAdapteType.DILIGENT);
         link.lazy = new SendWrapper(link.comm, SendAdapteType.LAZY);
         if (!offline) link.comm.Connect(NetConstants.CONNECT_TIMEOUT);
         links[type] = link;
         return link;
+    }
+
+    /// <summary>
+    /// Main thread: the replies to what went out on the lost connection of type never come.
+    /// </summary>
+    private void Drop(string type)
+    {
+        foreach (var key in new List<int>(luaCallbacks.Keys))
+        {
+            if (ServerType(key >> 16) == type)
+            {
+                luaCallbacks.Remove(key);
+            }
+        }
     }
 
     private static void Close(Link link)
@@ -192,8 +215,7 @@ public class NotifyCenter : IDisposable, IReceptor
     }
 
     /// <summary>
-    /// Network thread: decodes the body; C#-handled ones go to their C# handler, the rest to
-    /// the main thread.
+    /// Network thread: decodes the body; all but the C#-handled ones go to the main thread.
     /// </summary>
     void IReceptor.ReceiveData(InstructData instructData)
     {
@@ -206,18 +228,17 @@ public class NotifyCenter : IDisposable, IReceptor
             _l.e(e);
             return;
         }
-        bool tagged;
-        lock (actionTags)
-        {
-            tagged = actionTags.Contains(Key(instructData.module, instructData.action));
-        }
-        if (instructData.callback != null)
-        {
-            instructData.callback(instructData.message);
-        }
-        else if (!tagged)
+        if (!Tagged(instructData.module, instructData.action))
         {
             ((IReceptor)this).NotifyHandle(instructData);
+        }
+    }
+
+    private bool Tagged(int module, int action)
+    {
+        lock (actionTags)
+        {
+            return actionTags.Contains(Key(module, action));
         }
     }
 

@@ -4,8 +4,7 @@ using System.Threading;
 /// <summary>
 /// 发送策略: DILIGENT hands each instruction to the connection at once; LAZY holds them for
 /// NetConstants.MERGE_PACKECT_TIME from the first one held, then sends them in one merge frame
-/// (module SYS_MODULE, action MERGE_ACTION, body their frames back to back); held ones carry
-/// no C# handler.
+/// (module SYS_MODULE, action MERGE_ACTION, body their frames back to back).
 /// </summary>
 internal class SendWrapper : ISendWrapper
 {
@@ -24,7 +23,7 @@ internal class SendWrapper : ISendWrapper
     {
         if (type == SendAdapteType.DILIGENT)
         {
-            return comm.Send(d.module, d.action, d.data, d.callback);
+            return comm.Send(d.module, d.action, d.data);
         }
         lock (held)
         {

@@ -6,7 +6,7 @@ using System.Threading;
 /// <summary>
 /// TCP连接 (CommunicationType.SOCKET), frames as IoBuffer lays them out. While the connection is
 /// wanted (Connect until CannelConnect) a keep-alive thread opens it, sends heartbeats and opens it
-/// again after a loss; frames sent meanwhile wait and go out once it is open.
+/// again after a loss, which it tells through lost; frames sent meanwhile wait and go out once it is open.
 /// </summary>
 internal class SocketCommunication : ICommunication
 {
@@ -16,7 +16,6 @@ internal class SocketCommunication : ICommunication
     private NetworkStream stream;
     private readonly object sync = new object();
     private readonly List<byte[]> pending = new List<byte[]>();
-    private readonly Dictionary<int, Queue<Callback<Message>>> callbacks = new Dictionary<int, Queue<Callback<Message>>>();
     private readonly AutoResetEvent wake = new AutoResetEvent(false);
     private volatile bool wanted;
     private volatile bool disposed;
@@ -24,6 +23,11 @@ internal class SocketCommunication : ICommunication
     private long lastReceive;
     private long lastSend;
     private Thread keeper;
+
+    /// <summary>
+    /// Called on the thread that finds the open connection lost (not on CannelConnect).
+    /// </summary>
+    public Action lost;
 
     public void Init(ServerData serverInfo, IReceptor receptor)
     {
@@ -53,17 +57,11 @@ internal class SocketCommunication : ICommunication
         {
             Close(client);
             pending.Clear();
-            callbacks.Clear();
         }
         wake.Set();
     }
 
     public bool Send(byte model, short action, IoBuffer data)
-    {
-        return Send(model, action, data, null);
-    }
-
-    public bool Send(byte model, short action, IoBuffer data, Callback<Message> callback)
     {
         var frame = IoBuffer.Frame(model, action, data);
         lock (sync)
@@ -71,12 +69,6 @@ internal class SocketCommunication : ICommunication
             if (disposed)
             {
                 return false;
-            }
-            if (callback != null)
-            {
-                int key = model << 16 | (ushort)action;
-                if (!callbacks.ContainsKey(key)) callbacks[key] = new Queue<Callback<Message>>();
-                callbacks[key].Enqueue(callback);
             }
             pending.Add(frame);
             Flush();
@@ -117,6 +109,10 @@ internal class SocketCommunication : ICommunication
             client.Dispose();
             client = null;
             stream = null;
+            if (wanted)
+            {
+                lost();
+            }
         }
     }
 
@@ -186,11 +182,6 @@ internal class SocketCommunication : ICommunication
             {
                 lastReceive = Environment.TickCount64;
                 var d = new InstructData { module = module, action = action, data = body };
-                lock (sync)
-                {
-                    Queue<Callback<Message>> q;
-                    if (callbacks.TryGetValue(module << 16 | (ushort)action, out q) && q.Count > 0) d.callback = q.Dequeue();
-                }
                 receptor.ReceiveData(d);
             }
         }

@@ -162,6 +162,23 @@ namespace Game.Tests
                 Assert.False(Until(() => LuaTrue("again ~= nil"), 300));
                 TestGame.Lua("L.Online()");
                 Assert.True(Until(() => LuaTrue("again == 5")));
+
+                // A request lost with its connection (a listener that reads it and hangs up): its callback goes,
+                // so the reply to the next request of that action, after the reconnect, reaches its own.
+                var mute = new TcpListener(IPAddress.Loopback, 0);
+                mute.Start();
+                ServerData.Config.servers[0].port = ((IPEndPoint)mute.LocalEndpoint).Port;
+                TestGame.Lua("L.Offline() L.Online() L.sendMessage(3, 6100, { id = 6 }, function(r) lost = r end)");
+                using (var c = mute.AcceptTcpClient()) IoBuffer.ReadFrame(c.GetStream(), out _, out _, out _);
+                using (var c = mute.AcceptTcpClient())
+                {
+                    TestGame.Frames(1);
+                    TestGame.Lua("L.sendMessage(3, 6100, { id = 7 }, function(r) after = r.id end)");
+                    var frame = new byte[64];
+                    c.GetStream().Write(frame, 0, c.GetStream().Read(frame));
+                    Assert.True(Until(() => LuaTrue("after == 7 and lost == nil")));
+                }
+                mute.Stop();
                 NotifyCenter.Instance.Logout();
             }
         }
