@@ -67,6 +67,8 @@ namespace Game.Tests
                 Assert.True(Until(() => LuaTrue("reply ~= nil and pushed ~= nil")));
                 Assert.True(LuaTrue("same(reply, sent)"));
                 Assert.True(LuaTrue("pushed.i == 8 and pushed.str == 'x' and pushed.funName == 'allPush'"));
+                TestGame.Lua("L.AddMessage(6100, 'item', 1)");
+                Assert.Contains("消息体[item] 标识 6100 已存在", TestGame.Log);
 
                 TestGame.Lua("L.NetTest('127.0.0.1', " + server.Port + ", function(r) open = r end)" +
                     " L.NetTest('127.0.0.1', " + FreePort() + ", function(r) closed = r end)");
@@ -78,6 +80,23 @@ namespace Game.Tests
                 Assert.False(Until(() => LuaTrue("again ~= nil"), 300));
                 TestGame.Lua("L.Online()");
                 Assert.True(Until(() => LuaTrue("again == 5")));
+
+                // A request lost with its connection (a listener that reads it and hangs up): its callback goes,
+                // so the reply to the next request of that action, after the reconnect, reaches its own.
+                var mute = new TcpListener(IPAddress.Loopback, 0);
+                mute.Start();
+                ServerData.Config.servers[0].port = ((IPEndPoint)mute.LocalEndpoint).Port;
+                TestGame.Lua("L.Offline() L.Online() L.sendMessage(3, 6100, { id = 6 }, function(r) lost = r end)");
+                using (var c = mute.AcceptTcpClient()) IoBuffer.ReadFrame(c.GetStream(), out _, out _, out _);
+                using (var c = mute.AcceptTcpClient())
+                {
+                    TestGame.Frames(1);
+                    TestGame.Lua("L.sendMessage(3, 6100, { id = 7 }, function(r) after = r.id end)");
+                    var frame = new byte[64];
+                    c.GetStream().Write(frame, 0, c.GetStream().Read(frame));
+                    Assert.True(Until(() => LuaTrue("after == 7 and lost == nil")));
+                }
+                mute.Stop();
                 NotifyCenter.Instance.Logout();
             }
         }
@@ -131,7 +150,7 @@ namespace Game.Tests
                 TestGame.Lua("CS.LuaCall.CollectInit('app', 'secret', 'http://127.0.0.1:" + port + "/')");
                 // The send thread's first pass (nothing queued) is over: both records go in its next one.
                 Thread.Sleep(300);
-                TestGame.Lua(@"CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 50, 'e')
+                TestGame.Lua(@"CS.LuaCall.Collect('shop', 'buy', 7, 3, 'sword', 0, '', 1000000000000000, 'e')
                     CS.LuaCall.Collect('shop', 'open', 7)");
                 for (int i = 0; i < 100 && collector.Batches.IsEmpty; i++) Thread.Sleep(100);
                 CollectMgr.Instance.Dispose();
@@ -141,7 +160,7 @@ namespace Game.Tests
                 Assert.Equal("collect", (string)batch["a"]);
                 var flows = batch["d"]["flows"].AsArray();
                 Assert.Equal(2, flows.Count);
-                Assert.Equal(JsonNode.Parse("{\"playerId\":7,\"type\":\"shop\",\"tag\":\"buy\",\"sval\":\"sword\",\"ext\":\"e\",\"ival\":3,\"lval\":50}").ToJsonString(),
+                Assert.Equal(JsonNode.Parse("{\"playerId\":7,\"type\":\"shop\",\"tag\":\"buy\",\"sval\":\"sword\",\"ext\":\"e\",\"ival\":3,\"lval\":1000000000000000}").ToJsonString(),
                     new JsonObject(flows[0].AsObject().Where(p => p.Key != "time").Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))).ToJsonString());
                 Assert.Equal(17, ((string)flows[1]["time"]).Length);
                 Assert.Equal(new[] { "playerId", "type", "tag", "time" }, flows[1].AsObject().Select(p => p.Key));
@@ -152,6 +171,7 @@ namespace Game.Tests
         public void LogLinesGoToTheMonitorUnderTheClientName()
         {
             int port = FreePort();
+            TestGame.Boot();
             using (var monitor = new Servers.Collector(port, null))
             {
                 Assert.False(LogSender.Instance.Msg("Info", "system", "to the console"));
@@ -161,9 +181,11 @@ namespace Game.Tests
                 ServerData.Config.logMonitor = "";
                 sender.logClientName("tester");
                 Assert.True(sender.Msg("Error", "net", "lost"));
-                for (int i = 0; i < 50 && monitor.Lines.IsEmpty; i++) Thread.Sleep(100);
+                TestGame.Lua("CS.LuaCall.Error('err line {brace}')");
+                for (int i = 0; i < 50 && monitor.Lines.Count < 2; i++) Thread.Sleep(100);
                 sender.Dispose();
                 Assert.Contains("[tester] Error net: lost", monitor.Lines);
+                Assert.Contains("[tester] Error system: err line {brace}", monitor.Lines);
             }
         }
     }
