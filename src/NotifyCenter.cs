@@ -80,7 +80,8 @@ public class NotifyCenter : IDisposable, IReceptor
     }
 
     /// <summary>
-    /// Picks the server of serverType with serverTag; a connection to another one is closed.
+    /// Picks the server of serverType with serverTag; a connection to another one is closed
+    /// and the replies waiting on it are given up.
     /// </summary>
     public void SyncModuleServerTag(string serverType, int serverTag)
     {
@@ -90,6 +91,7 @@ public class NotifyCenter : IDisposable, IReceptor
         {
             Close(link);
             links.Remove(serverType);
+            Drop(serverType);
         }
     }
 

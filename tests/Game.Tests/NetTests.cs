@@ -81,12 +81,24 @@ namespace Game.Tests
                 TestGame.Lua("L.Online()");
                 Assert.True(Until(() => LuaTrue("again == 5")));
 
-                // A request lost with its connection (a listener that reads it and hangs up): its callback goes,
-                // so the reply to the next request of that action, after the reconnect, reaches its own.
+                // A request left waiting on tag 1 (a listener that never answers) when the tag switches to 2 (the
+                // stand-in): its callback goes with the old connection, so the reply from the new one reaches its own.
                 var mute = new TcpListener(IPAddress.Loopback, 0);
                 mute.Start();
                 ServerData.Config.servers[0].port = ((IPEndPoint)mute.LocalEndpoint).Port;
-                TestGame.Lua("L.Offline() L.Online() L.sendMessage(3, 6100, { id = 6 }, function(r) lost = r end)");
+                ServerData.Config.servers.Add(new ServerData { name = "game", tag = 2, ip = "127.0.0.1", port = server.Port });
+                TestGame.Lua("L.SyncModuleTag('game', 1) L.Offline() L.Online() L.sendMessage(3, 6100, { id = 8 }, function(r) first = r end)");
+                using (var c = mute.AcceptTcpClient())
+                {
+                    IoBuffer.ReadFrame(c.GetStream(), out _, out _, out _);
+                    TestGame.Lua("L.SyncModuleTag('game', 2) L.sendMessage(3, 6100, { id = 9 }, function(r) second = r.id end)");
+                    Assert.True(Until(() => LuaTrue("second == 9 and first == nil")));
+                }
+                ServerData.Config.servers.RemoveAt(1);
+
+                // A request lost with its connection (a listener that reads it and hangs up): its callback goes,
+                // so the reply to the next request of that action, after the reconnect, reaches its own.
+                TestGame.Lua("L.SyncModuleTag('game', 1) L.Offline() L.Online() L.sendMessage(3, 6100, { id = 6 }, function(r) lost = r end)");
                 using (var c = mute.AcceptTcpClient()) IoBuffer.ReadFrame(c.GetStream(), out _, out _, out _);
                 using (var c = mute.AcceptTcpClient())
                 {
