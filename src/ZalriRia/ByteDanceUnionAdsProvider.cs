@@ -111,7 +111,7 @@ namespace ZalriRia {
             Debug.Log("start load reward ad:" + codeId);
 
             // An existing entry for this id is disposed and replaced. Callbacks from the earlier
-            // load carry the same id, so they act on the new entry.
+            // load carry another listener, so they find no entry of theirs.
             if (IsRewardAdLoaded(codeId)) {
                 var rewardInstance = rewardAdDict[codeId];
                 Debug.LogError("reward code id already load:" + codeId);
@@ -136,10 +136,10 @@ namespace ZalriRia {
             // find it.
             ByteDanceRewardAdsInstance rewardAdsInstance = new ByteDanceRewardAdsInstance();
             rewardAdsInstance.AdsState = AdsState.Loading;
+            rewardAdsInstance.Listener = new RewardVideoAdListener(this, codeId, this.customRewardVideoAdListener, this.customRewardAdInteractionListener);
             rewardAdDict.Add(codeId, rewardAdsInstance);
             
-            AdNative.LoadRewardVideoAd(adSlot,
-                new RewardVideoAdListener(this, codeId, this.customRewardVideoAdListener, this.customRewardAdInteractionListener));
+            AdNative.LoadRewardVideoAd(adSlot, rewardAdsInstance.Listener);
             
             return true;
         }
@@ -154,6 +154,10 @@ namespace ZalriRia {
                 return;
             }
 
+            if (rewardAdsInstance.Ads != null) {
+                rewardAdsInstance.Ads.Dispose();
+            }
+            
             rewardAdDict.Remove(codeId);
         }
 
@@ -163,11 +167,15 @@ namespace ZalriRia {
                 return;
             }
 
+            if (rewardAdsInstance.Ads != null) {
+                rewardAdsInstance.Ads.Dispose();
+            }
+            
             rewardAdDict.Remove(codeId);
         }
 
-        public void OnRewardVideoLoadError(string codeId, int errCode, string message) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+        public void OnRewardVideoLoadError(string codeId, int errCode, string message, RewardVideoAdListener listener) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Listener != listener) {
                 _l.e("【OnRewardVideoLoadError】fatal error, reward instance does not exist, code id:{0}", codeId);
                 return;
             }
@@ -175,8 +183,8 @@ namespace ZalriRia {
             rewardAdDict.Remove(codeId);
         }
 
-        public void OnRewardVideoCached(string codeId) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+        public void OnRewardVideoCached(string codeId, RewardVideoAdListener listener) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Listener != listener) {
                 _l.e("【CacheRewardAdInstance】fatal error, reward instance does not exist, code id:{0}", codeId);
                 return;
             }
@@ -186,11 +194,11 @@ namespace ZalriRia {
         }
 
         /// <summary>
-        /// An ad for an id that was disposed or never requested is disposed at once instead of
-        /// being stored.
+        /// An ad for an id that was disposed, loaded again or never requested is disposed at once
+        /// instead of being stored.
         /// </summary>
-        public void OnRewardVideoAdLoad(string codeId, RewardVideoAd ad) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+        public void OnRewardVideoAdLoad(string codeId, RewardVideoAd ad, RewardVideoAdListener listener) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Listener != listener) {
                 _l.e("【OnRewardVideoAdLoad】fatal error, reward instance does not exist, code id:{0}", codeId);
                 ad.Dispose();
                 return;
@@ -198,6 +206,7 @@ namespace ZalriRia {
 
             if (rewardAdsInstance.Ads != null) {
                 _l.e("OnRewardVideoAdLoad ad is not null, codeId:{0}", codeId);
+                rewardAdsInstance.Ads.Dispose();
             } else {
                 _l.l("OnRewardVideoAdLoad ad is null, codeId:{0}", codeId);
             }
@@ -209,10 +218,11 @@ namespace ZalriRia {
 
         /// <summary>
         /// This returns without logging, because OnRewardVedioCompleted may already have removed
-        /// the entry.
+        /// the entry. This method and the next leave an entry that holds another ad (the id was
+        /// loaded again while this one played).
         /// </summary>
-        public void OnRewardVedioClosed(string codeId) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+        public void OnRewardVedioClosed(string codeId, RewardVideoAd ad) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Ads != ad) {
                 return;
             }
 
@@ -220,8 +230,8 @@ namespace ZalriRia {
             rewardAdDict.Remove(codeId);
         }
 
-        public void OnRewardVedioCompleted(string codeId) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+        public void OnRewardVedioCompleted(string codeId, RewardVideoAd ad) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Ads != ad) {
                 _l.e("【OnRewardVedioCompleted】fatal error, reward instance does not exist, code id:{0}", codeId);
                 return;
             }
@@ -231,12 +241,12 @@ namespace ZalriRia {
         }
 
         /// <summary>
-        /// The entry's Ads must be set, which happens in OnRewardVideoAdLoad. For an unknown id,
-        /// the game interaction listener must be set, since OnVideoError is called on it before
-        /// false is returned.
+        /// An unknown id, or one whose ad has not arrived yet (OnRewardVideoAdLoad sets it), is not
+        /// shown. For it the game interaction listener must be set, since OnVideoError is called on
+        /// it before false is returned.
         /// </summary>
         public bool ShowRewardAd(string codeId) {
-            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance)) {
+            if (!rewardAdDict.TryGetValue(codeId, out ByteDanceRewardAdsInstance rewardAdsInstance) || rewardAdsInstance.Ads == null) {
                 _l.e("【ShowRewardAd】fatal error, reward instance does not exist, code id:{0}", codeId);
                 customRewardAdInteractionListener.OnVideoError(codeId);
                 return false;

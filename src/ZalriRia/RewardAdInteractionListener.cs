@@ -13,12 +13,14 @@ namespace ZalriRia {
         private ICustomRewardAdInteractionListener customRewardAdInteractionListener;
 
         private String codeId;
+        private RewardVideoAd ad;
 
         public RewardAdInteractionListener(String codeId, ICustomRewardAdInteractionListener customRewardAdInteractionListener,
-            ByteDanceUnionAdsProvider adsProvider) {
+            ByteDanceUnionAdsProvider adsProvider, RewardVideoAd ad) {
             this.codeId = codeId;
             this.customRewardAdInteractionListener = customRewardAdInteractionListener;
             this.adsProvider = adsProvider;
+            this.ad = ad;
         }
 
         public void OnAdShow() {
@@ -42,7 +44,7 @@ namespace ZalriRia {
         public void OnAdClose() {
             Debug.Log("rewardVideoAd close");
             
-            adsProvider.OnRewardVedioClosed(codeId);
+            adsProvider.OnRewardVedioClosed(codeId, ad);
             
             if (customRewardAdInteractionListener != null) {
                 customRewardAdInteractionListener.OnAdClose(codeId);
@@ -56,7 +58,7 @@ namespace ZalriRia {
         public void OnVideoComplete() {
             Debug.Log("rewardVideoAd complete");
             
-            adsProvider.OnRewardVedioCompleted(codeId);
+            adsProvider.OnRewardVedioCompleted(codeId, ad);
             
             if (customRewardAdInteractionListener != null) {
                 customRewardAdInteractionListener.OnVideoComplete(codeId);

@@ -28,8 +28,8 @@ namespace ZalriRia {
             Debug.LogError("OnRewardError:" + message + ",code:" + code);
             
             // The entry is removed before the game is told. IsRewardAdLoaded is already false
-            // inside the game's error callback.
-            adsProvider.OnRewardVideoLoadError(codeId, code, message);
+            // inside the game's error callback, unless the id was loaded again meanwhile.
+            adsProvider.OnRewardVideoLoadError(codeId, code, message, this);
             
             if (customRewardVideoAdListener != null) {
                 customRewardVideoAdListener.OnRewardVideoLoadError(codeId, code, message);
@@ -40,10 +40,10 @@ namespace ZalriRia {
             Debug.Log("OnRewardVideoAdLoad");
             // Interaction and download listeners are attached before the provider stores the ad,
             // so they are in place before any show.
-            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(codeId, customRewardAdInteractionListener, adsProvider));
+            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(codeId, customRewardAdInteractionListener, adsProvider, ad));
             ad.SetDownloadListener(new AppDownloadListener(adsProvider));
             
-            adsProvider.OnRewardVideoAdLoad(codeId, ad);
+            adsProvider.OnRewardVideoAdLoad(codeId, ad, this);
             
             if (customRewardVideoAdListener != null) {
                 customRewardVideoAdListener.OnRewardVideoAdLoad(codeId);
@@ -59,7 +59,7 @@ namespace ZalriRia {
         public void OnRewardVideoCached() {
             Debug.Log("OnRewardVideoCached");
             
-            adsProvider.OnRewardVideoCached(codeId);
+            adsProvider.OnRewardVideoCached(codeId, this);
             
             if (customRewardVideoAdListener != null) {
                 customRewardVideoAdListener.OnRewardVideoCached(codeId);

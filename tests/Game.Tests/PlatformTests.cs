@@ -21,7 +21,7 @@ namespace Game.Tests
             local video = { OnRewardVideoLoadError = function(self, id, code, msg) rec('loaderror', id, code) end,
                 OnRewardVideoAdLoad = function(self, id) rec('load', id) end,
                 OnExpressRewardVideoAdLoad = function(self, id) rec('express', id) end,
-                OnRewardVideoCached = function(self, id) rec('cached', id) end }
+                OnRewardVideoCached = function(self, id) rec('cached', id, tostring(Ads:IsRewardAdCached(id))) end }
             local inter = { OnAdShow = function(self, id) rec('show', id) end,
                 OnAdVideoBarClick = function(self, id) rec('click', id) end,
                 OnAdClose = function(self, id) rec('close', id) end,
@@ -38,11 +38,23 @@ namespace Game.Tests
         public void RewardVideoThroughTheProviderToLuaListeners()
         {
             TestGame.Boot();
-            TestGame.Lua(Listeners + "\nAds:LoadRewardAd('945', 'user-1', 'gold', 50, '')");
+            const string load = "Ads:LoadRewardAd('945', 'user-1', 'gold', 50, '')";
+            // Shown before its ad is in: refused. Loaded again before the first load is done, and
+            // again while the ad plays: only the latest load's entry counts.
+            TestGame.Lua(Listeners + "\n" + load);
+            Assert.Equal(false, TestGame.Lua("return Ads:ShowRewardAd('945')")[0]);
+            TestGame.Frames(1);
+            TestGame.Lua(load);
             Assert.True(TestGame.RunUntil(() => AdvertisementUtil.Instance.IsRewardAdCached("945")));
             Assert.Equal(true, TestGame.Lua("return Ads:ShowRewardAd('945')")[0]);
+            TestGame.Frames(1);
+            TestGame.Lua(load);
             Assert.True(TestGame.RunUntil(() => ((string)TestGame.Lua("return Heard()")[0]).Contains("close")));
-            Assert.Equal("load 945,cached 945,show 945,complete 945,verify 945 true 50 gold,close 945", TestGame.Lua("return Heard()")[0]);
+            Assert.Equal("error 945,load 945,cached 945 false,load 945,cached 945 true,show 945,complete 945,load 945,"
+                + "verify 945 true 50 gold,cached 945 true,close 945", TestGame.Lua("return Heard()")[0]);
+            Assert.Equal(true, TestGame.Lua("heard = {} return Ads:ShowRewardAd('945')")[0]);
+            Assert.True(TestGame.RunUntil(() => ((string)TestGame.Lua("return Heard()")[0]).Contains("close")));
+            Assert.Equal("show 945,complete 945,verify 945 true 50 gold,close 945", TestGame.Lua("return Heard()")[0]);
             Assert.False(AdvertisementUtil.Instance.IsRewardAdLoaded("945"));
         }
 
