@@ -53,6 +53,12 @@ namespace MergeWeapons
             MessageDispatcher.AddListener(GameMessages.EVENT_HERO_STOP_RUNNING, OnHeroStopRunning);
             MessageDispatcher.AddListener(GameMessages.EVENT_HERO_START_RUNNING, OnHeroStartRunning);
             MessageDispatcher.AddListener(GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, OnHeroRunningSpeedChanged);
+            // OnDisable stopped the scroll; Start (which measures the sprite) runs only once, so a
+            // re-enabled background starts it again here.
+            if (_bgSpriteWidth > 0)
+            {
+                StartMove();
+            }
         }
 
         private void OnDisable()
@@ -60,6 +66,7 @@ namespace MergeWeapons
             MessageDispatcher.RemoveListener(GameMessages.EVENT_HERO_STOP_RUNNING, OnHeroStopRunning);
             MessageDispatcher.RemoveListener(GameMessages.EVENT_HERO_START_RUNNING, OnHeroStartRunning);
             MessageDispatcher.RemoveListener(GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, OnHeroRunningSpeedChanged);
+            StopAllCoroutines();
         }
 
         private void StartMove()
@@ -68,7 +75,7 @@ namespace MergeWeapons
         }
 
         /// <summary>
-        /// Runs every frame while the object lives. Movement is base speed times the hero's
+        /// Runs every frame while the object is active. Movement is base speed times the hero's
         /// multiplier, so a speed of zero freezes the background in place.
         /// </summary>
         IEnumerator MoveCoroutine()

@@ -26,13 +26,14 @@ namespace MergeWeapons
 
         private void Update()
         {
-            // Space resets both fighters to the same values and the player strikes first. Each
-            // attack's completion callback picks the next attacker.
-            if (Input.GetKeyDown(KeyCode.Space))
+            // Space, while no battle runs, resets both fighters to the same values and the player
+            // strikes first. Each attack's completion callback picks the next attacker.
+            if (state == State.WaitingForPlayer && Input.GetKeyDown(KeyCode.Space))
             {
                 playerCharacterBattle.Setup(100, 1);
                 enemyCharacterBattle.Setup(100, 1);
 
+                SetActiveCharacterBattle(playerCharacterBattle);
                 state = State.Busy;
                 playerCharacterBattle.Attack(enemyCharacterBattle, () =>
                 {
@@ -55,6 +56,7 @@ namespace MergeWeapons
             // attack calling back here.
             if (CheckBattleOver())
             {
+                state = State.WaitingForPlayer;
                 return;
             }
 
@@ -70,7 +72,7 @@ namespace MergeWeapons
             else
             {
                 SetActiveCharacterBattle(playerCharacterBattle);
-                state = State.WaitingForPlayer;
+                state = State.Busy;
 
                 playerCharacterBattle.Attack(enemyCharacterBattle, () =>
                 {

@@ -146,6 +146,7 @@ namespace MergeWeapons
         public void Damage(CharacterBattle attacker, int damageAmount, bool critical, Vector3 hitPosition)
         {
             damageAmount = ReduceDamage(damageAmount);
+            bool wasDead = _healthSystem.IsDead();
             
             _healthSystem.Damage(damageAmount);
 
@@ -156,9 +157,9 @@ namespace MergeWeapons
 			VFXManager.Instance.PlayBloodLoseEfx(damageAmount, transBloodLosePosition, critical); 
             damageFeedback?.PlayFeedbacks(hitPosition);
 
-            // Runs on every hit while dead, so a fighter struck again after dying replays the
-            // death sequence.
-            if (_healthSystem.IsDead())
+            // Runs only on the hit that kills, so a fighter struck again after dying does not
+            // replay the death sequence.
+            if (!wasDead && _healthSystem.IsDead())
             {
                 _hpBar.Hide();
 

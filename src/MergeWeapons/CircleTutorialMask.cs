@@ -35,6 +35,7 @@ namespace MergeWeapons
             Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
             InteractableArea = interactableArea;
             tutorialCanvasRaycastFilter.InteractableArea = InteractableArea;
+            StopAllCoroutines();
             if (InteractableArea != null)
             {
                 // With a zero or negative delay, clicks reach the area at once; otherwise input
@@ -45,6 +46,7 @@ namespace MergeWeapons
                 }
                 else
                 {
+                    tutorialCanvasRaycastFilter.BlockAll = true;
                     StartCoroutine(WaitForActivionDelay(triggerActivitionDelay));
                 }
 
@@ -65,11 +67,11 @@ namespace MergeWeapons
                 if (rectTransform != null)
                 {
                     rectTransform.GetWorldCorners(corners);
-                    // The start radius is the largest value over the canvas corners, so the circle
-                    // begins wide and shrinks in Update.
+                    // The start radius is the largest distance from the centre to a canvas corner,
+                    // so the circle begins over the whole canvas and shrinks in Update.
                     foreach (Vector3 corner in corners)
                     {
-                        currentRadius = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, corner), corner), currentRadius);
+                        currentRadius = Mathf.Max(Vector2.Distance(WorldToCanvasPos(canvas, corner), new Vector2(center.x, center.y)), currentRadius);
                     }
                 }
 

@@ -109,8 +109,9 @@ namespace MergeWeapons {
         public void OnStageFailed(IMessage rMessage)
         {
             // Plays the run sound at least once on stage failure, because the loop body runs
-            // before its state check.
-            StartCoroutine(PlayRunAudio());
+            // before its state check; a loop already playing is ended first.
+            StopCoroutine("PlayRunAudio");
+            StartCoroutine("PlayRunAudio");
         }
 
         public bool IsRunning()
@@ -123,16 +124,16 @@ namespace MergeWeapons {
             _state = State.Running;
 
             characterBase.PlayAnimMove();
-            StartCoroutine(PlayRunAudio());
+            StopCoroutine("PlayRunAudio");
+            StartCoroutine("PlayRunAudio");
         }
 
         public void StopRunning()
         {
             _state = State.Idle;
             characterBase.PlayAnimIdle();
-            // StopCoroutine receives a new iterator here, so the running loop is ended by the
-            // _state change rather than by this call.
-            StopCoroutine(PlayRunAudio());
+            // Started by name, so stopping by name ends the running loop before its next sound.
+            StopCoroutine("PlayRunAudio");
             _l.time("Hero", "stop running");
         }
 

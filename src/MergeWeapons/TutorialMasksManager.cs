@@ -13,7 +13,7 @@ namespace MergeWeapons
 
         /// <summary>
         /// Only the first highlighter of a stage drives the mask. Its IsCircle setting picks the
-        /// circle or rectangle mask, and the stage trigger delay goes to Init.
+        /// circle or rectangle mask, the other is hidden, and the stage trigger delay goes to Init.
         /// </summary>
         public void OnStagePlay(Stage stage)
         {
@@ -29,12 +29,13 @@ namespace MergeWeapons
                 {
                     this.CircleTutorialMask.gameObject.SetActive(true);
                     this.CircleTutorialMask.Init(highlightModuleConfig.Module.RectTransform, stage.Trigger.TriggerActivationDelay);
-                
+                    this.RectangleTutorialMask.gameObject.SetActive(false);
                 }
                 else
                 {
                     this.RectangleTutorialMask.gameObject.SetActive(true);
                     this.RectangleTutorialMask.Init(highlightModuleConfig.Module.RectTransform, stage.Trigger.TriggerActivationDelay);
+                    this.CircleTutorialMask.gameObject.SetActive(false);
                 }
             }
             else

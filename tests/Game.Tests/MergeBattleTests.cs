@@ -171,10 +171,12 @@ namespace Game.Tests
             Assert.Equal(new[] { "M-30", "H-60", "M-30", "H-60" }, hits);
             Assert.Equal(new[] { "requestMonster", "heroDie" }, events);
             Assert.Equal("true false", Lua("return tostring(hero:IsDead()) .. ' ' .. tostring(hero.transform:Find('HPBar').gameObject.activeSelf)"));
-            TestGame.Lua("boss = s.battle.enemyCharacterBattle");
+            // Struck again once dead, the hero does not die a second time.
+            TestGame.Lua("boss = s.battle.enemyCharacterBattle; hero:Damage(boss, 60, false, hero.transform.position)");
 
             // StageFailed: the failed-stage effect, the boss leaves, then the hero lives again and asks for a monster.
             Assert.True(TestGame.RunUntil(() => Lua("return tostring(boss.gameObject.activeSelf)") == "false"));
+            Assert.Equal(1, TestGame.Log.Split("destory ....").Length - 1);
             Assert.Equal("true", Lua("return tostring(hero:IsDead())"));
             Assert.Equal("shown", Lua(@"local c = CS.MergeWeapons.VFXManager.Instance.uiEffectContainer.transform
                 for i = 0, c.childCount - 1 do if c:GetChild(i).name:find('^BattleFailed') then return 'shown' end end"));

@@ -80,6 +80,7 @@ namespace Game.Tests
             Assert.Equal("true", Caught("CircleTutorialMask", -249, -300));
             // The next stage has no delay: the rectangle lets clicks through over MergeArea1 at once.
             TestGame.Lua("s.tutorial:NextStage()");
+            Assert.Equal("false", Lua("return tostring(masks.CircleTutorialMask.gameObject.activeSelf)"));
             Assert.Equal("false", Caught("RectangleTutorialMask", -100, -300));
             Assert.Equal("true", Caught("RectangleTutorialMask", -300, -300));
         }
