@@ -280,7 +280,7 @@ internal class MessageFieldInfo
                 }
                 else if (fieldTag == (int)WireFormat.LIST)
                 {
-                    if (_v.isEmpty((ICollection<Message>)val))
+                    if (_v.isEmpty((ICollection)val))
                     {
                         return 0;
                     }

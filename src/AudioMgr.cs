@@ -18,7 +18,7 @@ public class AudioMgr
 
     private static AudioPlayer audioPlayer;
     /// <summary>
-    /// The listener is added once, when the single instance is first created.
+    /// The listener is added when the instance is created: first use, and first use after Release.
     /// </summary>
     private AudioMgr() { com.ootii.Messages.MessageDispatcher.AddListener(FeedbackMessages.EVENT_PLAY_AUDIO, OnPlayAudio); }
     private static void Init()
@@ -38,10 +38,11 @@ public class AudioMgr
     public void StopAllEfx() { audioPlayer.StopAllEfx(); }
     public void Release(){
         audioPlayer.ReleaseAll();
-        GameObject.Destroy(audioPlayer);
+        GameObject.Destroy(audioPlayer.gameObject);
         audioPlayer = null;
         _isRelease = true;
         com.ootii.Messages.MessageDispatcher.RemoveListener(FeedbackMessages.EVENT_PLAY_AUDIO, OnPlayAudio);
+        _instance = null;
     }
 
     public void OnPlayAudio(com.ootii.Messages.IMessage rMessage)

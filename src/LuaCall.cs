@@ -227,12 +227,11 @@ public class LuaCall
 
     public static void LoadTextureFromLocalFile(string path, Action<string, Texture2D> callback, Action failCallback)
     {
-        // new Uri throws on a malformed or relative path, so the null check never runs;
-        // failCallback is also invoked without a null check.
-        var uri = new Uri(path);
-        if (_v.isNull(uri))
+        // A malformed or relative path fails at once.
+        Uri uri;
+        if (!Uri.TryCreate(path, UriKind.Absolute, out uri))
         {
-            failCallback();
+            failCallback?.Invoke();
             return;
         }
 

@@ -79,16 +79,16 @@ public class LuaMgr
         luaenv = new LuaEnv();
         luaenv.AddLoader(luaLoader);
         go = GameObject.Find("LuaSvrProxy");
-        // An existing proxy is reused, but lgo and the callbacks are assigned only when the proxy
-        // is created here.
+        // An existing proxy is reused; either way its callbacks now go to this instance.
         if (!go)
         {
             go = new GameObject("LuaSvrProxy");
             UnityEngine.Object.DontDestroyOnLoad(go);
-            lgo = go.AddComponent<LuaSvrGameObject>();
-            lgo.onUpdate = tick;
-            lgo.onDestroy = onLuaDestory;
+            go.AddComponent<LuaSvrGameObject>();
         }
+        lgo = go.GetComponent<LuaSvrGameObject>();
+        lgo.onUpdate = tick;
+        lgo.onDestroy = onLuaDestory;
         loadMain();
         _l.w("\n===================================== app init begin ======================================");
         getGlobalFun("appInit")("");

@@ -59,7 +59,8 @@ public class ObjectPool
 
     /// <summary>
     /// A popped object stays under the pool container until the caller reparents it. When the stack
-    /// is empty or the path was never pooled, a fresh instance is made without any Lua binding.
+    /// is empty or the path was never pooled, a fresh instance is made without any Lua binding;
+    /// null when the prefab does not load.
     /// </summary>
     public GameObject OutPool(string prefabName)
     {
@@ -73,13 +74,15 @@ public class ObjectPool
             else
             {
                 //预加载满了的情况
-                obj = GameObject.Instantiate(BundleMgr.Instance.LoadPrefab(prefabName));
+                GameObject prefab = BundleMgr.Instance.LoadPrefab(prefabName);
+                obj = prefab == null ? null : GameObject.Instantiate(prefab);
             }
         }
         else
         {
             //预加载没有执行的情况
-            obj = GameObject.Instantiate(BundleMgr.Instance.LoadPrefab(prefabName));
+            GameObject prefab = BundleMgr.Instance.LoadPrefab(prefabName);
+            obj = prefab == null ? null : GameObject.Instantiate(prefab);
         }
         return obj;
     }
@@ -209,9 +212,9 @@ public class ObjectPool
 
     public LuaTable PreCreatView(string prefabName, string luaFile, LuaTable initParam)
     {
-        // When one is pooled, returns the Lua table of the top object without creating another;
-        // new views always go into the UI pool.
-        if (_pool.ContainsKey(prefabName) && _pool[prefabName].Count > 0)
+        // When one with a script is on top of the pool, returns its Lua table without creating
+        // another; new views always go into the UI pool.
+        if (_pool.ContainsKey(prefabName) && _pool[prefabName].Count > 0 && _pool[prefabName].Peek().GetComponent<LuaBehaviour>())
         {
             _l.l("已存在页面，跳过预创建。{0}",prefabName);
             return _pool[prefabName].Peek().GetComponent<LuaBehaviour>().Evn;
@@ -222,13 +225,12 @@ public class ObjectPool
             _l.e("预制体路径{0}加载为空",prefabName);
             return null;
         }
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
-
         if (string.IsNullOrEmpty(luaFile))
         {
             _l.e("预创建{0}界面需要传入lua脚本参数", prefabName);
             return null;
         }
+        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
 
         LuaBehaviour lb = obj.GetComponent<LuaBehaviour>();
         if (lb == null)

@@ -41,8 +41,8 @@ public class PageView : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         for (int i = 0; i < count; i++)
         {
             // Page i sits at normalized position i/(count-1). For example, 4 pages sit at 0,
-            // 0.333, 0.667 and 1.
-            posList.Add(i * 1f / (count - 1));
+            // 0.333, 0.667 and 1; a single page sits at 0.
+            posList.Add(count > 1 ? i * 1f / (count - 1) : 0f);
         }
 
         float pageCount = count - 1;

@@ -46,7 +46,7 @@ public class ScreenMgr
             BgScaleRate = DesignSize.height / ScreenSize.height * ScreenSize.width / DesignSize.width;
         else if (ScreenType == 3)
             BgScaleRate = DesignSize.width / ScreenSize.width * ScreenSize.height / DesignSize.height;
-        // ScreenRate is width over height.
-        IsFullScreen = ScreenRate >= 1.8;
+        // ScreenRate is width over height; a full screen is at least 1.8 times as tall as wide.
+        IsFullScreen = ScreenSize.height / ScreenSize.width >= 1.8;
     }
 }

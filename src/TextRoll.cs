@@ -74,7 +74,7 @@ public class TextRoll : MonoBehaviour
         seq.SetLoops(-1);
         seq.SetAutoKill(false);
         seq.Pause();
-        var dis = (arrRect[0].position.y - arrRect[1].position.y);
+        var dis = (arrRect[0].localPosition.y - arrRect[1].localPosition.y);
         Debug.Log(dis);
         Debug.Log((arrRect[0].position.y));
         seq.Append(arrRect[0].DOLocalMoveY(dis, _timeAnimation));

@@ -129,6 +129,12 @@ namespace Game.Tests
         public void LogoutAndRestartComeBackThroughReloadingSceneToANewLuaState()
         {
             Boot();
+            // Disposed alone, the Lua state leaves its proxy behind: the next start's state takes it over.
+            int ends = TestGame.Log.Split("app init end").Length;
+            LuaMgr.Instance.Dispose();
+            Engine.LoadSceneNow("UpgradeScene");
+            Assert.True(TestGame.RunUntil(() => TestGame.Log.Split("app init end").Length > ends));
+            LuaCall.SchedulerStopAll();
             foreach (var call in new[] { "Logout", "RestartApp" })
             {
                 var env = TestGame.Env;

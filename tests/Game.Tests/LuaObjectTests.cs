@@ -52,6 +52,8 @@ namespace Game.Tests
             TestGame.Frames(1);
             Assert.False((GameObject)Lua("return c")[0]);
             Assert.True((GameObject)Lua("return b")[0]);
+            // A view pre-created on a path pooled without a script gets its own.
+            Assert.Equal(true, Lua("C.PreCreate(P, '', nil, 1, false) v = C.PreCreatView(P, 'test.item', {tag = 'view'}) C.ReleaseObjectPool() return v ~= nil")[0]);
         }
 
         [Fact]

@@ -165,7 +165,8 @@ namespace Game.Tests
         public void MonsterKillsTheHeroThenTheStageResets()
         {
             Scene("{wave = {{id = 1, hp = 1000, damage = 60, boss = true}}}");
-            TestGame.Lua("hero = s.battle:SpawnHero(1, 100, 30, 1, 0, 0)");
+            // The audio is released and taken up again: the failed-stage sound below still plays.
+            TestGame.Lua("CS.AudioMgr.Instance:Release() CS.AudioMgr.Instance:SetEfxVolume(1) hero = s.battle:SpawnHero(1, 100, 30, 1, 0, 0)");
             var events = new List<string>();
             var hits = HitsUntil("heroDie", events);
             Assert.Equal(new[] { "M-30", "H-60", "M-30", "H-60" }, hits);
@@ -178,6 +179,7 @@ namespace Game.Tests
             Assert.Equal("true", Lua("return tostring(hero:IsDead())"));
             Assert.Equal("shown", Lua(@"local c = CS.MergeWeapons.VFXManager.Instance.uiEffectContainer.transform
                 for i = 0, c.childCount - 1 do if c:GetChild(i).name:find('^BattleFailed') then return 'shown' end end"));
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.clip.name == "stagefailed");
             events.Clear();
             HitsUntil("requestMonster", events);
             TestGame.Frames(20);

@@ -136,6 +136,11 @@ namespace Game.Tests
                 var body = new IoBuffer().WriteMessage(m);
                 // Only the containers are written: obj (empty body), list, ia and sa (no items).
                 Assert.Equal(new byte[] { 5 << 3 | 4, 0, 0, 0, 0, 6 << 3 | 5, 0, 0, 0, 0, 7 << 3 | 7, 0, 0, 0, 0, 8 << 3 | 0, 0, 0, 0, 0 }, body.ReadBytes(body.Remaining));
+                // A list held as its items' own message type is written too.
+                var item = new DefMessage { msgId = 6100, version = 1, values = { { "id", 3 } } };
+                var list = new IoBuffer().WriteMessage(new DefMessage { msgId = 6101, version = 1, values = { { "list", new List<DefMessage> { item } } } });
+                var read = (List<Message>)((DefMessage)list.ReadMessage(6101, list.Remaining)).values["list"];
+                Assert.Equal(3, ((DefMessage)Assert.Single(read)).values["id"]);
                 TestGame.Lua("L.sendMessage(3, 6101, { i = 5, str = 'x', s = 0, l = 0 }, function(r) back = r end)");
                 Assert.True(Until(() => LuaTrue("back ~= nil")));
                 Assert.True(LuaTrue("same(back, { i = 5, l = 0, s = 0, str = 'x', obj = { id = 0, name = '' }, list = {}, ia = {}, sa = {} })"));

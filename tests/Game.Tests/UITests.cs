@@ -41,6 +41,11 @@ namespace Game.Tests
             Lua("pv:pageTo(3, true)");
             TestGame.Frames(40);
             Assert.Equal(new object[] { 3, 1.0, -450.0, 2, 3 }, Round(Lua("return state()")));
+            // A single page: a drag settles back on it.
+            Lua(@"for i = 3, 1, -1 do UE.Object.DestroyImmediate(pv.content:GetChild(i).gameObject) end
+                pv:Init(false) drag(-30)");
+            TestGame.Frames(40);
+            Assert.Equal(new object[] { 0, 0.0, 0.0 }, Round(Lua("return pv:GetPageIndex(), sr.horizontalNormalizedPosition, pv.content.anchoredPosition.x")));
         }
 
         static object[] Round(object[] r)
@@ -52,7 +57,8 @@ namespace Game.Tests
         public void TextRollRollsItsQueueKeepingTheLastNMax()
         {
             TestGame.Boot();
-            Lua(@"local roll = UE.GameObject('roll')
+            // Scaled, as under a canvas fitted to the screen.
+            Lua(@"local roll = UE.GameObject('roll') roll.transform.localScale = UE.Vector3(2, 2, 1)
                 slots = {UE.GameObject('line0'), UE.GameObject('line1')}
                 for i, s in ipairs(slots) do s:AddComponent(typeof(UE.UI.Text))
                     s.transform:SetParent(roll.transform, false) s.transform.localPosition = UE.Vector3(0, 30 - 30 * i, 0) end
@@ -69,6 +75,8 @@ namespace Game.Tests
             }
             // 'a' shows first, then leaves the queue of three; b, c, d cycle.
             Assert.Equal(new[] { "a", "b", "c", "d", "b", "c" }, seen);
+            // The hidden line waits one line below.
+            Assert.Equal(new object[] { -30.0 }, Round(Lua("return slots[1].transform.localPosition.y + slots[2].transform.localPosition.y")));
         }
 
         [Fact]

@@ -157,6 +157,11 @@ namespace Game.Tests
                 CS.ScreenMgr.Init()
                 return grab.width, grab.height, shot.width, shot.height, CS.ScreenMgr.ScreenType, CS.LuaCall.GetRunMode()");
             Assert.Equal(new object[] { 200, 100, 200, 100, 2, "DEBUG" }, r);
+            // A tall phone is full screen.
+            Screen.height = 2340;
+            ScreenMgr.Init();
+            Screen.height = 1920;
+            Assert.True(ScreenMgr.IsFullScreen);
         }
 
         [Fact]
