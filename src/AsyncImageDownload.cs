@@ -80,6 +80,7 @@ public class AsyncImageDownload : MonoBehaviour
         yield return www;
 
         Texture2D tex = www.texture;
+        www.Dispose();
         // Pivot is the bottom-left corner.
         Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 
@@ -98,7 +99,7 @@ public class AsyncImageDownload : MonoBehaviour
         {
             yield return www.SendWebRequest();
 
-            if(www.isNetworkError)
+            if(www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
             }

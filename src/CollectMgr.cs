@@ -282,6 +282,7 @@ public class CollectMgr : IDisposable
             }
             if (response.StatusCode != HttpStatusCode.OK)
             {
+                response.Close();
                 return "";
             }
             stream = response.GetResponseStream();

@@ -45,6 +45,7 @@ public void clearFilePath()
 {
     m_fullPathCache.Clear();
     luaFileCache.Clear();
+    cacheLuaFileSize = 0;
 }
 [BlackList]
     public byte[] GetCacheLuaFile(string cachefileName ,string fullName)
@@ -57,6 +58,7 @@ public void clearFilePath()
             if (bytes == null)
             {
                     bytes = GetBytesFromFile(fullName);
+                    if (bytes == null) return null;
                     // Names ending in "luac" go through ZipUtil.unzip, so the cache and the size
                     // total hold the unzipped bytes.
                     if (fullName.EndsWith("luac"))
@@ -71,6 +73,7 @@ public void clearFilePath()
             return bytes;
         }
         byte[] newBytes = GetBytesFromFile(fullName);
+        if (newBytes == null) return null;
         if (fullName.EndsWith("luac"))
             newBytes = ZipUtil.unzip(newBytes);
         luaFileCache[cachefileName] = newBytes;
@@ -84,7 +87,7 @@ public void clearFilePath()
         if (luaFileCache.ContainsKey(cachefileName))
         {
             // Subtracts the length that was added when this entry was stored.
-            int delLen = luaFileCache[cachefileName].Length;
+            int delLen = luaFileCache[cachefileName]?.Length ?? 0;
             cacheLuaFileSize -= delLen;
             luaFileCache.Remove(cachefileName);
         }
@@ -313,7 +316,7 @@ public void clearFilePath()
             return null;
         }
         // The whole file is read in one call. A missing file gives null rather than an exception.
-        FileStream fs = File.Open(filename, FileMode.Open);
+        FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         byte[] bytes = new byte[fs.Length];
         fs.Read(bytes, 0, bytes.Length);
         fs.Close();

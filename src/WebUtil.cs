@@ -19,10 +19,21 @@ public class WebUtil : MonoBehaviour
 {
     private static WebUtil instance;
     /// <summary>
-    /// Created on first use as a new GameObject, so every download runs as a coroutine on this one
-    /// host.
+    /// Created on first use as a new GameObject kept across scene loads, so every download runs as a
+    /// coroutine on this one host.
     /// </summary>
-    private static WebUtil Instance => instance ?? (instance = new GameObject("WebUtil").AddComponent<WebUtil>());
+    private static WebUtil Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new GameObject("WebUtil").AddComponent<WebUtil>();
+                DontDestroyOnLoad(instance.gameObject);
+            }
+            return instance;
+        }
+    }
 
     public static void OpenBrowserUrl(string url)
     {
@@ -129,8 +140,9 @@ public class WebUtil : MonoBehaviour
             downloadProgress = downloadProgress
         };
 
-        // Audio is always requested as AUDIOQUEUE, whatever the url's extension.
-        var app = Instance.DownloadAudioClipIEnumerator(url, AudioType.AUDIOQUEUE, re);
+        // The audio type follows the url's extension: ogg, wav, else AUDIOQUEUE.
+        AudioType audioType = url.EndsWith(".ogg") ? AudioType.OGGVORBIS : url.EndsWith(".wav") ? AudioType.WAV : AudioType.AUDIOQUEUE;
+        var app = Instance.DownloadAudioClipIEnumerator(url, audioType, re);
         Instance.StartCoroutine(app);
         return false;
     }
@@ -225,7 +237,8 @@ public class WebUtil : MonoBehaviour
             LuaTable lt = LuaMgr.Instance.Env.NewTable();
             // The sprite covers the whole texture, with its pivot at the bottom-left and 1 pixel
             // per world unit.
-            Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero, 1f);
+            // No texture (a failed request or no image) gives no sprite.
+            Sprite sp = tex == null ? null : Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero, 1f);
             lt.Set("sprite", sp);
             lt.Set("data", texDl.data);
             lt.Set("error", msg);
@@ -237,7 +250,7 @@ public class WebUtil : MonoBehaviour
     private IEnumerator DownloadAssetBundleIEnumerator(string url, string method, RequestEvent action)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
-        DownloadHandlerAssetBundle handler = new DownloadHandlerAssetBundle(request.url, uint.MaxValue);
+        DownloadHandlerAssetBundle handler = new DownloadHandlerAssetBundle(request.url, 0);
         request.downloadHandler = handler;
         if (null != action.downloadProgress)
         {
@@ -300,11 +313,12 @@ public class WebUtil : MonoBehaviour
             return;
         }
         long responseCode = request.responseCode; //响应码
-        // Only these three codes call back. Any other code with no error flag, such as 204,
-        // finishes without calling the Lua callback.
+        // Any code with no error flag calls back with success: 200, any other 2xx, or 0 for a local
+        // file or packaged path.
         switch (responseCode)
         {
             case 200: //HTTP_OK:
+            default:
                 callBack(null);
                 break;
             case 404: //HTTP_NOT_FOUND:

@@ -154,7 +154,8 @@ public class ZipUtil
         {
             if (!ZipFileDictory(folder, s, ParentFolderName))
             {
-                return false;
+                res = false;
+                break;
             }
         }
 
@@ -275,9 +276,9 @@ public class ZipUtil
             long total = datas.Length;
             while ((ent = zipStream.GetNextEntry()) != null)
             {
-                // Progress is the sum of uncompressed entry sizes over the compressed byte count,
-                // so it can pass 1. For example, 3 MB of content in a 1 MB archive reports 3.0.
-                zipTotal += ent.Size;
+                // Progress is the sum of compressed entry sizes over the archive's byte count, so it
+                // stays within 1.
+                zipTotal += ent.CompressedSize;
                 if (!ent.Name.Equals(string.Empty))
                 {
                     // Directory entries do not report progress.
@@ -397,10 +398,8 @@ public class ZipUtil
             {
                 if (theEntry.Name != string.Empty)
                 {
-                    // This is plain concatenation, so ZipedFolder needs a trailing separator.
-                    // Otherwise "out" + "a.txt" becomes "outa.txt", which the next check skips as
-                    // lying outside "out/".
-                    fileName = ZipedFolder + theEntry.Name;
+                    // Path.Combine adds the separator, so "out" and "out/" both give "out/a.txt".
+                    fileName = Path.Combine(ZipedFolder, theEntry.Name);
 
                     if (!IsInFolder(ZipedFolder, fileName))
                     {
@@ -413,8 +412,9 @@ public class ZipUtil
                         continue;
                     }
 
-                    // No parent folder is created here, so a nested file relies on its directory
-                    // entry having come earlier in the archive.
+                    // Parent folders are created first, so files can arrive before their directory
+                    // entries.
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                     if (File.Exists(fileName))
                     {
                         File.Delete(fileName);

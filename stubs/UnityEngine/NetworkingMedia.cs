@@ -8,33 +8,36 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, AUDIOQUEUE = 24 }
+    public enum AudioType { UNKNOWN = 0, OGGVORBIS = 14, WAV = 20, AUDIOQUEUE = 24 }
 
     /// <summary>Downloads a URL once made; a coroutine yielding it resumes when the transfer is over.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly UnityWebRequest m_request;
         public WWW(string url) { m_request = UnityWebRequest.Get(url); m_request.SendWebRequest(); }
         public override bool keepWaiting { get { return !m_request.isDone; } }
         /// <summary>A new texture of the downloaded image at each read; 8x8 and blank when the data is not an image.</summary>
         public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(m_request.downloadHandler.data); return t; } }
+        public void Dispose() { m_request.Dispose(); }
     }
 }
 
 namespace UnityEngine.Networking
 {
-    /// <summary>Makes the clip from the whole body once the transfer is over; null when it is not WAV data.</summary>
+    /// <summary>Makes the clip from the whole body once the transfer is over; null when it is not WAV data asked for as WAV
+    /// (AUDIOQUEUE decodes on iOS only).</summary>
     public class DownloadHandlerAudioClip : DownloadHandlerBuffer
     {
         readonly string m_url;
+        readonly AudioType m_type;
         AudioClip m_clip;
         bool m_decoded;
-        public DownloadHandlerAudioClip(string url, AudioType audioType) { m_url = url; }
+        public DownloadHandlerAudioClip(string url, AudioType audioType) { m_url = url; m_type = audioType; }
         public AudioClip audioClip
         {
             get
             {
-                if (!m_decoded && isDone) { m_decoded = true; m_clip = DecodeWav(data, Path.GetFileNameWithoutExtension(m_url)); }
+                if (!m_decoded && isDone) { m_decoded = true; m_clip = m_type == AudioType.WAV ? DecodeWav(data, Path.GetFileNameWithoutExtension(m_url)) : null; }
                 return m_clip;
             }
         }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -71,13 +72,17 @@ namespace Game.Tests
         public void ZipAndGzipRoundTrip()
         {
             TestGame.Boot();
-            string src = Directory.CreateTempSubdirectory().FullName, zip = src + ".zip", outDir = src + "-out/", apkDir = src + "-apk/";
+            string src = Directory.CreateTempSubdirectory().FullName, zip = src + ".zip", outDir = src + "-out", apkDir = src + "-apk/";
             Directory.CreateDirectory(src + "/sub/deep");
             File.WriteAllText(src + "/root.txt", "root");
             File.WriteAllText(src + "/sub/a.txt", "a");
             File.WriteAllBytes(src + "/sub/deep/b.bin", new byte[] { 0, 1, 2, 255 });
             Assert.True(ZipUtil.Zip(src, zip, 6));
             ZipUtil.unZip(zip, outDir);
+            // A nested file with no directory entry before it.
+            using (var nested = ZipFile.Open(src + "-nested.zip", ZipArchiveMode.Create))
+                nested.CreateEntry("n/c.txt").Open().Dispose();
+            ZipUtil.unZip(src + "-nested.zip", src + "-nested");
             double progress = 0;
             Assert.True(ZipUtil.unApk(File.ReadAllBytes(zip), apkDir, p => progress = p));
             string[] Files(string dir) => Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
@@ -86,6 +91,7 @@ namespace Game.Tests
             Assert.Equal(Files(src), Files(outDir));
             Assert.Equal(Files(src), Files(apkDir));
             Assert.True(progress > 0);
+            Assert.True(File.Exists(src + "-nested/n/c.txt"));
 
             byte[] raw = Encoding.UTF8.GetBytes(new string('x', 1000) + "末");
             byte[] gz = ZipUtil.zip(raw);

@@ -35,7 +35,10 @@ namespace Game.Tests
             GameMgr.Instance.SearchPaths.Add(dir);
             try
             {
-                object[] r = TestGame.Lua("return require('t.sub').v, pcall(require, 'no.such')");
+                object[] r;
+                // A script that is open elsewhere still loads.
+                using (File.OpenRead(dir + "t/sub.lua"))
+                    r = TestGame.Lua("return require('t.sub').v, pcall(require, 'no.such')");
                 Assert.Equal("sub loaded", r[0]);
                 Assert.Contains("加载lua文件错误:no.such", TestGame.Log);
 

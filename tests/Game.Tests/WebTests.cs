@@ -16,11 +16,12 @@ using ZXing.QrCode;
 
 namespace Game.Tests
 {
-    /// <summary>An HTTP server on 127.0.0.1 serving fixed bodies by path; 404 for the rest.</summary>
+    /// <summary>An HTTP server on 127.0.0.1 serving fixed bodies by path (status 200 unless Codes says); 404 for the rest.</summary>
     sealed class LocalServer : IDisposable
     {
         readonly HttpListener m_listener = new HttpListener();
         public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        public readonly Dictionary<string, int> Codes = new Dictionary<string, int>();
         public int Requests;
         public readonly string Url;
 
@@ -41,6 +42,7 @@ namespace Game.Tests
                         var c = m_listener.GetContext();
                         Interlocked.Increment(ref Requests);
                         if (!Files.TryGetValue(c.Request.Url.AbsolutePath, out var body)) { c.Response.StatusCode = 404; body = Encoding.UTF8.GetBytes("none"); }
+                        else if (Codes.TryGetValue(c.Request.Url.AbsolutePath, out int code)) c.Response.StatusCode = code;
                         c.Response.ContentLength64 = body.Length;
                         c.Response.OutputStream.Write(body);
                         c.Response.Close();
@@ -76,12 +78,14 @@ namespace Game.Tests
             server.Files["/img.png"] = Png;
             server.Files["/bundle"] = Encoding.UTF8.GetBytes("{\"assets\":{\"a/pic.png\":{\"type\":\"Sprite\"}}}");
             server.Files["/clip.wav"] = Wav(8000, 2, 4000);
+            server.Files["/made"] = Encoding.UTF8.GetBytes("made");
+            server.Codes["/made"] = 201;
             string saved = Directory.CreateTempSubdirectory().FullName + "/sub/page.txt";
             var g = TestGame.Env.Global;
             g.Set("base", server.Url); g.Set("saved", saved); g.Set("png", Png);
             TestGame.Lua(@"res, progress, done = {}, {}, 0
                 local W = CS.WebUtil
-                local function keep(k) return function(t) res[k] = t; done = done + 1 end end
+                function keep(k) return function(t) res[k] = t; done = done + 1 end end
                 W.RequestText(base .. 'page.txt', keep('text'), function(p) progress[#progress + 1] = p end)
                 W.RequestData(base .. 'img.png', keep('data'), nil)
                 W.RequestFile(base .. 'page.txt', saved, keep('file'), nil)
@@ -89,12 +93,18 @@ namespace Game.Tests
                 W.RequestText(base .. 'missing', keep('missing'), nil)
                 W.RequestAssetBundle(base .. 'bundle', keep('bundle'), nil)
                 W.RequestAudioClip(base .. 'clip.wav', keep('audio'), nil)");
-            Assert.True(TestGame.RunUntil(() => g.Get<int>("done") == 7, 300000));
+            // A scene change while these run, and requests after it.
+            Engine.LoadSceneNow("MainScene");
+            TestGame.Lua(@"CS.WebUtil.RequestSprite(base .. 'missing', keep('nosprite'), nil)
+                CS.WebUtil.RequestText(base .. 'made', keep('made'), nil)");
+            Assert.True(TestGame.RunUntil(() => g.Get<int>("done") == 9, 300000));
 
             object[] r = TestGame.Lua(@"local s = res.sprite.sprite.rect
                 return res.text.text, res.text.error, res.data.data == png, res.file.error, s.width, s.height,
-                    res.missing.error, progress[#progress], res.bundle.assetBundle:LoadAsset('a/pic.png') ~= nil, res.audio.audio.length");
-            Assert.Equal(new object[] { "hello web", null, true, null, 3.0, 5.0, "HTTP/1.1 404 Not Found", 1.0, true, 0.5 }, r);
+                    res.missing.error, progress[#progress], res.bundle.assetBundle:LoadAsset('a/pic.png') ~= nil, res.audio.audio.length,
+                    res.nosprite.error, res.made.text, res.made.error");
+            Assert.Equal(new object[] { "hello web", null, true, null, 3.0, 5.0, "HTTP/1.1 404 Not Found", 1.0, true, 0.5,
+                "HTTP/1.1 404 Not Found", "made", null }, r);
             Assert.Equal("hello web", File.ReadAllText(saved));
         }
 
@@ -104,8 +114,12 @@ namespace Game.Tests
             TestGame.Boot();
             var server = new LocalServer();
             server.Files["/img.png"] = Png;
+            server.Files["/gone.png"] = Png;
+            server.Codes["/gone.png"] = 404;
             string url = server.Url + "img.png", cached = Application.persistentDataPath + "/ImageCache/" + (int)CrcUtil.Crc32(url);
+            string gone = server.Url + "gone.png", goneCached = Application.persistentDataPath + "/ImageCache/" + (int)CrcUtil.Crc32(gone);
             TestGame.Env.Global.Set("url", url);
+            TestGame.Env.Global.Set("gone", gone);
             TestGame.Lua(@"local go = CS.UnityEngine.GameObject('pic')
                 img = go:AddComponent(typeof(CS.UnityEngine.UI.Image))
                 img.sprite = CS.UnityEngine.Sprite.Create(CS.UnityEngine.Texture2D(1, 1), CS.UnityEngine.Rect(0, 0, 1, 1), CS.UnityEngine.Vector2.zero)
@@ -115,6 +129,12 @@ namespace Game.Tests
             TestGame.Frames(1);
             try
             {
+                // An image sent with an error status is neither shown nor cached.
+                TestGame.Lua("dl:SetAsyncImage(gone)");
+                Assert.True(TestGame.RunUntil(() => TestGame.Log.Contains("404 Not Found") || img.sprite != initial, 300000));
+                Assert.Same(initial, img.sprite);
+                Assert.False(File.Exists(goneCached));
+
                 TestGame.Lua("dl:SetAsyncImage(url)");
                 Assert.True(TestGame.RunUntil(() => img.sprite.rect.width == 3, 300000));
                 Sprite fetched = img.sprite;
@@ -132,11 +152,12 @@ namespace Game.Tests
                 Assert.True(TestGame.RunUntil(() => img.sprite.rect.width == 3, 300000));
                 Assert.NotSame(fetched, img.sprite);
                 Assert.Equal(5, img.sprite.rect.height);
-                Assert.Equal(1, server.Requests);
+                Assert.Equal(2, server.Requests);
             }
             finally
             {
                 File.Delete(cached);
+                File.Delete(goneCached);
             }
         }
 
