@@ -47,9 +47,9 @@ namespace ZalriRia {
             advertisementProvider.Init(supportDeepLink, imageAcceptedSize, orientation);
         }
 
-        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVedioListener,
+        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVideoListener,
             ICustomRewardAdInteractionListener rewardAdInteractionListener) {
-            advertisementProvider.SetRewardVideoAdListener(rewardVedioListener, rewardAdInteractionListener);
+            advertisementProvider.SetRewardVideoAdListener(rewardVideoListener, rewardAdInteractionListener);
         }
 
         public bool LoadRewardAd(String codeId, String userId, String rewardName, int rewardCount, String mediaExtra) {

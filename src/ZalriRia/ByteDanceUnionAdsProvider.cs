@@ -77,9 +77,9 @@ namespace ZalriRia {
         /// Listeners are captured when a load starts, so changing them here does not affect loads
         /// already in flight.
         /// </summary>
-        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVedioListener,
+        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVideoListener,
             ICustomRewardAdInteractionListener rewardAdInteractionListener) {
-            customRewardVideoAdListener = rewardVedioListener;
+            customRewardVideoAdListener = rewardVideoListener;
             customRewardAdInteractionListener = rewardAdInteractionListener;
         }
 

@@ -17,7 +17,7 @@ namespace ZalriRia
 
         void Init(bool supportDeepLink, Vector2 imageAcceptedSize, int orientation);
 
-        void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVedioListener, ICustomRewardAdInteractionListener rewardAdInteractionListener);
+        void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVideoListener, ICustomRewardAdInteractionListener rewardAdInteractionListener);
 
         bool LoadRewardAd(string codeId, string userId, string rewardName, int rewardCount, string mediaExtra);
 

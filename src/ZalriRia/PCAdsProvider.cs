@@ -33,9 +33,9 @@ namespace ZalriRia {
             return true;
         }
 
-        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVedioListener,
+        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVideoListener,
             ICustomRewardAdInteractionListener rewardAdInteractionListener) {
-            customRewardVideoAdListener = rewardVedioListener;
+            customRewardVideoAdListener = rewardVideoListener;
             customRewardAdInteractionListener = rewardAdInteractionListener;
         }
 
