@@ -113,7 +113,6 @@ namespace ZalriRia {
             // An existing entry for this id is disposed and replaced. Callbacks from the earlier
             // load carry another listener, so they find no entry of theirs.
             if (IsRewardAdLoaded(codeId)) {
-                var rewardInstance = rewardAdDict[codeId];
                 Debug.LogError("reward code id already load:" + codeId);
                 DisposeRewardAd(codeId);
             }
