@@ -77,9 +77,9 @@ namespace ZalriRia {
         /// Listeners are captured when a load starts, so changing them here does not affect loads
         /// already in flight.
         /// </summary>
-        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVedioListener,
+        public void SetRewardVideoAdListener(ICustomRewardVideoAdListener rewardVideoListener,
             ICustomRewardAdInteractionListener rewardAdInteractionListener) {
-            customRewardVideoAdListener = rewardVedioListener;
+            customRewardVideoAdListener = rewardVideoListener;
             customRewardAdInteractionListener = rewardAdInteractionListener;
         }
 
@@ -113,7 +113,6 @@ namespace ZalriRia {
             // An existing entry for this id is disposed and replaced. Callbacks from the earlier
             // load carry another listener, so they find no entry of theirs.
             if (IsRewardAdLoaded(codeId)) {
-                var rewardInstance = rewardAdDict[codeId];
                 Debug.LogError("reward code id already load:" + codeId);
                 DisposeRewardAd(codeId);
             }
