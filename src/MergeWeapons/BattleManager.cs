@@ -103,10 +103,10 @@ namespace MergeWeapons
         public void OnMonsterArrive(IMessage rMessage)
         {
             // The message data must be the arriving Monster; any other type makes this cast throw.
-            Monster enemyCharacterBattle = (Monster)(object)rMessage.Data;
+            Monster enemyCharacterBattle = (Monster)rMessage.Data;
             this.enemyCharacterBattle = enemyCharacterBattle;
             playerCharacterBattle.StopRunning();
-            MessageDispatcher.SendMessage(base.transform.gameObject, GameMessages.EVENT_HERO_STOP_RUNNING, (object)null, 0f);
+            MessageDispatcher.SendMessage(base.transform.gameObject, GameMessages.EVENT_HERO_STOP_RUNNING, null, 0f);
             state = State.Battle;
             StartCoroutine(StartBattle());
         }
@@ -151,7 +151,7 @@ namespace MergeWeapons
             {
                 state = State.WaitingForMonsterArrive;
             }
-            else if ((Object)activeCharacterBattle == (Object)playerCharacterBattle)
+            else if (activeCharacterBattle == playerCharacterBattle)
             {
                 SetActiveCharacterBattle(enemyCharacterBattle);
                 enemyCharacterBattle.Attack(playerCharacterBattle, delegate
@@ -183,7 +183,7 @@ namespace MergeWeapons
 
             if (playerCharacterBattle.IsDead())
             {
-                Debug.Log((object)"Enemy Wins!");
+                Debug.Log("Enemy Wins!");
                 if (OnHeroDieEvent != null)
                 {
                     OnHeroDieEvent();
@@ -193,7 +193,7 @@ namespace MergeWeapons
 
             if (enemyCharacterBattle.IsDead())
             {
-                Debug.Log((object)"Player Wins!");
+                Debug.Log("Player Wins!");
                 if (OnMonsterDieEvent != null)
                 {
                     // Listeners receive the hero's weapon level at the moment of the kill.
@@ -210,7 +210,7 @@ namespace MergeWeapons
                 {
                     playerCharacterBattle.StopRunning();
 
-                    MessageDispatcher.SendMessage(base.transform.gameObject, GameMessages.EVENT_HERO_STOP_RUNNING, (object)null, 0f);
+                    MessageDispatcher.SendMessage(base.transform.gameObject, GameMessages.EVENT_HERO_STOP_RUNNING, null, 0f);
                 }
                 return true;
             }
@@ -235,11 +235,11 @@ namespace MergeWeapons
         {
             while (state == State.ForceStop)
             {
-                yield return (object)null;
+                yield return null;
             }
             // The callback runs one frame after the hero is told to start running.
             HeroStartRunning();
-            yield return (object)null;
+            yield return null;
             onBattleStopped();
         }
 
@@ -257,7 +257,7 @@ namespace MergeWeapons
             Singleton<VFXManager>.Instance.PlayerStageFailedEfx();
             yield return new WaitForSeconds(destoryMonsterTime);
             // The bool conversion also skips a monster whose object is already destroyed.
-            if ((bool)(Object)enemyCharacterBattle)
+            if (enemyCharacterBattle)
             {
                 enemyCharacterBattle.DestroyMonster();
                 enemyCharacterBattle = null;
@@ -278,7 +278,7 @@ namespace MergeWeapons
         [Hotfix]
         public void ResetBattle()
         {
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
                 playerCharacterBattle.Relive();
                 playerCharacterBattle.gameObject.SetActive(true);
@@ -297,15 +297,15 @@ namespace MergeWeapons
         public void SetBattleSpeed(float speed)
         {
             battleSpeed = speed;
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
                 playerCharacterBattle.characterBase.SetAnimSpeed(battleSpeed);
                 HeroRunningSpeedChangedEvent heroRunningSpeedChangedEvent = default(HeroRunningSpeedChangedEvent);
                 heroRunningSpeedChangedEvent.speedMultiple = battleSpeed;
                 HeroRunningSpeedChangedEvent data = heroRunningSpeedChangedEvent;
-                MessageDispatcher.SendMessage(((Component)this).transform.gameObject, GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, (object)data, 0f);
+                MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, data, 0f);
             }
-            if ((Object)enemyCharacterBattle != (Object)null)
+            if (enemyCharacterBattle != null)
             {
                 enemyCharacterBattle.SetAnimSpeed(battleSpeed);
             }
@@ -321,16 +321,16 @@ namespace MergeWeapons
             HeroStartRunningEvent heroStartRunningEvent = default(HeroStartRunningEvent);
             heroStartRunningEvent.speedMultiple = battleSpeed;
             HeroStartRunningEvent data = heroStartRunningEvent;
-            MessageDispatcher.SendMessage(((Component)transform).gameObject, GameMessages.EVENT_HERO_START_RUNNING, (object)data, 0f);
+            MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_START_RUNNING, data, 0f);
             waitAction();
         }
 
         [Hotfix]
         public HeroCharacterController SpawnHero(int heroId, double hp, double damage, int weaponLevel, int critical, int reduceDamage)
         {
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
-                heroSpawnPool.Despawn(((Component)playerCharacterBattle).transform);
+                heroSpawnPool.Despawn(playerCharacterBattle.transform);
                 playerCharacterBattle = null;
             }
             Transform transform = null;
@@ -338,7 +338,7 @@ namespace MergeWeapons
             Transform transform2 = heroSpawnPool.Spawn(transform, characterSpawnPos);
             // Placed at the origin of the spawn point it is parented to.
             transform2.localPosition = Vector3.zero;
-            playerCharacterBattle = ((Component)transform2).GetComponent<HeroCharacterController>();
+            playerCharacterBattle = transform2.GetComponent<HeroCharacterController>();
             playerCharacterBattle.Initialize((int)hp, (int)damage, weaponLevel, critical, reduceDamage);
             heroSpawndFeedback?.PlayFeedbacks(characterSpawnPos.position, 1f);
             // A new hero takes on the current battle speed.
@@ -356,7 +356,7 @@ namespace MergeWeapons
         [Hotfix]
         public void UpdateHeroProperty(double hp, double damage, int weaponLevel, int critical, int reduceDamage)
         {
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
                 playerCharacterBattle.UpdateHeroProperty((int)hp, (int)damage, weaponLevel, critical, reduceDamage);
             }
@@ -365,7 +365,7 @@ namespace MergeWeapons
         [Hotfix]
         public void UpdateHeroBuffer(int critical, int reduceDamage)
         {
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
                 playerCharacterBattle.UpdateHeroBuffer(critical, reduceDamage);
             }
@@ -373,9 +373,9 @@ namespace MergeWeapons
 
         public void DestroyHero()
         {
-            if ((Object)playerCharacterBattle != (Object)null)
+            if (playerCharacterBattle != null)
             {
-                heroSpawnPool.Despawn(((Component)playerCharacterBattle).transform);
+                heroSpawnPool.Despawn(playerCharacterBattle.transform);
                 playerCharacterBattle = null;
             }
         }

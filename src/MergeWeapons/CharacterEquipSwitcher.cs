@@ -47,12 +47,12 @@ namespace MergeWeapons
         {
             _skeletonAnimation = GetComponent<SkeletonMecanim>();
             _equipVisualsComponent = GetComponent<EquipVisualsComponent>();
-            _skeletonMaterial = ((Renderer)GetComponent<MeshRenderer>()).material;
+            _skeletonMaterial = GetComponent<MeshRenderer>().material;
         }
 
         private void Start()
         {
-            if ((UnityEngine.Object)WeaponSprite != (UnityEngine.Object)null)
+            if (WeaponSprite != null)
             {
                 Equip(WeaponSprite);
             }
@@ -64,7 +64,7 @@ namespace MergeWeapons
 
         public void Equip(Sprite equipSprite)
         {
-            int slotIndex = ((SkeletonRenderer)_skeletonAnimation).skeletonDataAsset.GetSkeletonData(true).FindSlotIndex(equippableHook.slot);
+            int slotIndex = _skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindSlotIndex(equippableHook.slot);
             Attachment equip = GenerateAttachmentFromEquipAsset(equipSprite, slotIndex, equippableHook.templateSkin, equippableHook.templateAttachment);
             _equipVisualsComponent.Equip(slotIndex, equippableHook.templateAttachment, equip);
         }
@@ -78,7 +78,7 @@ namespace MergeWeapons
             _cachedAttachments.TryGetValue(equipSprite.name, out Attachment attachment);
             if (attachment == null)
             {
-                Attachment attachment2 = ((SkeletonRenderer)_skeletonAnimation).skeletonDataAsset.GetSkeletonData(true).FindSkin(templateSkinName).GetAttachment(slotIndex, templateAttachmentName);
+                Attachment attachment2 = _skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindSkin(templateSkinName).GetAttachment(slotIndex, templateAttachmentName);
                 AtlasUtilities.ToAtlasRegion(equipSprite, _skeletonMaterial);
                 // applyPMA and useOriginalRegionSize only affect the first clone made for each
                 // sprite name.

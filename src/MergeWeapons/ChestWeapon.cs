@@ -24,7 +24,7 @@ namespace MergeWeapons
         public void OnClickChest()
         {
             // Clicks are ignored until a manager is set, or once it has been destroyed.
-            if (!(bool)_equipmentManager)
+            if (!_equipmentManager)
                 return;
             _equipmentManager.OnClickChestWeapon(this);
         }
