@@ -103,8 +103,7 @@ namespace MergeWeapons
         public void OnMonsterArrive(IMessage rMessage)
         {
             // The message data must be the arriving Monster; any other type makes this cast throw.
-            Monster enemyCharacterBattle = (Monster)rMessage.Data;
-            this.enemyCharacterBattle = enemyCharacterBattle;
+            enemyCharacterBattle = (Monster)rMessage.Data;
             playerCharacterBattle.StopRunning();
             MessageDispatcher.SendMessage(base.transform.gameObject, GameMessages.EVENT_HERO_STOP_RUNNING, null, 0f);
             state = State.Battle;
@@ -302,8 +301,7 @@ namespace MergeWeapons
                 playerCharacterBattle.characterBase.SetAnimSpeed(battleSpeed);
                 HeroRunningSpeedChangedEvent heroRunningSpeedChangedEvent = default(HeroRunningSpeedChangedEvent);
                 heroRunningSpeedChangedEvent.speedMultiple = battleSpeed;
-                HeroRunningSpeedChangedEvent data = heroRunningSpeedChangedEvent;
-                MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, data, 0f);
+                MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_RUNNING_SPEED_CHANGED, heroRunningSpeedChangedEvent, 0f);
             }
             if (enemyCharacterBattle != null)
             {
@@ -320,8 +318,7 @@ namespace MergeWeapons
             playerCharacterBattle.StartRunning();
             HeroStartRunningEvent heroStartRunningEvent = default(HeroStartRunningEvent);
             heroStartRunningEvent.speedMultiple = battleSpeed;
-            HeroStartRunningEvent data = heroStartRunningEvent;
-            MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_START_RUNNING, data, 0f);
+            MessageDispatcher.SendMessage(transform.gameObject, GameMessages.EVENT_HERO_START_RUNNING, heroStartRunningEvent, 0f);
             waitAction();
         }
 
@@ -333,12 +330,11 @@ namespace MergeWeapons
                 heroSpawnPool.Despawn(playerCharacterBattle.transform);
                 playerCharacterBattle = null;
             }
-            Transform transform = null;
-            transform = BundleMgr.Instance.LoadPrefab("Assets/Modular/Main/Res_Default/View/Hall/Character/MainCharacter.prefab").transform;
-            Transform transform2 = heroSpawnPool.Spawn(transform, characterSpawnPos);
+            Transform heroPrefab = BundleMgr.Instance.LoadPrefab("Assets/Modular/Main/Res_Default/View/Hall/Character/MainCharacter.prefab").transform;
+            Transform heroTrans = heroSpawnPool.Spawn(heroPrefab, characterSpawnPos);
             // Placed at the origin of the spawn point it is parented to.
-            transform2.localPosition = Vector3.zero;
-            playerCharacterBattle = transform2.GetComponent<HeroCharacterController>();
+            heroTrans.localPosition = Vector3.zero;
+            playerCharacterBattle = heroTrans.GetComponent<HeroCharacterController>();
             playerCharacterBattle.Initialize((int)hp, (int)damage, weaponLevel, critical, reduceDamage);
             heroSpawndFeedback?.PlayFeedbacks(characterSpawnPos.position, 1f);
             // A new hero takes on the current battle speed.

@@ -78,11 +78,11 @@ namespace MergeWeapons
             _cachedAttachments.TryGetValue(equipSprite.name, out Attachment attachment);
             if (attachment == null)
             {
-                Attachment attachment2 = _skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindSkin(templateSkinName).GetAttachment(slotIndex, templateAttachmentName);
+                Attachment templateAttachment = _skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindSkin(templateSkinName).GetAttachment(slotIndex, templateAttachmentName);
                 AtlasUtilities.ToAtlasRegion(equipSprite, _skeletonMaterial);
                 // applyPMA and useOriginalRegionSize only affect the first clone made for each
                 // sprite name.
-                attachment = attachment2.GetRemappedClone(equipSprite, _skeletonMaterial, applyPMA, false, useOriginalRegionSize);
+                attachment = templateAttachment.GetRemappedClone(equipSprite, _skeletonMaterial, applyPMA, false, useOriginalRegionSize);
                 _cachedAttachments.Add(equipSprite.name, attachment);
             }
             return attachment;
