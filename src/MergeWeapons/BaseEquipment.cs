@@ -101,7 +101,7 @@ namespace MergeWeapons
             }
 
             m_DraggingIcons[eventData.pointerId] = new GameObject("draggingEquipImage");
-            _dragginIcon = m_DraggingIcons[eventData.pointerId];
+            _draggingIcon = m_DraggingIcons[eventData.pointerId];
             m_DraggingIcons[eventData.pointerId].transform.SetParent(_draggingParentCanvas.transform, false);
             m_DraggingIcons[eventData.pointerId].transform.SetAsLastSibling();
 
@@ -203,15 +203,15 @@ namespace MergeWeapons
                 }
             }
 
-            if (m_DraggingIcons[eventData.pointerId] != _dragginIcon)
+            if (m_DraggingIcons[eventData.pointerId] != _draggingIcon)
             {
-                if (_dragginIcon != null)
-                    Destroy(_dragginIcon);
+                if (_draggingIcon != null)
+                    Destroy(_draggingIcon);
             }
 
             // Both references are cleared so later drag events for this pointer do nothing.
             m_DraggingIcons[eventData.pointerId] = null;
-            _dragginIcon = null;
+            _draggingIcon = null;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace MergeWeapons
             return comp;
         }
 
-        private GameObject _dragginIcon;
+        private GameObject _draggingIcon;
         Canvas _draggingParentCanvas;
     }
 }

@@ -269,7 +269,7 @@ namespace MergeWeapons
         public void HeroStartRunning()
         {
             // Runs without requesting a monster; only spawn and reset request one.
-            StartCoroutine(HeroStartRunningConroutine(delegate
+            StartCoroutine(HeroStartRunningCoroutine(delegate
             {
             }));
         }
@@ -282,7 +282,7 @@ namespace MergeWeapons
                 playerCharacterBattle.Relive();
                 playerCharacterBattle.gameObject.SetActive(true);
                 heroSpawndFeedback?.PlayFeedbacks(characterSpawnPos.position, 1f);
-                StartCoroutine(HeroStartRunningConroutine(delegate
+                StartCoroutine(HeroStartRunningCoroutine(delegate
                 {
                     if (OnTryRequestMonsterEvent != null)
                     {
@@ -312,7 +312,7 @@ namespace MergeWeapons
         /// <summary>
         /// waitAction must not be null. It runs after the start-running message is sent.
         /// </summary>
-        private System.Collections.IEnumerator HeroStartRunningConroutine(System.Action waitAction)
+        private System.Collections.IEnumerator HeroStartRunningCoroutine(System.Action waitAction)
         {
             yield return new WaitForSeconds(heroRunningWaitTime);
             playerCharacterBattle.StartRunning();
@@ -339,7 +339,7 @@ namespace MergeWeapons
             heroSpawndFeedback?.PlayFeedbacks(characterSpawnPos.position, 1f);
             // A new hero takes on the current battle speed.
             playerCharacterBattle.characterBase.SetAnimSpeed(battleSpeed);
-            StartCoroutine(HeroStartRunningConroutine(delegate
+            StartCoroutine(HeroStartRunningCoroutine(delegate
             {
                 if (OnTryRequestMonsterEvent != null)
                 {

@@ -47,7 +47,7 @@ namespace MergeWeapons
                 else
                 {
                     tutorialCanvasRaycastFilter.BlockAll = true;
-                    StartCoroutine(WaitForActivionDelay(triggerActivitionDelay));
+                    StartCoroutine(WaitForActivationDelay(triggerActivitionDelay));
                 }
 
                 InteractableArea.GetWorldCorners(corners);
@@ -88,9 +88,9 @@ namespace MergeWeapons
             }
         }
 
-        IEnumerator WaitForActivionDelay(float senconds)
+        IEnumerator WaitForActivationDelay(float seconds)
         {
-            yield return new WaitForSeconds(senconds);
+            yield return new WaitForSeconds(seconds);
             tutorialCanvasRaycastFilter.BlockAll = false;
         }
 

@@ -32,12 +32,12 @@ namespace MergeWeapons {
 
         private int _critical;
 
-        private int _reduceDamge;
+        private int _reduceDamage;
 
         public void Initialize(int hp, int damage, int weaponLevel, int critical, int reduceDamage)
         {
             _critical = critical;
-            _reduceDamge = reduceDamage;
+            _reduceDamage = reduceDamage;
             // The buffs are stored before Setup, so anything Setup triggers already sees the
             // current critical and reduction values.
             Setup(hp, damage);
@@ -63,7 +63,7 @@ namespace MergeWeapons {
         public void UpdateHeroProperty(int hp, int damage, int weaponLevel, int critical, int reduceDamage)
         {
             _critical = critical;
-            _reduceDamge = reduceDamage;
+            _reduceDamage = reduceDamage;
             UpdateProperty(hp, damage);
 
             // Reloads the sprite only when the level actually changes.
@@ -79,7 +79,7 @@ namespace MergeWeapons {
         public void UpdateHeroBuffer(int critical, int reduceDamage)
         {
             _critical = critical;
-            _reduceDamge = reduceDamage;
+            _reduceDamage = reduceDamage;
         }
 
         private void SwitchEquip()
@@ -169,9 +169,9 @@ namespace MergeWeapons {
 
         protected override int ReduceDamage(int damage)
         {
-            // _reduceDamge is counted in thousandths. For example, 250 turns 100 damage into 75,
+            // _reduceDamage is counted in thousandths. For example, 250 turns 100 damage into 75,
             // and the result is truncated toward zero.
-            return (int)(damage - damage * (_reduceDamge / 1000.0));
+            return (int)(damage - damage * (_reduceDamage / 1000.0));
         }
     }
 }

@@ -123,13 +123,13 @@ namespace MergeWeapons
             if (isBoss)
             {
                 VFXManager.Instance.PlayBossCommingVfx();
-                StartCoroutine(PlayBossCommingAudio());
+                StartCoroutine(PlayBossComingAudio());
             }
 
             return monster;
         }
 
-        IEnumerator PlayBossCommingAudio()
+        IEnumerator PlayBossComingAudio()
         {
             // Plays the warning clip three times, 0.8 s apart, so about 1.6 s from first to last.
             for (int counter = 0; counter < 3; counter++)
