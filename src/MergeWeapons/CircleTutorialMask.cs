@@ -29,7 +29,7 @@ namespace MergeWeapons
             material = image.material;
         }
 
-        public override void Init(RectTransform interactableArea, float triggerActivitionDelay)
+        public override void Init(RectTransform interactableArea, float triggerActivationDelay)
         {
             // Needs a scene object named "Canvas"; otherwise Find returns null and this throws.
             Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
@@ -40,14 +40,14 @@ namespace MergeWeapons
             {
                 // With a zero or negative delay, clicks reach the area at once; otherwise input
                 // stays blocked until the delay ends.
-                if (triggerActivitionDelay <= 0)
+                if (triggerActivationDelay <= 0)
                 {
                     tutorialCanvasRaycastFilter.BlockAll = false;
                 }
                 else
                 {
                     tutorialCanvasRaycastFilter.BlockAll = true;
-                    StartCoroutine(WaitForActivationDelay(triggerActivitionDelay));
+                    StartCoroutine(WaitForActivationDelay(triggerActivationDelay));
                 }
 
                 InteractableArea.GetWorldCorners(corners);

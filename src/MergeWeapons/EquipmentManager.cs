@@ -49,7 +49,7 @@ namespace MergeWeapons {
 		private int _currentMaxLevelEquipment = -1;
 
         [CSharpCallLua]
-        public delegate void OnMergeHandler(int level1, int pos1, int leve2, int pos2, int type);
+        public delegate void OnMergeHandler(int level1, int pos1, int level2, int pos2, int type);
 
         public event OnMergeHandler OnMergeEvent;
 

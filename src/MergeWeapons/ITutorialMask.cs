@@ -9,8 +9,8 @@ namespace MergeWeapons
     {
         /// <summary>
         /// Opens the mask over interactableArea (none: closed everywhere); clicks reach the area only after
-        /// triggerActivitionDelay seconds.
+        /// triggerActivationDelay seconds.
         /// </summary>
-        public abstract void Init(RectTransform interactableArea, float triggerActivitionDelay);
+        public abstract void Init(RectTransform interactableArea, float triggerActivationDelay);
     }
 }

@@ -16,20 +16,20 @@ namespace MergeWeapons
 
         private Vector3[] corners = new Vector3[4];
 
-        public override void Init(RectTransform interactableArea, float triggerActivitionDelay)
+        public override void Init(RectTransform interactableArea, float triggerActivationDelay)
         {
             TutorialCanvasRaycastFilter filter = GetComponent<TutorialCanvasRaycastFilter>();
             Material material = GetComponent<Image>().material;
             InteractableArea = interactableArea;
             filter.InteractableArea = interactableArea;
             StopAllCoroutines();
-            filter.BlockAll = interactableArea == null || triggerActivitionDelay > 0;
+            filter.BlockAll = interactableArea == null || triggerActivationDelay > 0;
             Vector2 min = Vector2.zero, max = Vector2.zero;
             if (interactableArea != null)
             {
-                if (triggerActivitionDelay > 0)
+                if (triggerActivationDelay > 0)
                 {
-                    StartCoroutine(WaitForActivationDelay(filter, triggerActivitionDelay));
+                    StartCoroutine(WaitForActivationDelay(filter, triggerActivationDelay));
                 }
                 Transform canvas = GameObject.Find("Canvas").transform;
                 interactableArea.GetWorldCorners(corners);

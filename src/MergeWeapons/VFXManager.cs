@@ -119,7 +119,7 @@ namespace MergeWeapons
             vfxTrans.localScale = Vector3.one;
         }
 
-        public void PlayCoinSpinEfx(Vector3 spawnPosition, Vector3 flyTragetPosition)
+        public void PlayCoinSpinEfx(Vector3 spawnPosition, Vector3 flyTargetPosition)
         {
             GameObject vfxPrefab = BundleMgr.Instance.LoadPrefab("Assets/Modular/Main/vfxCoinSpin.prefab");
             // No AutoDestroyAnimEvent is set here; the tween below returns the coin to the pool.
@@ -131,7 +131,7 @@ namespace MergeWeapons
             // Waits 0.5 s, flies to the target in 0.5 s, then despawns, about 1 s in all.
             Sequence seq = DOTween.Sequence();
             seq.SetDelay(0.5f);
-            seq.Append(trans.DOMove(flyTragetPosition, 0.5f));
+            seq.Append(trans.DOMove(flyTargetPosition, 0.5f));
             seq.AppendCallback(() => { vfxPool.Despawn(trans); });
             seq.PlayForward();
         }
