@@ -97,7 +97,7 @@ public class AudioPlayer:MonoBehaviour
     }
     public void StopMusic()
     {
-        StopAllMusci();
+        StopAllMusic();
     }
     public void StopAllEfx()
     {
@@ -136,7 +136,7 @@ public class AudioPlayer:MonoBehaviour
         audioSource.PlayDelayed(delayTime);
         playingList.Add(obj);
     }
-    private void StopAllMusci()
+    private void StopAllMusic()
     {
         for (int i=playingMusicList.Count-1;i>=0;i--){
             GameObject obj = playingMusicList[i];
@@ -149,7 +149,7 @@ public class AudioPlayer:MonoBehaviour
 
     public void StopAll()
     {
-        StopAllMusci();
+        StopAllMusic();
         StopAllEfx();
     }
     public void ReleaseAll()

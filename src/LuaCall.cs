@@ -63,12 +63,12 @@ public class LuaCall
         {
             // Any exception, including a prefab name that loads nothing, is logged and turned into
             // a null return rather than thrown into the scripting layer.
-            UnityEngine.GameObject pefab =
+            UnityEngine.GameObject prefab =
                 UnityEngine.Object.Instantiate(BundleMgr.Instance.LoadPrefab(prefabName));
             // Instantiate appends "(Clone)"; stripping it lets scripts find the instance by the
             // prefab's own name.
-            pefab.name = pefab.name.Replace("(Clone)", "");
-            return pefab;
+            prefab.name = prefab.name.Replace("(Clone)", "");
+            return prefab;
         }
         catch (Exception)
         {
@@ -90,9 +90,9 @@ public class LuaCall
         sw.Start();
         try
         {
-            UnityEngine.GameObject pefab =
+            UnityEngine.GameObject prefab =
                 UnityEngine.Object.Instantiate(BundleMgr.Instance.LoadPrefab(prefabName));
-            pefab.name = pefab.name.Replace("(Clone)", "");
+            prefab.name = prefab.name.Replace("(Clone)", "");
 
             // Time after instantiation, so the logged initialization time covers only script
             // binding.
@@ -102,10 +102,10 @@ public class LuaCall
             {
                 // An existing LuaBehaviour on the prefab is reused so the object never holds two
                 // script bindings.
-                bh = pefab.GetComponent<LuaBehaviour>();
+                bh = prefab.GetComponent<LuaBehaviour>();
                 if (bh == null)
                 {
-                    bh = pefab.AddComponent<LuaBehaviour>();
+                    bh = prefab.AddComponent<LuaBehaviour>();
                 }
 
                 bh.BindScript(luaFile, initParam);
@@ -651,9 +651,9 @@ public class LuaCall
         /// Returns a screen-pixel rect for the element, or Rect.zero with no parent canvas;
         /// world-space canvases also give Rect.zero.
         /// </summary>
-        public static Rect RectTransformScreenRect(RectTransform rectTransorm, Vector2? offset, Camera renderCamera = null)
+        public static Rect RectTransformScreenRect(RectTransform rectTransform, Vector2? offset, Camera renderCamera = null)
         {
-            Canvas canvas = rectTransorm.GetComponentInParent<Canvas>();
+            Canvas canvas = rectTransform.GetComponentInParent<Canvas>();
             if (canvas == null)
                 return Rect.zero;
             Rect result = Rect.zero;
@@ -664,9 +664,9 @@ public class LuaCall
              {
                  // The screen position of the pivot is taken, then the transformed rect-center
                  // point; twice their difference gives the on-screen size.
-                 var screenCenterPos = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, rectTransorm.position);
-                 var uiCenterPos = new Vector2(rectTransorm.rect.width / 2f, rectTransorm.rect.height / 2f);
-                 var worldPos = rectTransorm.TransformPoint(uiCenterPos);
+                 var screenCenterPos = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, rectTransform.position);
+                 var uiCenterPos = new Vector2(rectTransform.rect.width / 2f, rectTransform.rect.height / 2f);
+                 var worldPos = rectTransform.TransformPoint(uiCenterPos);
                  var screenPos = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, worldPos);
                  var uiSize = new Vector2((screenPos.x - screenCenterPos.x) * 2f, (screenPos.y - screenCenterPos.y) * 2f);
                  // Moves from the measured point to the bottom-left corner that Rect expects.
@@ -676,10 +676,10 @@ public class LuaCall
              }
              else if (renderMode == RenderMode.ScreenSpaceOverlay)
              {
-                 var pos = (Vector2) rectTransorm.position;
+                 var pos = (Vector2) rectTransform.position;
                  // With an overlay canvas, world units are pixels, so the scaled size is the pixel
                  // size; halving gives the half extents.
-                 var size =  Vector2.Scale(new Vector2(rectTransorm.rect.width,rectTransorm.rect.height),rectTransorm.lossyScale);
+                 var size =  Vector2.Scale(new Vector2(rectTransform.rect.width,rectTransform.rect.height),rectTransform.lossyScale);
                 size.Scale(new Vector2(0.5f, 0.5f));
 
                 // This Rect constructor takes position and size: twice the half extents.

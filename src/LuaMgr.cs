@@ -88,7 +88,7 @@ public class LuaMgr
         }
         lgo = go.GetComponent<LuaSvrGameObject>();
         lgo.onUpdate = tick;
-        lgo.onDestroy = onLuaDestory;
+        lgo.onDestroy = onLuaDestroy;
         loadMain();
         _l.w("\n===================================== app init begin ======================================");
         getGlobalFun("appInit")("");
@@ -131,7 +131,7 @@ public class LuaMgr
         return data;
     }
 
-    private void onLuaDestory()
+    private void onLuaDestroy()
     {
         Dispose();
     }

@@ -39,8 +39,8 @@ public class StageWaveInfoAutoFitWidth : MonoBehaviour
             float rectTransWidth=this.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.x;
             // Child 0's width is used for every item. E.g. 4 active, width 40, spacing 10 gives
             // 3*(40+10)=150.
-            float setLenth=(cntRightNow-1)*(rectTransWidth+_horizontalLayoutGroup.spacing);
-            _rectTrans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setLenth);
+            float setLength=(cntRightNow-1)*(rectTransWidth+_horizontalLayoutGroup.spacing);
+            _rectTrans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setLength);
         }
     }
 }

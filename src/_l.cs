@@ -11,8 +11,8 @@ public class _l
     /// While false, every method here returns at once, including the timing log.
     /// </summary>
     public static bool isPrint = false;
-    static Dictionary<string, long> currnetTime = new Dictionary<string, long>();
-    static Dictionary<string, long> currnetActionTime = new Dictionary<string, long>();
+    static Dictionary<string, long> currentTime = new Dictionary<string, long>();
+    static Dictionary<string, long> currentActionTime = new Dictionary<string, long>();
 
     public static void l(string content, params object[] args)
     {
@@ -128,29 +128,29 @@ public class _l
     {
         if (key.Equals("")) key = "sys";
         long lastTime = 0;
-        if (!currnetTime.ContainsKey(key)) { currnetTime.Add(key, 0); }
-        lastTime = currnetTime[key];
+        if (!currentTime.ContainsKey(key)) { currentTime.Add(key, 0); }
+        lastTime = currentTime[key];
         //
         long curTime = ((DateTime.Now.TimeOfDay.Ticks / 10000));
         long useTime = curTime - lastTime;
         //
-        currnetTime[key] = curTime;
+        currentTime[key] = curTime;
         l("[{3}] current time {0},use:{1}--[{2}]", DateTime.Now.ToString("HH:mm:ss.fff"), (useTime * 0.001).ToString("0.000"), msg, key);
 
         return useTime;
     }
 
     //指定操作计时
-    public static void putAction(string actionName) { currnetActionTime[actionName] = (DateTime.Now.TimeOfDay.Ticks / 10000); }
+    public static void putAction(string actionName) { currentActionTime[actionName] = (DateTime.Now.TimeOfDay.Ticks / 10000); }
     /// <summary>
     /// Milliseconds since putAction for this name, or 0 if it was never put. The start time is
     /// kept, so repeated calls keep measuring from it.
     /// </summary>
     public static long getAction(string actionName)
     {
-        if (currnetActionTime.ContainsKey(actionName))
+        if (currentActionTime.ContainsKey(actionName))
         {
-            return ((DateTime.Now.TimeOfDay.Ticks / 10000) - currnetActionTime[actionName]);
+            return ((DateTime.Now.TimeOfDay.Ticks / 10000) - currentActionTime[actionName]);
         }
         return 0;
     }
