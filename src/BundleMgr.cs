@@ -27,7 +27,7 @@ public sealed class BundleMgr
     private Dictionary<string, string> _abFileNames = new Dictionary<string, string>();
 
     /// <summary>不会被释放的包</summary>
-    private HashSet<string> unloadBundles = new HashSet<string>();
+    private HashSet<string> dontUnloadBundles = new HashSet<string>();
 
     private BundleMgr()
     {
@@ -51,8 +51,8 @@ public sealed class BundleMgr
     public void AddDotUnloadBundle(string bundleName)
     {
 
-        if (unloadBundles.Contains(bundleName)) return;
-        unloadBundles.Add(bundleName);
+        if (dontUnloadBundles.Contains(bundleName)) return;
+        dontUnloadBundles.Add(bundleName);
     }
 
 
@@ -283,14 +283,14 @@ public sealed class BundleMgr
                 _l.e("LoadTexture2D, bundle not find :" + bundlename);
                 return null;
             }
-            Texture2D sprite = bundle.LoadAsset<Texture2D>(path);
-            if (sprite == null)
+            Texture2D texture = bundle.LoadAsset<Texture2D>(path);
+            if (texture == null)
             {
                 return null;
             }
             bundle.Used();
             _l.l("加载 Texture2D:" + path + " , 用时:" + (st.ElapsedMilliseconds * 0.001d).ToString("0.000"));
-            return sprite;
+            return texture;
         }
 
     }
@@ -382,7 +382,7 @@ public sealed class BundleMgr
         List<string> removeKeys = new List<string>();
         foreach (var v in m_bundles)
         {
-            if (unloadBundles.Contains(v.Key))
+            if (dontUnloadBundles.Contains(v.Key))
             {
                 continue;
             }
