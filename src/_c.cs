@@ -9,7 +9,7 @@ public class _c
     /// </summary>
     public static long GetCurrentTime()
     {
-        return DateTime.Now.Ticks / 10000;
+        return DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
     }
 
     /// <summary>

@@ -131,7 +131,7 @@ public class _l
         if (!currentTime.ContainsKey(key)) { currentTime.Add(key, 0); }
         lastTime = currentTime[key];
         //
-        long curTime = ((DateTime.Now.TimeOfDay.Ticks / 10000));
+        long curTime = ((DateTime.Now.TimeOfDay.Ticks / TimeSpan.TicksPerMillisecond));
         long useTime = curTime - lastTime;
         //
         currentTime[key] = curTime;
@@ -141,7 +141,7 @@ public class _l
     }
 
     //指定操作计时
-    public static void putAction(string actionName) { currentActionTime[actionName] = (DateTime.Now.TimeOfDay.Ticks / 10000); }
+    public static void putAction(string actionName) { currentActionTime[actionName] = (DateTime.Now.TimeOfDay.Ticks / TimeSpan.TicksPerMillisecond); }
     /// <summary>
     /// Milliseconds since putAction for this name, or 0 if it was never put. The start time is
     /// kept, so repeated calls keep measuring from it.
@@ -150,7 +150,7 @@ public class _l
     {
         if (currentActionTime.ContainsKey(actionName))
         {
-            return ((DateTime.Now.TimeOfDay.Ticks / 10000) - currentActionTime[actionName]);
+            return ((DateTime.Now.TimeOfDay.Ticks / TimeSpan.TicksPerMillisecond) - currentActionTime[actionName]);
         }
         return 0;
     }
