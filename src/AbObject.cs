@@ -143,7 +143,6 @@ public class AbObject
             }
             result += "]";
         }
-        string res = string.Format("Use:{1}, \tReference:{2}, \tName:{0}, {5}Length:{3}, \t{4} \n", Name, UsedCount, ReferenceCount, FileUtils.Instance.ToNetSize(Length), result, "".PadRight(offset + 2, ' '));
-        return res;
+        return string.Format("Use:{1}, \tReference:{2}, \tName:{0}, {5}Length:{3}, \t{4} \n", Name, UsedCount, ReferenceCount, FileUtils.Instance.ToNetSize(Length), result, "".PadRight(offset + 2, ' '));
     }
 }

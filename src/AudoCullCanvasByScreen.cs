@@ -25,7 +25,6 @@ public class AudoCullCanvasByScreen : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var canvasWidth = transform.position;
         // Converts the canvas world x to reference pixels.
         float offsetXPixel = transform.position.x * _canvasScaler.referencePixelsPerUnit;
 

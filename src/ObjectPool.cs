@@ -196,7 +196,7 @@ public class ObjectPool
                 _l.w(string.Format("预制体路径{0}加载为空", prefabName));
                 return;
             }
-            GameObject obj = ((GameObject)GameObject.Instantiate(prefab));
+            GameObject obj = GameObject.Instantiate(prefab);
             if (!string.IsNullOrEmpty(luaFile))
             {
                 LuaBehaviour lb = obj.GetComponent<LuaBehaviour>();
@@ -230,7 +230,7 @@ public class ObjectPool
             _l.e("预创建{0}界面需要传入lua脚本参数", prefabName);
             return null;
         }
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
 
         LuaBehaviour lb = obj.GetComponent<LuaBehaviour>();
         if (lb == null)

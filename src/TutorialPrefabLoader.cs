@@ -8,8 +8,7 @@ public class TutorialPrefabLoader : MergeWeapons.TutorialPrefabLoader, IPrefabLo
     /// </summary>
     public GameObject Load(string prefabName) {
         GameObject prefab = BundleMgr.Instance.LoadPrefab(prefabName);
-        GameObject result = Instantiate(prefab);
-        return result;
+        return Instantiate(prefab);
     }
 
 	void Start () {	
