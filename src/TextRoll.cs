@@ -33,7 +33,7 @@ public class TextRoll : MonoBehaviour
     /// <summary>
     /// New timings apply only if the sequence has not been built yet.
     /// </summary>
-    public void InitTweenInfo(float timeInterval, float timeAnimation, int nMax = 0x14)
+    public void InitTweenInfo(float timeInterval, float timeAnimation, int nMax = 20)
     {
         _timeInterval = timeInterval;
         _timeAnimation = timeAnimation;
