@@ -93,10 +93,10 @@ namespace XLua.CSObjectWrap
             
                 
                 	object __cs_leftPath = translator.GetObject(L, 1, typeof(object));
-                    string __gen_right_path = LuaAPI.lua_tostring(L, 2);
+                    string __cs_rightPath = LuaAPI.lua_tostring(L, 2);
                     
                     
-                    object __cl_gen_ret = LuaDebugTool.getCSharpValue( __cs_leftPath, __gen_right_path );
+                    object __cl_gen_ret = LuaDebugTool.getCSharpValue( __cs_leftPath, __cs_rightPath );
                     // PushAny is used because the result is typed object, so the Lua-side form
                     // depends on its runtime type.
                     translator.PushAny(L, __cl_gen_ret);

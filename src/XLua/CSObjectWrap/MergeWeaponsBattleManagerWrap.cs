@@ -373,20 +373,20 @@ namespace XLua.CSObjectWrap
                 global::MergeWeapons.BattleManager gen_to_be_invoked = (global::MergeWeapons.BattleManager)translator.FastGetCSObj(L, 1);
                 // Arguments are read by position, 2 through 7, with no count check. Any trailing
                 // argument that is left out reads as 0 instead of raising an error. Callers must
-                // pass all six values in this order: prefab index, speed multiplier, attack
-                // multiplier, permanent essence, permanent property essence, recorded essence.
-                int _prefabIndex = LuaAPI.xlua_tointeger(L, 2);
-                // The two multipliers stay double on the way in, unlike the float speed in
+                // pass all six values in this order: hero id, hp, damage, weapon level,
+                // critical, reduce damage.
+                int _heroId = LuaAPI.xlua_tointeger(L, 2);
+                // hp and damage stay double on the way in, unlike the float speed in
                 // SetBattleSpeed. No precision is lost here.
-                double _addSpeedMultiply = LuaAPI.lua_tonumber(L, 3);
-                double _addATKMultiply = LuaAPI.lua_tonumber(L, 4);
-                int _permanentEssence = LuaAPI.xlua_tointeger(L, 5);
-                int _permanentPropertyEssence = LuaAPI.xlua_tointeger(L, 6);
-                int _recordedEssence = LuaAPI.xlua_tointeger(L, 7);
+                double _hp = LuaAPI.lua_tonumber(L, 3);
+                double _damage = LuaAPI.lua_tonumber(L, 4);
+                int _weaponLevel = LuaAPI.xlua_tointeger(L, 5);
+                int _critical = LuaAPI.xlua_tointeger(L, 6);
+                int _reduceDamage = LuaAPI.xlua_tointeger(L, 7);
                 
                     // The returned hero controller is pushed as one result. A null return reaches
                     // Lua as nil, so scripts should check the value before using it.
-                    MergeWeapons.HeroCharacterController gen_ret = gen_to_be_invoked.SpawnHero( _prefabIndex, _addSpeedMultiply, _addATKMultiply, _permanentEssence, _permanentPropertyEssence, _recordedEssence );
+                    MergeWeapons.HeroCharacterController gen_ret = gen_to_be_invoked.SpawnHero( _heroId, _hp, _damage, _weaponLevel, _critical, _reduceDamage );
                     translator.Push(L, gen_ret);
                 
                 
@@ -406,15 +406,15 @@ namespace XLua.CSObjectWrap
             
 			    ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 global::MergeWeapons.BattleManager gen_to_be_invoked = (global::MergeWeapons.BattleManager)translator.FastGetCSObj(L, 1);
-                // Same five values and order as SpawnHero, minus the prefab index, read from slots
+                // Same five values and order as SpawnHero, minus the hero id, read from slots
                 // 2 to 6. A missing one reads as 0.
-                double _addSpeedMultiply = LuaAPI.lua_tonumber(L, 2);
-                double _addATKMultiply = LuaAPI.lua_tonumber(L, 3);
-                int _permanentEssence = LuaAPI.xlua_tointeger(L, 4);
-                int _permanentPropertyEssence = LuaAPI.xlua_tointeger(L, 5);
-                int _recordedEssence = LuaAPI.xlua_tointeger(L, 6);
+                double _hp = LuaAPI.lua_tonumber(L, 2);
+                double _damage = LuaAPI.lua_tonumber(L, 3);
+                int _weaponLevel = LuaAPI.xlua_tointeger(L, 4);
+                int _critical = LuaAPI.xlua_tointeger(L, 5);
+                int _reduceDamage = LuaAPI.xlua_tointeger(L, 6);
                 
-                gen_to_be_invoked.UpdateHeroProperty( _addSpeedMultiply, _addATKMultiply, _permanentEssence, _permanentPropertyEssence, _recordedEssence );
+                gen_to_be_invoked.UpdateHeroProperty( _hp, _damage, _weaponLevel, _critical, _reduceDamage );
                 
                 
                 
@@ -431,11 +431,11 @@ namespace XLua.CSObjectWrap
             
 			    ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 global::MergeWeapons.BattleManager gen_to_be_invoked = (global::MergeWeapons.BattleManager)translator.FastGetCSObj(L, 1);
-                // Both values are read as integers from slots 2 and 3. A missing count reads as 0.
-                int _buffType = LuaAPI.xlua_tointeger(L, 2);
-                int _bufferCount = LuaAPI.xlua_tointeger(L, 3);
+                // Both values are read as integers from slots 2 and 3. A missing one reads as 0.
+                int _critical = LuaAPI.xlua_tointeger(L, 2);
+                int _reduceDamage = LuaAPI.xlua_tointeger(L, 3);
                 
-                gen_to_be_invoked.UpdateHeroBuffer( _buffType, _bufferCount );
+                gen_to_be_invoked.UpdateHeroBuffer( _critical, _reduceDamage );
                 
                 
                 
@@ -470,11 +470,11 @@ namespace XLua.CSObjectWrap
             
 			    ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 global::MergeWeapons.BattleManager gen_to_be_invoked = (global::MergeWeapons.BattleManager)translator.FastGetCSObj(L, 1);
-                // The background index is read as an integer. A missing argument reads as 0, which
-                // selects index 0 rather than raising.
-                int _bgIndex = LuaAPI.xlua_tointeger(L, 2);
+                // The stage is read as an integer. A missing argument reads as 0, which
+                // selects stage 0 rather than raising.
+                int _currentStage = LuaAPI.xlua_tointeger(L, 2);
                 
-                gen_to_be_invoked.SwtichBattleBG( _bgIndex );
+                gen_to_be_invoked.SwtichBattleBG( _currentStage );
                 
                 
                 

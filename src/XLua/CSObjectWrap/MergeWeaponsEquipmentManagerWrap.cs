@@ -493,9 +493,9 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
-                int _configurationId = LuaAPI.xlua_tointeger(L, 2);
+                int _areaIndex = LuaAPI.xlua_tointeger(L, 2);
                 
-                    UnityEngine.GameObject gen_ret = gen_to_be_invoked.CreateChestWeapon( _configurationId );
+                    UnityEngine.GameObject gen_ret = gen_to_be_invoked.CreateChestWeapon( _areaIndex );
                     translator.Push(L, gen_ret);
                     
             
@@ -514,9 +514,9 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
-                int _instId = LuaAPI.xlua_tointeger(L, 2);
+                int _areaIndex = LuaAPI.xlua_tointeger(L, 2);
             
-                gen_to_be_invoked.RemoveChestWeapon( _instId );
+                gen_to_be_invoked.RemoveChestWeapon( _areaIndex );
             
             
 
@@ -534,13 +534,13 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
-                int _weaponId = LuaAPI.xlua_tointeger(L, 2);
-                int _eqLevel = LuaAPI.xlua_tointeger(L, 3);
-                string _initPos = LuaAPI.lua_tostring(L, 4);
-                bool _showMorePriceIcon = LuaAPI.lua_toboolean(L, 5);
-                bool _needFlip = LuaAPI.lua_toboolean(L, 6);
+                int _equipmentLevel = LuaAPI.xlua_tointeger(L, 2);
+                int _areaIndex = LuaAPI.xlua_tointeger(L, 3);
+                string _goldRewardStr = LuaAPI.lua_tostring(L, 4);
+                bool _showCreateEfx = LuaAPI.lua_toboolean(L, 5);
+                bool _isBuy = LuaAPI.lua_toboolean(L, 6);
                 
-                    MergeWeapons.BaseEquipment gen_ret = gen_to_be_invoked.CreateNewEquipment( _weaponId, _eqLevel, _initPos, _showMorePriceIcon, _needFlip );
+                    MergeWeapons.BaseEquipment gen_ret = gen_to_be_invoked.CreateNewEquipment( _equipmentLevel, _areaIndex, _goldRewardStr, _showCreateEfx, _isBuy );
                     translator.Push(L, gen_ret);
                     
             
@@ -559,13 +559,13 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
-                int _weaponId = LuaAPI.xlua_tointeger(L, 2);
+                int _equipmentLevel = LuaAPI.xlua_tointeger(L, 2);
                 MergeWeapons.BaseEquipment _source = (MergeWeapons.BaseEquipment)translator.GetObject(L, 3, typeof(MergeWeapons.BaseEquipment));
                 MergeWeapons.BaseEquipment _target = (MergeWeapons.BaseEquipment)translator.GetObject(L, 4, typeof(MergeWeapons.BaseEquipment));
                 UnityEngine.Vector2 _placePos;translator.Get(L, 5, out _placePos);
-                bool _playAnim = LuaAPI.lua_toboolean(L, 6);
+                bool _mergeByAuto = LuaAPI.lua_toboolean(L, 6);
                 
-                    bool gen_ret = gen_to_be_invoked.MergeEquipment( _weaponId, _source, _target, _placePos, _playAnim );
+                    bool gen_ret = gen_to_be_invoked.MergeEquipment( _equipmentLevel, _source, _target, _placePos, _mergeByAuto );
                     LuaAPI.lua_pushboolean(L, gen_ret);
                     
             
@@ -666,13 +666,13 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
-                int _curLevel = LuaAPI.xlua_tointeger(L, 2);
-                int _targetId = LuaAPI.xlua_tointeger(L, 3);
-                int _targetLevel = LuaAPI.xlua_tointeger(L, 4);
-                string _initPos = LuaAPI.lua_tostring(L, 5);
+                int _oldPos = LuaAPI.xlua_tointeger(L, 2);
+                int _newPos = LuaAPI.xlua_tointeger(L, 3);
+                int _newLevel = LuaAPI.xlua_tointeger(L, 4);
+                string _goldRewardStr = LuaAPI.lua_tostring(L, 5);
                 System.Action _onCompleted = translator.GetDelegate<System.Action>(L, 6);
                 
-                gen_to_be_invoked.DoMergeEquipment( _curLevel, _targetId, _targetLevel, _initPos, _onCompleted );
+                gen_to_be_invoked.DoMergeEquipment( _oldPos, _newPos, _newLevel, _goldRewardStr, _onCompleted );
                 
                 
                 
@@ -733,9 +733,9 @@ namespace XLua.CSObjectWrap
 			
 			    MergeWeapons.EquipmentManager gen_to_be_invoked = (MergeWeapons.EquipmentManager)translator.FastGetCSObj(L, 1);
                 MergeWeapons.BaseEquipment _equipment = (MergeWeapons.BaseEquipment)translator.GetObject(L, 2, typeof(MergeWeapons.BaseEquipment));
-                UnityEngine.GameObject _instEquipmentWrap = (UnityEngine.GameObject)translator.GetObject(L, 3, typeof(UnityEngine.GameObject));
+                UnityEngine.GameObject _colliderGo = (UnityEngine.GameObject)translator.GetObject(L, 3, typeof(UnityEngine.GameObject));
             
-                gen_to_be_invoked.OnEndDragEquipment( _equipment, _instEquipmentWrap );
+                gen_to_be_invoked.OnEndDragEquipment( _equipment, _colliderGo );
             
             
 

@@ -314,17 +314,17 @@ namespace XLua.CSObjectWrap
 			    {
 				    // Arguments are read by position with no count or type check. A missing or
 				    // non-numeric value arrives as 0.
-				    int monsterType = LuaAPI.xlua_tointeger(L, 2);
-				    double posX = LuaAPI.lua_tonumber(L, 3);
-				    double posY = LuaAPI.lua_tonumber(L, 4);
-				    int side = LuaAPI.xlua_tointeger(L, 5);
+				    int monsterId = LuaAPI.xlua_tointeger(L, 2);
+				    double monsterHp = LuaAPI.lua_tonumber(L, 3);
+				    double damage = LuaAPI.lua_tonumber(L, 4);
+				    int level = LuaAPI.xlua_tointeger(L, 5);
 				    // Lua truthiness applies here: only nil and false give false, and 0 or an
 				    // empty string give true.
-				    bool scale = LuaAPI.lua_toboolean(L, 6);
-				    int configurationId = LuaAPI.xlua_tointeger(L, 7);
+				    bool isBoss = LuaAPI.lua_toboolean(L, 6);
+				    int seed = LuaAPI.xlua_tointeger(L, 7);
 				    
 					// If this returns null, Push hands nil back to the script.
-					MergeWeapons.Monster __cl_gen_ret = __cl_gen_to_be_invoked.CreateAMonster( monsterType, posX, posY, side, scale, configurationId );
+					MergeWeapons.Monster __cl_gen_ret = __cl_gen_to_be_invoked.CreateAMonster( monsterId, monsterHp, damage, level, isBoss, seed );
 					translator.Push(L, __cl_gen_ret);
                     
 					
@@ -357,12 +357,12 @@ namespace XLua.CSObjectWrap
 			    {
 				    // A nil or non-GameObject argument arrives here as null.
 				    UnityEngine.GameObject monsterPrefab = (UnityEngine.GameObject)translator.GetObject(L, 2, typeof(UnityEngine.GameObject));
-				    double posX = LuaAPI.lua_tonumber(L, 3);
-				    double posY = LuaAPI.lua_tonumber(L, 4);
-				    int side = LuaAPI.xlua_tointeger(L, 5);
-				    bool scale = LuaAPI.lua_toboolean(L, 6);
+				    double monsterHp = LuaAPI.lua_tonumber(L, 3);
+				    double damage = LuaAPI.lua_tonumber(L, 4);
+				    int level = LuaAPI.xlua_tointeger(L, 5);
+				    bool isBoss = LuaAPI.lua_toboolean(L, 6);
 				    
-					MergeWeapons.Monster __cl_gen_ret = __cl_gen_to_be_invoked.CreateMonsterByPrefab( monsterPrefab, posX, posY, side, scale );
+					MergeWeapons.Monster __cl_gen_ret = __cl_gen_to_be_invoked.CreateMonsterByPrefab( monsterPrefab, monsterHp, damage, level, isBoss );
 					translator.Push(L, __cl_gen_ret);
                     
 					

@@ -325,9 +325,9 @@ namespace XLua.CSObjectWrap
             
 			    ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 MergeWeapons.TutorialManager gen_to_be_invoked = (MergeWeapons.TutorialManager)translator.FastGetCSObj(L, 1);
-                int _s_0 = LuaAPI.xlua_tointeger(L, 2);
+                int _stageId = LuaAPI.xlua_tointeger(L, 2);
                 
-                    gen_to_be_invoked.JumpStage( _s_0 );
+                    gen_to_be_invoked.JumpStage( _stageId );
                 
                 
                 
