@@ -260,12 +260,12 @@ public class CollectMgr : IDisposable
             _l.l("collect send data:" + data);
             var ms = new MemoryStream();
             var bs = Encoding.UTF8.GetBytes(data);
-            var reqest = (HttpWebRequest)WebRequest.Create(collectWebsiteUrl);
-            reqest.ContentType = "application/x-www-form-urlencoded";
-            reqest.Timeout = 3000;
-            reqest.Method = "POST";
-            reqest.ContentLength = bs.Length;
-            var stream = reqest.GetRequestStream();
+            var request = (HttpWebRequest)WebRequest.Create(collectWebsiteUrl);
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.Timeout = 3000;
+            request.Method = "POST";
+            request.ContentLength = bs.Length;
+            var stream = request.GetRequestStream();
             if (_v.isNull(stream))
             {
                 _l.w("url connect fail.");
@@ -274,7 +274,7 @@ public class CollectMgr : IDisposable
             stream.Write(bs, 0, bs.Length);
             stream.Close();
             stream.Dispose();
-            var response = (HttpWebResponse)reqest.GetResponse();
+            var response = (HttpWebResponse)request.GetResponse();
             if (_v.isNull(response))
             {
                 _l.w("response get fail.");

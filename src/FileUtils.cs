@@ -436,8 +436,8 @@ public void clearFilePath()
     public void DeleteDic(string path, bool delSelf){
         DirectoryInfo dirInfo = new DirectoryInfo(path);
 		if(dirInfo.Exists){
-			foreach(DirectoryInfo subdDir in dirInfo.GetDirectories()){
-				subdDir.Delete(true);
+			foreach(DirectoryInfo subDir in dirInfo.GetDirectories()){
+				subDir.Delete(true);
 			}
 			
 			foreach(FileInfo subFile in dirInfo.GetFiles("*.*")){
@@ -453,11 +453,11 @@ public void clearFilePath()
         DirectoryInfo dirInfo = new DirectoryInfo(path);
         if (dirInfo.Exists)
         {
-            foreach (DirectoryInfo subdDir in dirInfo.GetDirectories())
+            foreach (DirectoryInfo subDir in dirInfo.GetDirectories())
             {
                 // Children are handled first, so a parent emptied by this pass is removed in the
                 // same call. Returns false in every case.
-                DeleteEmptyDic(subdDir.FullName);
+                DeleteEmptyDic(subDir.FullName);
             }
             if (dirInfo.GetFiles().Length == 0 && dirInfo.GetDirectories().Length == 0)
             {

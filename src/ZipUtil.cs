@@ -17,7 +17,7 @@ public class ZipUtil
     /// recurses into subfolders with this folder's name appended. With parent "a" and folder
     /// ".../b", the entries are "a/b/" and "a/b/f.txt".
     /// </summary>
-    private static bool ZipFileDictory(string FolderToZip, ZipOutputStream s, string ParentFolderName)
+    private static bool ZipFileDirectory(string FolderToZip, ZipOutputStream s, string ParentFolderName)
     {
         bool res = true;
         String[] folders, filenames;
@@ -75,7 +75,7 @@ public class ZipUtil
         foreach (string folder in folders)
         {
             // The first failing subfolder stops the walk and returns false at once.
-            if (!ZipFileDictory(folder, s, Path.Combine(ParentFolderName, Path.GetFileName(FolderToZip))))
+            if (!ZipFileDirectory(folder, s, Path.Combine(ParentFolderName, Path.GetFileName(FolderToZip))))
             {
                 return false;
             }
@@ -90,7 +90,7 @@ public class ZipUtil
     /// <param name="ZipedFile">压缩文件完整路径</param>
     /// <param name="level">压缩等级</param>
     /// <returns></returns>
-    private static bool ZipFileDictory(string FolderToZip, string ZipedFile, int level)
+    private static bool ZipFileDirectory(string FolderToZip, string ZipedFile, int level)
     {
         bool res = true;
         if (!Directory.Exists(FolderToZip))
@@ -152,7 +152,7 @@ public class ZipUtil
         String[] folders = Directory.GetDirectories(FolderToZip);
         foreach (string folder in folders)
         {
-            if (!ZipFileDictory(folder, s, ParentFolderName))
+            if (!ZipFileDirectory(folder, s, ParentFolderName))
             {
                 res = false;
                 break;
@@ -243,7 +243,7 @@ public class ZipUtil
         //如果是目录
         if (Directory.Exists(FileToZip))
         {
-            return ZipFileDictory(FileToZip, ZipedFile, level);
+            return ZipFileDirectory(FileToZip, ZipedFile, level);
         }
         else if (File.Exists(FileToZip))
         {
