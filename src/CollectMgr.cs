@@ -34,7 +34,7 @@ public class CollectMgr : IDisposable
     /// Written into the "s" field and then replaced by the checksum throughout the serialized JSON,
     /// so this text must not occur in any record value.
     /// </summary>
-    private static string DEFAULT_MD5 = "000000000000000";
+    private static string DEFAULT_CHECKSUM = "000000000000000";
     private static CollectMgr s_instance = null;
     private string appId = "";
     private string appSecret = "";
@@ -201,7 +201,7 @@ public class CollectMgr : IDisposable
         // Local time with milliseconds, 17 digits.
         string date = DateTime.Now.ToString("yyyyMMddHHmmssfff");
         param.Add("i", appId);
-        param.Add("s", DEFAULT_MD5);
+        param.Add("s", DEFAULT_CHECKSUM);
         param.Add("t", date);
         param.Add("a", "collect");
 
@@ -247,8 +247,8 @@ public class CollectMgr : IDisposable
         var json = JsonMapper.ToJson(param);
         // The CRC32 covers the JSON with the fixed "s" text still in place plus appSecret, so a
         // receiver checking it has to rebuild it the same way.
-        var md5 = CrcUtil.Crc32(json + appSecret);
-        json = "data=" + json.Replace("\"s\":\"" + DEFAULT_MD5 + "\"", "\"s\":\"" + md5 + "\"");
+        var crc = CrcUtil.Crc32(json + appSecret);
+        json = "data=" + json.Replace("\"s\":\"" + DEFAULT_CHECKSUM + "\"", "\"s\":\"" + crc + "\"");
         string receiveContent = SendNet(json);
         _l.l("collect receive data:" + receiveContent);
     }

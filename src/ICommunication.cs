@@ -9,5 +9,5 @@ internal interface ICommunication :
     void Init(ServerData serverInfo, IReceptor receptor);
     void Connect(int connectTimeout);
     void CannelConnect();
-    bool Send(byte model, short action, IoBuffer data);
+    bool Send(byte module, short action, IoBuffer data);
 }

@@ -61,9 +61,9 @@ internal class SocketCommunication : ICommunication
         wake.Set();
     }
 
-    public bool Send(byte model, short action, IoBuffer data)
+    public bool Send(byte module, short action, IoBuffer data)
     {
-        var frame = IoBuffer.Frame(model, action, data);
+        var frame = IoBuffer.Frame(module, action, data);
         lock (sync)
         {
             if (disposed)
