@@ -77,8 +77,7 @@ public void clearFilePath()
         if (fullName.EndsWith("luac"))
             newBytes = ZipUtil.unzip(newBytes);
         luaFileCache[cachefileName] = newBytes;
-        int newLen = newBytes.Length;
-        cacheLuaFileSize += newLen;
+        cacheLuaFileSize += newBytes.Length;
         return newBytes;
     }
 
@@ -87,8 +86,7 @@ public void clearFilePath()
         if (luaFileCache.ContainsKey(cachefileName))
         {
             // Subtracts the length that was added when this entry was stored.
-            int delLen = luaFileCache[cachefileName]?.Length ?? 0;
-            cacheLuaFileSize -= delLen;
+            cacheLuaFileSize -= luaFileCache[cachefileName]?.Length ?? 0;
             luaFileCache.Remove(cachefileName);
         }
     }

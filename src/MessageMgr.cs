@@ -555,9 +555,7 @@ internal class MessageMgr
             // Every runtime field is bound to the type's public values field, which SetValue uses
             // to reach the dictionary. The message must already be registered. Indexes must be
             // unique, as Add throws on a duplicate.
-            var fi = msgInfo.type.GetField("values");
-
-            msgField.field = fi;
+            msgField.field = msgInfo.type.GetField("values");
 
             msgInfo.fields.Add(msgField.index, msgField);
         }

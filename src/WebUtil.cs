@@ -55,8 +55,7 @@ public class WebUtil : MonoBehaviour
             action = action,
             downloadProgress = downloadProgress
         };
-        var app = Instance.DownloadTextIEnumerator(url, "GET", re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadTextIEnumerator(url, "GET", re));
         return false;
     }
 
@@ -71,8 +70,7 @@ public class WebUtil : MonoBehaviour
             action = action,
             downloadProgress = downloadProgress
         };
-        var app = Instance.DownloadDataIEnumerator(url, "GET", re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadDataIEnumerator(url, "GET", re));
 
         return false;
     }
@@ -89,8 +87,7 @@ public class WebUtil : MonoBehaviour
             downloadProgress = downloadProgress
         };
 
-        var app = Instance.DownloadFileIEnumerator(url, savePath, "GET", re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadFileIEnumerator(url, savePath, "GET", re));
         return false;
     }
 
@@ -105,8 +102,7 @@ public class WebUtil : MonoBehaviour
             action = action,
             downloadProgress = downloadProgress
         };
-        var app = Instance.DownloadSpriteIEnumerator(url, "GET", re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadSpriteIEnumerator(url, "GET", re));
         return false;
     }
 
@@ -122,8 +118,7 @@ public class WebUtil : MonoBehaviour
             downloadProgress = downloadProgress
         };
 
-        var app = Instance.DownloadAssetBundleIEnumerator(url, "GET", re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadAssetBundleIEnumerator(url, "GET", re));
         return false;
     }
 
@@ -142,8 +137,7 @@ public class WebUtil : MonoBehaviour
 
         // The audio type follows the url's extension: ogg, wav, else AUDIOQUEUE.
         AudioType audioType = url.EndsWith(".ogg") ? AudioType.OGGVORBIS : url.EndsWith(".wav") ? AudioType.WAV : AudioType.AUDIOQUEUE;
-        var app = Instance.DownloadAudioClipIEnumerator(url, audioType, re);
-        Instance.StartCoroutine(app);
+        Instance.StartCoroutine(Instance.DownloadAudioClipIEnumerator(url, audioType, re));
         return false;
     }
 

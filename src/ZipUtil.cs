@@ -527,8 +527,7 @@ public class ZipUtil
 
     public static string unzipStr(byte[] byteDatas)
     {
-        var vs = unzip(byteDatas, ZipPassword);
-        return Encoding.UTF8.GetString(vs);
+        return Encoding.UTF8.GetString(unzip(byteDatas, ZipPassword));
     }
 
     /// <summary> 解压gzip格式的文件 </summary>
