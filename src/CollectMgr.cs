@@ -207,42 +207,42 @@ public class CollectMgr : IDisposable
 
         var data = new Dictionary<string, Object>();
         param.Add("d", data);
-        var unit = new List<Object>();
-        data.Add("flows", unit);
+        var flows = new List<Object>();
+        data.Add("flows", flows);
 
         foreach (var d in datas)
         {
-            var data2 = new Dictionary<string, Object>();
-            data2.Add("playerId", d.playerId);
-            data2.Add("type", d.module);
-            data2.Add("tag", d.tag);
-            data2.Add("time", d.time);
+            var flow = new Dictionary<string, Object>();
+            flow.Add("playerId", d.playerId);
+            flow.Add("type", d.module);
+            flow.Add("tag", d.tag);
+            flow.Add("time", d.time);
             if (_v.isNotEmpty(d.sval1))
             {
-                data2.Add("sval1", d.sval1);
+                flow.Add("sval1", d.sval1);
             }
             if (_v.isNotEmpty(d.sval))
             {
-                data2.Add("sval", d.sval);
+                flow.Add("sval", d.sval);
             }
             if (_v.isNotEmpty(d.ext))
             {
-                data2.Add("ext", d.ext);
+                flow.Add("ext", d.ext);
             }
             // Zero numbers and empty strings are omitted, so a real 0 cannot be told from unset.
             if (d.ival != 0)
             {
-                data2.Add("ival", d.ival);
+                flow.Add("ival", d.ival);
             }
             if (d.ival1 != 0)
             {
-                data2.Add("ival1", d.ival1);
+                flow.Add("ival1", d.ival1);
             }
             if (d.lval != 0)
             {
-                data2.Add("lval", d.lval);
+                flow.Add("lval", d.lval);
             }
-            unit.Add(data2);
+            flows.Add(flow);
         }
         var json = JsonMapper.ToJson(param);
         // The CRC32 covers the JSON with the fixed "s" text still in place plus appSecret, so a

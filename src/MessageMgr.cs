@@ -175,16 +175,16 @@ internal class MessageFieldInfo
                             // Missing containers are created and stored back under the field name.
                             // Repeated reads then return the same instance, and changes made
                             // through it stay in the message.
-                            var obj2 = new DefMessage();
-                            obj2.init(msgId, 1);
-                            dic[name] = obj2;
-                            return obj2;
+                            var msg = new DefMessage();
+                            msg.init(msgId, 1);
+                            dic[name] = msg;
+                            return msg;
                         }
                         else if (fieldTag == (int)WireFormat.LIST)
                         {
-                            var obj3 = new List<Message>();
-                            dic[name] = obj3;
-                            return obj3;
+                            var list = new List<Message>();
+                            dic[name] = list;
+                            return list;
                         }
                         else if (fieldTag == (int)WireFormat.LONG)
                         {
@@ -192,15 +192,15 @@ internal class MessageFieldInfo
                         }
                         else if (fieldTag == (int)WireFormat.INT_ARRAY)
                         {
-                            var obj4 = new List<int>();
-                            dic[name] = obj4;
-                            return obj4;
+                            var ints = new List<int>();
+                            dic[name] = ints;
+                            return ints;
                         }
                         else if (fieldTag == (int)WireFormat.STRING_ARRAY)
                         {
-                            var obj4 = new List<string>();
-                            dic[name] = obj4;
-                            return obj4;
+                            var strings = new List<string>();
+                            dic[name] = strings;
+                            return strings;
                         }
                         else
                         {
@@ -460,20 +460,20 @@ internal class MessageMgr
             // Only the first MessageAttribute is used.
             var attrs = msgType.GetCustomAttributes(typeof(MessageAttribute), false);
 
-            var attr1 = attrs[0] as MessageAttribute;
-            if (_v.isNotNull(attr1))
+            var msgAttr = attrs[0] as MessageAttribute;
+            if (_v.isNotNull(msgAttr))
             {
                 // A repeated message id keeps the first registration and only logs a warning.
-                if (_v.isNotNull(Get(attr1.MsgId)))
+                if (_v.isNotNull(Get(msgAttr.MsgId)))
                 {
-                    _l.w("消息体[{0}]已添加", attr1.MsgId);
+                    _l.w("消息体[{0}]已添加", msgAttr.MsgId);
                     return;
                 }
 
                 MessageInfo info = new MessageInfo();
                 info.name = msgType.Name;
-                info.msgId = attr1.MsgId;
-                info.version = attr1.Version;
+                info.msgId = msgAttr.MsgId;
+                info.version = msgAttr.Version;
                 info.type = msgType;
                 info.fields = new Dictionary<int, MessageFieldInfo>();
 
@@ -485,17 +485,17 @@ internal class MessageMgr
                 {
                     if (f.IsDefined(typeof(MessageFieldAttribute), false))
                     {
-                        MessageFieldAttribute attr2 = (MessageFieldAttribute)f.GetCustomAttributes(typeof(MessageFieldAttribute), false)[0];
+                        MessageFieldAttribute fieldAttr = (MessageFieldAttribute)f.GetCustomAttributes(typeof(MessageFieldAttribute), false)[0];
 
-                        if (!_v.isNull(attr2))
+                        if (!_v.isNull(fieldAttr))
                         {
                             MessageFieldInfo field = new MessageFieldInfo();
                             field.name = f.Name;
-                            field.index = attr2.Index;
-                            field.fieldTag = attr2.FieldTag;
-                            field.defaultIVal = attr2.DefaultIVal;
-                            field.defaultSVal = attr2.DefaultSVal;
-                            field.msgId = attr2.MsgId;
+                            field.index = fieldAttr.Index;
+                            field.fieldTag = fieldAttr.FieldTag;
+                            field.defaultIVal = fieldAttr.DefaultIVal;
+                            field.defaultSVal = fieldAttr.DefaultSVal;
+                            field.msgId = fieldAttr.MsgId;
                             field.field = f;
                             // Field indexes must be unique within a message. A duplicate makes Add
                             // throw, and the message itself is then never added to
