@@ -526,22 +526,22 @@ public void clearFilePath()
         return "";    
     }    
      //计算为标准网络流量
-    public string ToNetSize(long bitSize)
+    public string ToNetSize(long byteSize)
     {
         string rstr = "";
         // 1023 gives "1023B", 1536 gives "1.50KB" and 1048576 gives "1.00MB". Negative values fall
         // in this first branch.
-        if (bitSize < 1024)
+        if (byteSize < 1024)
         {
-            rstr = string.Format("{0}B", bitSize);
+            rstr = string.Format("{0}B", byteSize);
         }
-        else if (bitSize >= 1024 && bitSize < 1024 * 1024)
+        else if (byteSize >= 1024 && byteSize < 1024 * 1024)
         {
-            rstr = string.Format("{0:0.00}KB", (double)bitSize / 1024);
+            rstr = string.Format("{0:0.00}KB", (double)byteSize / 1024);
         }
         else
         {
-            rstr = string.Format("{0:0.00}MB", (double)bitSize / (1024 * 1024));
+            rstr = string.Format("{0:0.00}MB", (double)byteSize / (1024 * 1024));
         }
         return rstr;
     }  

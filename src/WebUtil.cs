@@ -144,14 +144,14 @@ public class WebUtil : MonoBehaviour
     //============ download ============
 
     /// <summary> 下载文字 </summary>
-    private IEnumerator DownloadTextIEnumerator(string url, string method, RequestEvent action)
+    private IEnumerator DownloadTextIEnumerator(string url, string method, RequestEvent requestEvent)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
         request.downloadHandler = new DownloadHandlerBuffer();
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
             // Started before the request is sent, so it polls the same request while it runs.
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
         yield return request.SendWebRequest();
 
@@ -160,18 +160,18 @@ public class WebUtil : MonoBehaviour
             LuaTable lt = LuaMgr.Instance.Env.NewTable();
             lt.Set("text", request.downloadHandler.text);
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
 
     /// <summary> 下载数据 </summary>
-    private IEnumerator DownloadDataIEnumerator(string url, string method, RequestEvent action)
+    private IEnumerator DownloadDataIEnumerator(string url, string method, RequestEvent requestEvent)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
         request.downloadHandler = new DownloadHandlerBuffer();
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
         yield return request.SendWebRequest();
 
@@ -187,18 +187,18 @@ public class WebUtil : MonoBehaviour
             }
             lt.Set("data", data);
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
 
     /// <summary> 下载文件 </summary>
-    private IEnumerator DownloadFileIEnumerator(string url, string savePath, string method, RequestEvent action)
+    private IEnumerator DownloadFileIEnumerator(string url, string savePath, string method, RequestEvent requestEvent)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
         request.downloadHandler = new DownloadHandlerFile(savePath);
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
 
         yield return request.SendWebRequest();
@@ -207,20 +207,20 @@ public class WebUtil : MonoBehaviour
         {
             LuaTable lt = LuaMgr.Instance.Env.NewTable();
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
 
     /// <summary> 下载Texture2D </summary>
-    private IEnumerator DownloadSpriteIEnumerator(string url, string method, RequestEvent action)
+    private IEnumerator DownloadSpriteIEnumerator(string url, string method, RequestEvent requestEvent)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
         //如果是图片的话 可以取到 texture2D 如果不是图片 返回的texture2D是null
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         request.downloadHandler = texDl;
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
         yield return request.SendWebRequest();
 
@@ -236,19 +236,19 @@ public class WebUtil : MonoBehaviour
             lt.Set("sprite", sp);
             lt.Set("data", texDl.data);
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
 
     /// <summary> 下载Resources </summary>
-    private IEnumerator DownloadAssetBundleIEnumerator(string url, string method, RequestEvent action)
+    private IEnumerator DownloadAssetBundleIEnumerator(string url, string method, RequestEvent requestEvent)
     {
         UnityWebRequest request = new UnityWebRequest(url, method);
         DownloadHandlerAssetBundle handler = new DownloadHandlerAssetBundle(request.url, 0);
         request.downloadHandler = handler;
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
         yield return request.SendWebRequest();
 
@@ -257,16 +257,16 @@ public class WebUtil : MonoBehaviour
             LuaTable lt = LuaMgr.Instance.Env.NewTable();
             lt.Set("assetBundle", handler.assetBundle);
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
 
-    private IEnumerator DownloadAudioClipIEnumerator(string url, AudioType audioType, RequestEvent action)
+    private IEnumerator DownloadAudioClipIEnumerator(string url, AudioType audioType, RequestEvent requestEvent)
     {
         UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(url, audioType);
-        if (null != action.downloadProgress)
+        if (null != requestEvent.downloadProgress)
         {
-            StartCoroutine(DownloadProgress(request, action.downloadProgress));
+            StartCoroutine(DownloadProgress(request, requestEvent.downloadProgress));
         }
         yield return request.SendWebRequest();
 
@@ -276,7 +276,7 @@ public class WebUtil : MonoBehaviour
             LuaTable lt = LuaMgr.Instance.Env.NewTable();
             lt.Set("audio", DownloadHandlerAudioClip.GetContent(request));
             lt.Set("error", msg);
-            action.action(lt);
+            requestEvent.action(lt);
         });
     }
     // ============ private ================
