@@ -34,7 +34,7 @@ public class CollectMgr : IDisposable
     /// Written into the "s" field and then replaced by the checksum throughout the serialized JSON,
     /// so this text must not occur in any record value.
     /// </summary>
-    private static string DEFAULT_MD5 = "000000000000000";
+    private static string DEFAULT_CHECKSUM = "000000000000000";
     private static CollectMgr s_instance = null;
     private string appId = "";
     private string appSecret = "";
@@ -201,54 +201,54 @@ public class CollectMgr : IDisposable
         // Local time with milliseconds, 17 digits.
         string date = DateTime.Now.ToString("yyyyMMddHHmmssfff");
         param.Add("i", appId);
-        param.Add("s", DEFAULT_MD5);
+        param.Add("s", DEFAULT_CHECKSUM);
         param.Add("t", date);
         param.Add("a", "collect");
 
         var data = new Dictionary<string, Object>();
         param.Add("d", data);
-        var unit = new List<Object>();
-        data.Add("flows", unit);
+        var flows = new List<Object>();
+        data.Add("flows", flows);
 
         foreach (var d in datas)
         {
-            var data2 = new Dictionary<string, Object>();
-            data2.Add("playerId", d.playerId);
-            data2.Add("type", d.module);
-            data2.Add("tag", d.tag);
-            data2.Add("time", d.time);
+            var flow = new Dictionary<string, Object>();
+            flow.Add("playerId", d.playerId);
+            flow.Add("type", d.module);
+            flow.Add("tag", d.tag);
+            flow.Add("time", d.time);
             if (_v.isNotEmpty(d.sval1))
             {
-                data2.Add("sval1", d.sval1);
+                flow.Add("sval1", d.sval1);
             }
             if (_v.isNotEmpty(d.sval))
             {
-                data2.Add("sval", d.sval);
+                flow.Add("sval", d.sval);
             }
             if (_v.isNotEmpty(d.ext))
             {
-                data2.Add("ext", d.ext);
+                flow.Add("ext", d.ext);
             }
             // Zero numbers and empty strings are omitted, so a real 0 cannot be told from unset.
             if (d.ival != 0)
             {
-                data2.Add("ival", d.ival);
+                flow.Add("ival", d.ival);
             }
             if (d.ival1 != 0)
             {
-                data2.Add("ival1", d.ival1);
+                flow.Add("ival1", d.ival1);
             }
             if (d.lval != 0)
             {
-                data2.Add("lval", d.lval);
+                flow.Add("lval", d.lval);
             }
-            unit.Add(data2);
+            flows.Add(flow);
         }
         var json = JsonMapper.ToJson(param);
         // The CRC32 covers the JSON with the fixed "s" text still in place plus appSecret, so a
         // receiver checking it has to rebuild it the same way.
-        var md5 = CrcUtil.Crc32(json + appSecret);
-        json = "data=" + json.Replace("\"s\":\"" + DEFAULT_MD5 + "\"", "\"s\":\"" + md5 + "\"");
+        var crc = CrcUtil.Crc32(json + appSecret);
+        json = "data=" + json.Replace("\"s\":\"" + DEFAULT_CHECKSUM + "\"", "\"s\":\"" + crc + "\"");
         string receiveContent = SendNet(json);
         _l.l("collect receive data:" + receiveContent);
     }
@@ -260,12 +260,12 @@ public class CollectMgr : IDisposable
             _l.l("collect send data:" + data);
             var ms = new MemoryStream();
             var bs = Encoding.UTF8.GetBytes(data);
-            var reqest = (HttpWebRequest)WebRequest.Create(collectWebsiteUrl);
-            reqest.ContentType = "application/x-www-form-urlencoded";
-            reqest.Timeout = 3000;
-            reqest.Method = "POST";
-            reqest.ContentLength = bs.Length;
-            var stream = reqest.GetRequestStream();
+            var request = (HttpWebRequest)WebRequest.Create(collectWebsiteUrl);
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.Timeout = 3000;
+            request.Method = "POST";
+            request.ContentLength = bs.Length;
+            var stream = request.GetRequestStream();
             if (_v.isNull(stream))
             {
                 _l.w("url connect fail.");
@@ -274,7 +274,7 @@ public class CollectMgr : IDisposable
             stream.Write(bs, 0, bs.Length);
             stream.Close();
             stream.Dispose();
-            var response = (HttpWebResponse)reqest.GetResponse();
+            var response = (HttpWebResponse)request.GetResponse();
             if (_v.isNull(response))
             {
                 _l.w("response get fail.");

@@ -77,8 +77,7 @@ public void clearFilePath()
         if (fullName.EndsWith("luac"))
             newBytes = ZipUtil.unzip(newBytes);
         luaFileCache[cachefileName] = newBytes;
-        int newLen = newBytes.Length;
-        cacheLuaFileSize += newLen;
+        cacheLuaFileSize += newBytes.Length;
         return newBytes;
     }
 
@@ -87,8 +86,7 @@ public void clearFilePath()
         if (luaFileCache.ContainsKey(cachefileName))
         {
             // Subtracts the length that was added when this entry was stored.
-            int delLen = luaFileCache[cachefileName]?.Length ?? 0;
-            cacheLuaFileSize -= delLen;
+            cacheLuaFileSize -= luaFileCache[cachefileName]?.Length ?? 0;
             luaFileCache.Remove(cachefileName);
         }
     }
@@ -436,8 +434,8 @@ public void clearFilePath()
     public void DeleteDic(string path, bool delSelf){
         DirectoryInfo dirInfo = new DirectoryInfo(path);
 		if(dirInfo.Exists){
-			foreach(DirectoryInfo subdDir in dirInfo.GetDirectories()){
-				subdDir.Delete(true);
+			foreach(DirectoryInfo subDir in dirInfo.GetDirectories()){
+				subDir.Delete(true);
 			}
 			
 			foreach(FileInfo subFile in dirInfo.GetFiles("*.*")){
@@ -453,11 +451,11 @@ public void clearFilePath()
         DirectoryInfo dirInfo = new DirectoryInfo(path);
         if (dirInfo.Exists)
         {
-            foreach (DirectoryInfo subdDir in dirInfo.GetDirectories())
+            foreach (DirectoryInfo subDir in dirInfo.GetDirectories())
             {
                 // Children are handled first, so a parent emptied by this pass is removed in the
                 // same call. Returns false in every case.
-                DeleteEmptyDic(subdDir.FullName);
+                DeleteEmptyDic(subDir.FullName);
             }
             if (dirInfo.GetFiles().Length == 0 && dirInfo.GetDirectories().Length == 0)
             {
@@ -528,22 +526,22 @@ public void clearFilePath()
         return "";    
     }    
      //计算为标准网络流量
-    public string ToNetSize(long bitSize)
+    public string ToNetSize(long byteSize)
     {
         string rstr = "";
         // 1023 gives "1023B", 1536 gives "1.50KB" and 1048576 gives "1.00MB". Negative values fall
         // in this first branch.
-        if (bitSize < 1024)
+        if (byteSize < 1024)
         {
-            rstr = string.Format("{0}B", bitSize);
+            rstr = string.Format("{0}B", byteSize);
         }
-        else if (bitSize >= 1024 && bitSize < 1024 * 1024)
+        else if (byteSize >= 1024 && byteSize < 1024 * 1024)
         {
-            rstr = string.Format("{0:0.00}KB", (double)bitSize / 1024);
+            rstr = string.Format("{0:0.00}KB", (double)byteSize / 1024);
         }
         else
         {
-            rstr = string.Format("{0:0.00}MB", (double)bitSize / (1024 * 1024));
+            rstr = string.Format("{0:0.00}MB", (double)byteSize / (1024 * 1024));
         }
         return rstr;
     }  
