@@ -58,10 +58,8 @@ namespace MergeWeapons
                 // rect's midpoint.
                 var x = corners[0].x + (corners[3].x - corners[0].x) / 2;
                 var y = corners[0].y + (corners[1].y - corners[0].y) / 2;
-                var center2 = new Vector3(x, y, 0);
-                center = WorldToCanvasPos(canvas, center2);
-                Vector4 vector4 = new Vector4(center.x, center.y, 0f, 0f);
-                material.SetVector("_Center", vector4);
+                center = WorldToCanvasPos(canvas, new Vector3(x, y, 0));
+                material.SetVector("_Center", new Vector4(center.x, center.y, 0f, 0f));
 
                 RectTransform rectTransform = canvas.transform as RectTransform;
                 if (rectTransform != null)
